@@ -210,15 +210,6 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 		
 	}
 	
-	/// <summary>
-	/// Returns the stored instance. It is null until that field has been assigned.
-	/// </summary>
-	public static GameManagerCAMPAIGN Instance
-	{
-		get {
-			return instance;
-		}
-	}
 	
 	public void InitDarks() {
 		

@@ -127,7 +127,7 @@ using UnityEngine.UI;
 			GlobalData.questionAsk = false;
 			GlobalData.moveState = false;
 			LoadingTXT.SetActive(true);
-			Application.LoadLevel("DungeonBoardROGUE"); 
+			Application.LoadLevel("DungeonBoardRogue"); 
 			
 			
 		}

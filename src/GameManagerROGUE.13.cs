@@ -276,7 +276,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		// After that, DOTween.Kill() with no id kills every tween, including camera and hit
 		// tweens.
 		DOTween.Complete("move");
-		DOTween.Kill();
+		DOTween.KillAll();
 		// This uses a fixed 0.1 s, not the time parameter. On completion, CheckHitPlayer applies
 		// the pending effects.
 		playerHolder.transform.DOMove(newPosition, 0.1f, true).SetId("move").OnComplete(CheckHitPlayer);

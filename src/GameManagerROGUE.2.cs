@@ -721,17 +721,6 @@ public partial class GameManagerROGUE : MonoBehaviour
 		
 	}// end of void InitNumbers
 	
-	/// <summary>
-	/// Gets the instance.
-	/// </summary>
-	/// <value>
-	/// The instance.
-	/// </value>
-	public static GameManagerROGUE Instance{
-	    get{
-	     return instance;//Instance of the class
-	    }
-	}
 	
 	
 	public void InitDarks()

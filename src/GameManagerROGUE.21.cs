@@ -32,7 +32,7 @@ private void ZeroAll()
 		aDir.Clear();
 		aMobX.Clear();
 		aMobY.Clear();
-		this.listMonsters.Clear();
+		listMonsters.Clear();
 		this.listHidden.Clear();
 		this.listItems.Clear();
 		tilesLayer = new GameObject[36, 32];
@@ -89,10 +89,10 @@ private void MiniInit()
 		this.diceBar.SetActive(false);
 		UIManagerROGUE.inFight = false;
 		this.firstHit = true;
-		this.cantRun = false;
+		cantRun = false;
 		inFight = false;
 		cantHitKey = false;
-		this.attackResolved = true;
+		attackResolved = true;
 		activeMobRarity = 0;
 		//initialisation du tableau numi
 		this.numiPlayerOnBar = new int[] { 0, 7, 4, 6, 1, 9, 2, 3, 5, 8 };
@@ -1004,7 +1004,7 @@ private void TestRarity(GameObject Mobinou, int moblevel)
 		GlobalData.loadbackRogue = false;
 		GameObject zeVictoireObject = GameObject.Find("Victoire");
 		Destroy(zeVictoireObject);
-		this.cantRun = true;
+		cantRun = true;
 		this.deadRogue.SetActive(true);
 		UIManagerROGUE.Instance.ShowEndDetails();
 	}
@@ -1131,7 +1131,7 @@ private void TestRarity(GameObject Mobinou, int moblevel)
 		}
 		// Hides the health bar and marks the mob's tile free in the pathfinding world and in the
 		// object data.
-		this.listMonsters[this.numMob].mobBar.SetActive(false);
+		listMonsters[this.numMob].mobBar.SetActive(false);
 		ombre.color = this.activeMobColor[this.rariplayer];
 		world.MarkPosition(new GameManagerROGUE.Point3D(GlobalData.MOB_LOCX, GlobalData.MOB_LOCY, 0), false);
 		LevelData.dataObjectsLayer[GlobalData.MOB_LOCX, GlobalData.MOB_LOCY] = "0-0-0-1-0-0-0-0";
@@ -1155,7 +1155,7 @@ private void TestRarity(GameObject Mobinou, int moblevel)
 			this.PlaceEndTeleporter();
 			UIManagerROGUE.Instance.UpdatePlayerStats();
 		}
-		else if ((this.listMonsters.Count <= 1) & (GlobalData.PLAYER_LIFE > 0))
+		else if ((listMonsters.Count <= 1) & (GlobalData.PLAYER_LIFE > 0))
 		{
 			this.PlaceEndTeleporter();
 			UIManagerROGUE.Instance.UpdatePlayerStats();
@@ -1163,13 +1163,13 @@ private void TestRarity(GameObject Mobinou, int moblevel)
 		else
 		{
 			UIManagerROGUE.Instance.UpdatePlayerStats();
-			this.DropLoot(GlobalData.MOB_LOCX, GlobalData.MOB_LOCY, this.listMonsters[this.numMob].mobRarity);
+			this.DropLoot(GlobalData.MOB_LOCX, GlobalData.MOB_LOCY, listMonsters[this.numMob].mobRarity);
 		}
 		GlobalData.boardX = GlobalData.MOB_LOCX;
 		GlobalData.boardY = GlobalData.MOB_LOCY;
 		UIManagerROGUE.Instance.refreshInfo();
 		// Removal comes last because the steps above still read listMonsters[numMob].
-		this.listMonsters.RemoveAt(this.numMob);
+		listMonsters.RemoveAt(this.numMob);
         }
 
 }

@@ -734,7 +734,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 		
 		PrepReload ();
 		LoadingTXT.SetActive (true);
-		Application.LoadLevel ("DungeonBoardROGUE");
+		Application.LoadLevel ("DungeonBoardRogue");
 	}
 	
 	void ToMainMenu ()

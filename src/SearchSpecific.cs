@@ -29,7 +29,7 @@ public class SearchSpecific : MonoBehaviour
 	
 	void Start()
 	{
-		SearchOnline.questionAsk = true;
+		SearchOnlineMenu.questionAsk = true;
 
 		style.normal.textColor = Color.white;
 		
@@ -57,24 +57,24 @@ public class SearchSpecific : MonoBehaviour
 		if (GUI.Button (new Rect (214,334,96, 28), "Cancel"))
 		{
 			AudioController.Play ("SubClick");
-			SearchOnline.DestroyMenu();
+			SearchOnlineMenu.DestroyMenu();
 			// Cancel clears nothing in SearchOnline; it only closes the menu and ends its loading
 			// state.
-			SearchOnline.endOfLoading=true;
+			SearchOnlineMenu.endOfLoading=true;
 		}
 		
 		if (GUI.Button (new Rect (103,334,78, 28), "OK"))
 		{
-			SearchOnline.MapName = MapName;
-			SearchOnline.MapCode = MapCode;
-			SearchOnline.MapCreator = MapCreator;
+			SearchOnlineMenu.MapName = MapName;
+			SearchOnlineMenu.MapCode = MapCode;
+			SearchOnlineMenu.MapCreator = MapCreator;
 			// The three strings are copied before the flags are raised, so any code that reacts to
 			// the flags sees the new values.
-			SearchOnline.SpecificSearchFilled=true;
+			SearchOnlineMenu.SpecificSearchFilled=true;
 
 			GlobalData.SearchSpecific=true;
 			AudioController.Play ("Click");
-			SearchOnline.DestroyMenu();
+			SearchOnlineMenu.DestroyMenu();
 
 		}
 		

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UIManager : MonoBehaviour {
+public partial class UIManager : MonoBehaviour {
 
     int xBoardPos = 0;
     int yBoardPos = 0;
@@ -105,7 +105,7 @@ public class UIManager : MonoBehaviour {
     int[] values = new int[4];
     char[] chArray = { '-' };
 
-    bool inFight = false;
+    public static bool inFight = false;
 
     bool mobOverAction;
     bool playerOverAction;
@@ -1167,8 +1167,8 @@ public class UIManager : MonoBehaviour {
             deathSmoke.transform.position = new Vector3(player.transform.position.x, player.transform.position.y, -2);
             // Running tweens are completed, then killed, before the player is destroyed. This way
             // no tween keeps a reference to the destroyed player or its path markers.
-            DG.Tweening.DOTween.Complete();
-            DG.Tweening.DOTween.Kill();
+            DG.Tweening.DOTween.CompleteAll();
+            DG.Tweening.DOTween.KillAll();
             Destroy(player);
             // Path markers tagged "path" are removed together with the player.
             GameObject[] trails = GameObject.FindGameObjectsWithTag("path");
