@@ -17,14 +17,6 @@ public static class EditorData
     // Mob cards: mob * 3 + rank for mobs 0-5, then 18-21 for mobs 6-9.
     public static GameObject[] showMobPrefabs = new GameObject[22];
 
-    // Dialog components at editorPrefabs DialogIndex[i]. SaveMenu(n)/LoadMenu(n) take these numbers.
-    static System.Type[] Dialogs = { typeof(FileManagerSave), typeof(FileManagerLoad), typeof(LoadPrefInput),
-        typeof(LoadPublish), typeof(InputText), typeof(FileManagerSaveCampaign), typeof(FileManagerLoadCampaign),
-        typeof(FileManagerLoadFullCampaign) };
-    static int[] DialogIndex = { 16, 17, 18, 19, 20, 21, 22, 25 };
-
-    static GameObject dialogHolder;
-
     public static void LoadResources()
     {
         string[] items = { "ForceWall", "HardWall", "FireWall", "WaterTile" };
@@ -42,30 +34,13 @@ public static class EditorData
         string[] named = { "0:Pencil1", "1:Eraser1", "2:Pencil2", "3:Eraser2", "4:Pencil3", "5:Pencil4", "9:MoveItem",
             "11:EraseQuestion", "12:FloorMenu", "13:TypeMenu", "14:SizeMenu", "15:SizeQuestion", "23:Info1", "24:Info2",
             "32:FloorSelect", "33:FloorQuestion", "34:ModeMenu", "35:ModeQuestion", "36:ZoneMenu", "37:ZoneQuestion",
-            "40:RandomTag", "41:RandomTagOff" };
+            "40:RandomTag", "41:RandomTagOff", "16:FileManagerSave", "17:FileManagerLoad", "18:LoadPrefInput",
+            "19:LoadPublish", "20:InputText", "21:FileManagerSaveCampaign", "22:FileManagerLoadCampaign",
+            "25:FileManagerLoadFullCampaign" };
         foreach (string n in named)
         {
             string[] parts = n.Split(':');
             editorPrefabs[int.Parse(parts[0])] = Resources.Load("Prefabs/Editor/" + parts[1]) as GameObject;
-        }
-
-        // The dialogs need their component, which a Resources placeholder lacks: they are built as
-        // templates under an inactive holder, once per scene.
-        if (dialogHolder == null)
-        {
-            dialogHolder = new GameObject("EditorDialogs");
-            dialogHolder.SetActive(false);
-            for (int i = 0; i < Dialogs.Length; i++)
-            {
-                editorPrefabs[DialogIndex[i]] = GameData.MakePrefab(Dialogs[i].Name, Dialogs[i], dialogHolder.transform);
-            }
-        }
-        else
-        {
-            for (int i = 0; i < Dialogs.Length; i++)
-            {
-                editorPrefabs[DialogIndex[i]] = dialogHolder.transform.GetChild(i).gameObject;
-            }
         }
 
         for (int i = 0; i < mobRef.Length; i++)

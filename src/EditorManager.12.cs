@@ -241,7 +241,7 @@ public partial class EditorManager : MonoBehaviour {
 				objectsLayer[i, j].name = cat + "_" + i + "_" + j;
 				objectsLayer[i, j].tag = "object";
 				objectsLayer[i, j].transform.position = new Vector3(i * 64, j * 64, GlobalData.calcZ(i, j));
-				if (cat == "MOB")
+				if (cat == "MOB" && objectsLayer[i, j].GetComponentsInChildren<tk2dSprite>().Length > 3)
 					UpdateRedNumbers(objectsLayer[i, j], level + (GlobalData.DUNGEON_ZONE - 1) * 20, type);
 				PlaceRandomTag(objectsLayer[i, j], random, i, j);
 

@@ -1,7 +1,5 @@
 using UnityEngine;
-using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 /// <summary>
 /// Prefab tables of the boards (path marks, effects, UI cards, floating numbers, dialogs), the
@@ -130,68 +128,5 @@ public static class GameData
         {
             showMobPrefabs[i] = Resources.Load("Prefabs/ShowMob/ShowMob" + i) as GameObject;
         }
-    }
-
-    /// <summary>
-    /// Builds a dialog or menu object with its component, the way a prefab would hold it: every
-    /// public GameObject or engine-component field (and every empty slot of such an array field)
-    /// gets a child placeholder named after the field. The object is activated after the wiring,
-    /// so Awake sees the fields. Under an inactive parent it stays a template for Instantiate.
-    /// </summary>
-    public static GameObject MakePrefab(string name, Type component, Transform parent)
-    {
-        GameObject go = new GameObject(name);
-        go.IsPlaceholder = true;
-        go.SetActive(false);
-        if (parent != null)
-        {
-            go.transform.parent = parent;
-        }
-        Component c = go.AddComponent(component);
-        foreach (FieldInfo f in component.GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            Type t = f.FieldType;
-            if (t == typeof(GUIStyle) || t == typeof(GUISkin))
-            {
-                if (f.GetValue(c) == null)
-                {
-                    f.SetValue(c, Activator.CreateInstance(t));
-                }
-            }
-            else if (t.IsArray && t.GetArrayRank() == 1 && IsWired(t.GetElementType()))
-            {
-                Array arr = f.GetValue(c) as Array;
-                for (int i = 0; arr != null && i < arr.Length; i++)
-                {
-                    if (arr.GetValue(i) == null)
-                    {
-                        arr.SetValue(Child(go, f.Name + i, t.GetElementType()), i);
-                    }
-                }
-            }
-            else if (IsWired(t) && (f.GetValue(c) == null || (UnityEngine.Object)f.GetValue(c) == null))
-            {
-                f.SetValue(c, Child(go, f.Name, t));
-            }
-        }
-        go.SetActive(true);
-        return go;
-    }
-
-    static bool IsWired(Type t)
-    {
-        return t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !typeof(MonoBehaviour).IsAssignableFrom(t));
-    }
-
-    static object Child(GameObject parent, string name, Type t)
-    {
-        GameObject child = new GameObject(name);
-        child.IsPlaceholder = true;
-        child.transform.parent = parent.transform;
-        if (t == typeof(GameObject))
-        {
-            return child;
-        }
-        return child.GetComponent(t);
     }
 }

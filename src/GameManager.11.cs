@@ -118,6 +118,9 @@ public partial class GameManager : MonoBehaviour
 	private void UpdateRedNumbers(GameObject myMob, int baseLevel, int typeMob)
 	{
 		multiScript = myMob.GetComponentsInChildren<tk2dSprite>();
+		// A mob prefab without the three digit sprites has nothing to show.
+		if (multiScript.Length < 4)
+			return;
 		int tempBase = baseLevel + (GlobalData.DUNGEON_ZONE - 1) * 20;
 		int units = tempBase % 10;
 		int tens = (tempBase / 10) % 10;

@@ -82,7 +82,8 @@ public class IntroManager : MonoBehaviour
         }
         AudioController.Play("Click");
         questionAsk = true;
-        GameData.MakePrefab("LogIn", typeof(LogIn), null);
+        GameObject menu = (GameObject)Instantiate(Resources.Load("Prefabs/Menus/LogIn"));
+        menu.name = "LogIn";
     }
 
     void ShowCodex()
@@ -93,7 +94,8 @@ public class IntroManager : MonoBehaviour
         }
         AudioController.Play("Click");
         questionAsk = true;
-        GameData.MakePrefab("Codex", typeof(Codex), null);
+        GameObject menu = (GameObject)Instantiate(Resources.Load("Prefabs/Menus/Codex"));
+        menu.name = "Codex";
     }
 
     void ShowSearch()
@@ -104,7 +106,8 @@ public class IntroManager : MonoBehaviour
         }
         AudioController.Play("Click");
         questionAsk = true;
-        GameData.MakePrefab("SearchUI", typeof(SearchOnlineMenu), null);
+        GameObject menu = (GameObject)Instantiate(Resources.Load("Prefabs/Menus/SearchUI"));
+        menu.name = "SearchUI";
     }
 
     void GoEditor()

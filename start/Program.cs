@@ -169,7 +169,7 @@ public static class Program
         Engine.RunFrames(1);
     }
 
-    // Each active object's name and its text, one a line.
+    // Each active object's name and its text, one a line: objects with a text, or all whose name holds the filter.
     static void Screen(StringWriter w, string filter)
     {
         foreach (var go in Engine.Objects.ToList())
@@ -179,15 +179,19 @@ public static class Program
                 continue;
             }
             string text = null;
-            var tm = go.GetComponent<tk2dTextMesh>();
-            if (tm != null)
+            tk2dTextMesh tm;
+            UnityEngine.UI.Text ui;
+            if (go.TryGetComponent(out tm))
             {
                 text = tm.text;
             }
-            var ui = go.GetComponent<UnityEngine.UI.Text>();
-            if (ui != null)
+            else if (go.TryGetComponent(out ui))
             {
                 text = ui.text;
+            }
+            if (text == null && filter == null)
+            {
+                continue;
             }
             w.WriteLine(text == null ? go.name : go.name + ": " + text.Replace("\n", " / "));
         }

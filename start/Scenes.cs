@@ -39,8 +39,40 @@ public static class Scenes
         { "DungeonBoardDMASTER", new (string, Type[])[0] },
     };
 
+    // Resources prefab -> the game's own components its asset holds.
+    public static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
+    {
+        { "Prefabs/Menus/LogIn", new[] { typeof(LogIn) } },
+        { "Prefabs/Menus/Codex", new[] { typeof(Codex) } },
+        { "Prefabs/Menus/SearchUI", new[] { typeof(SearchOnlineMenu) } },
+        { "Prefabs/Online/SearchOnlineManager", new[] { typeof(SearchOnlineMenu) } },
+        { "Prefabs/Online/SearchOnlineManagerMenu", new[] { typeof(SearchOnlineMenu) } },
+        { "Prefabs/Online/SpecificSearch", new[] { typeof(SearchSpecific) } },
+        { "Prefabs/Editor/FileManagerSave", new[] { typeof(FileManagerSave) } },
+        { "Prefabs/Editor/FileManagerLoad", new[] { typeof(FileManagerLoad) } },
+        { "Prefabs/Editor/LoadPrefInput", new[] { typeof(LoadPrefInput) } },
+        { "Prefabs/Editor/LoadPublish", new[] { typeof(LoadPublish) } },
+        { "Prefabs/Editor/InputText", new[] { typeof(InputText) } },
+        { "Prefabs/Editor/FileManagerSaveCampaign", new[] { typeof(FileManagerSaveCampaign) } },
+        { "Prefabs/Editor/FileManagerLoadCampaign", new[] { typeof(FileManagerLoadCampaign) } },
+        { "Prefabs/Editor/FileManagerLoadFullCampaign", new[] { typeof(FileManagerLoadFullCampaign) } },
+    };
+
+    public static void Prefab(string path, GameObject asset)
+    {
+        Type[] types;
+        if (Prefabs.TryGetValue(path, out types))
+        {
+            foreach (var t in types)
+            {
+                Wire(asset.AddComponent(t), asset);
+            }
+        }
+    }
+
     public static bool Build(string scene)
     {
+        Engine.PrefabBuilder = Prefab;
         (string, Type[])[] objects;
         if (!Table.TryGetValue(scene, out objects))
         {
@@ -65,7 +97,7 @@ public static class Scenes
         {
             foreach (var c in go.GetComponents<MonoBehaviour>())
             {
-                Wire(c);
+                Wire(c, null);
             }
         }
         foreach (var go in made)
@@ -75,40 +107,62 @@ public static class Scenes
         return true;
     }
 
-    // Fills the public fields an editor scene would have set.
-    public static void Wire(object c)
+    // Fills the public fields an editor scene would have set: with the scene object of the field's
+    // name, or a blank placeholder; in a prefab, with a child placeholder.
+    public static void Wire(object c, GameObject prefab)
     {
         foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
+            var t = f.FieldType;
+            if (t.IsArray && f.GetValue(c) is Array array && Wired(t.GetElementType()))
+            {
+                for (int i = 0; i < array.Length; i++)
+                {
+                    if (array.GetValue(i) == null)
+                    {
+                        array.SetValue(Placeholder(f.Name + i, t.GetElementType(), prefab), i);
+                    }
+                }
+            }
             if (f.GetValue(c) != null && !(f.GetValue(c) is UnityEngine.Object o && o == null))
             {
                 continue;
             }
-            var t = f.FieldType;
-            if (t == typeof(GameObject))
+            if (Wired(t))
             {
-                f.SetValue(c, Placeholder(f.Name));
+                f.SetValue(c, Placeholder(f.Name, t, prefab));
             }
-            else if (typeof(Component).IsAssignableFrom(t) && !typeof(MonoBehaviour).IsAssignableFrom(t))
-            {
-                f.SetValue(c, Placeholder(f.Name).GetComponent(t));
-            }
-            else if (t == typeof(GUIStyle) || t == typeof(GUISkin))
+            else if (t == typeof(GUIStyle) || t == typeof(GUISkin) || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)))
             {
                 f.SetValue(c, Activator.CreateInstance(t));
+            }
+            else if (t == typeof(string))
+            {
+                f.SetValue(c, "");
+            }
+            else if (t.IsArray)
+            {
+                f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
             }
         }
     }
 
-    static GameObject Placeholder(string name)
+    static bool Wired(Type t)
     {
-        foreach (var go in Engine.Objects)
+        return t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !typeof(MonoBehaviour).IsAssignableFrom(t));
+    }
+
+    static object Placeholder(string name, Type t, GameObject prefab)
+    {
+        GameObject go = prefab != null ? prefab.transform.Find(name).gameObject : null;
+        foreach (var o in Engine.Objects)
         {
-            if (go.name == name)
+            if (go == null && o.name == name)
             {
-                return go;
+                go = o;
             }
         }
-        return GameObject.Find(name);
+        go = go ?? GameObject.Find(name);
+        return t == typeof(GameObject) ? (object)go : go.GetComponent(t);
     }
 }

@@ -164,6 +164,8 @@ namespace UnityEngine
 
         /// Builds the objects of a scene by name; false if the scene is unknown.
         public static Func<string, bool> SceneBuilder;
+        /// Set by the start: gives a prefab loaded from Resources the components its asset would hold.
+        public static Action<string, GameObject> PrefabBuilder;
         public static string CurrentScene { get; set; }
         public static float FrameTime = 1f / 30f;
         /// GameObject.Find of a missing name makes a blank placeholder.

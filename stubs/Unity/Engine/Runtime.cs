@@ -81,9 +81,15 @@ namespace UnityEngine
 
         // ---- reading
 
-        public static bool GetButton(string name) { return now.Contains(name); }
-        public static bool GetButtonDown(string name) { return now.Contains(name) && !before.Contains(name); }
-        public static bool GetButtonUp(string name) { return !now.Contains(name) && before.Contains(name); }
+        // As in Unity's default input settings, Fire1..3 are also mouse buttons 0..2.
+        static bool Held(HashSet<string> set, string name)
+        {
+            return set.Contains(name) || (name.StartsWith("Fire") && name.Length == 5 && set.Contains("#mouse" + (name[4] - '1')));
+        }
+
+        public static bool GetButton(string name) { return Held(now, name); }
+        public static bool GetButtonDown(string name) { return Held(now, name) && !Held(before, name); }
+        public static bool GetButtonUp(string name) { return !Held(now, name) && Held(before, name); }
 
         public static float GetAxis(string name)
         {
@@ -230,6 +236,7 @@ namespace UnityEngine
             {
                 GameObject g = new GameObject(last, true);
                 g.IsPlaceholder = true;
+                if (Engine.PrefabBuilder != null) Engine.PrefabBuilder(path, g);
                 return g;
             }
             if (typeof(Component).IsAssignableFrom(type) && GameObject.CanAutoAdd(type))
