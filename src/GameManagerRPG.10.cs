@@ -411,7 +411,7 @@ public partial class GameManagerRPG : MonoBehaviour {
 		DOTween.Complete("move");
 		// Kill() with no id stops every DOTween tween, including the camera, and not only the
 		// "move" ones.
-		DOTween.Kill();
+		DOTween.KillAll();
 		// The hop length always uses 0.1 s; the time argument is ignored. CheckHitPlayer runs when
 		// the step lands.
 		playerHolder.transform.DOMove(newPosition, 0.1f, true).OnComplete(CheckHitPlayer).SetId("move");

@@ -3,18 +3,11 @@ using UnityEngine;
 
 
 /// <summary>
-/// Holds a board item's game object together with its grid coordinates.
+/// A board item: a game object with its grid coordinates, held the same way as Hidden.
 /// </summary>
-public class Item : MonoBehaviour
+public class Item : Hidden
 {
-    public Item(GameObject objM, int locXM, int locYM)
+    public Item(GameObject objM, int locXM, int locYM) : base(objM, locXM, locYM)
     {
-        obj = objM;
-        locX = locXM;
-        locY = locYM;
     }
-
-    public GameObject obj { get; set; }
-    public int locX { get; set; }
-    public int locY { get; set; }
 }

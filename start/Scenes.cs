@@ -114,7 +114,7 @@ public static class Scenes
         foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
             var t = f.FieldType;
-            if (t.IsArray && f.GetValue(c) is Array array && Wired(t.GetElementType()))
+            if (t.IsArray && t.GetArrayRank() == 1 && f.GetValue(c) is Array array && Wired(t.GetElementType()))
             {
                 for (int i = 0; i < array.Length; i++)
                 {
@@ -140,7 +140,7 @@ public static class Scenes
             {
                 f.SetValue(c, "");
             }
-            else if (t.IsArray)
+            else if (t.IsArray && t.GetArrayRank() == 1)
             {
                 f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
             }

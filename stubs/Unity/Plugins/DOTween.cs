@@ -86,11 +86,6 @@ namespace DG.Tweening
 			return tweens.FindAll(t => Matches(t, targetOrId)).Count;
 		}
 
-		public static int Complete()
-		{
-			return tweens.Count;
-		}
-
 		public static int CompleteAll(bool withCallbacks = false)
 		{
 			return tweens.Count;
@@ -99,11 +94,6 @@ namespace DG.Tweening
 		public static int Kill(object targetOrId, bool complete = false)
 		{
 			return tweens.RemoveAll(t => Matches(t, targetOrId) && (t.killed = true));
-		}
-
-		public static int Kill()
-		{
-			return KillAll();
 		}
 
 		public static int KillAll(bool complete = false)
