@@ -116,7 +116,7 @@ public class Codex : MonoBehaviour
 	GameObject potionDetail; // where the detail of the potion will appear
 
 	/* Temple part */
-	public GameObject[] templePages; // Page for each temple
+	public GameObject[] templePages = new GameObject[5]; // Page for each temple
 
 	public GameObject pagePlayerScroll; // page showing scroll
 	public GameObject pagePlayerPotion; // page showing potion

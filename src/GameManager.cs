@@ -79,7 +79,7 @@ public partial class GameManager : MonoBehaviour
     protected AbstractGoTween _tween2;
     public GameObject CursorParticle;
     public GameObject fondNoirTotal;
-    public GameObject[] infoSpot;
+    public GameObject[] infoSpot = new GameObject[4];
     private GameObject playerHolder;
     private int test;
     private int infoCompteur;

@@ -25,7 +25,7 @@ public partial class GameManagerROGUE : MonoBehaviour
     private bool nothurt;
     private float smoothMove;
     private string[] indexValues2;
-    private int[] values2;
+    private int[] values2 = new int[8];
     private int dontGo;
     private int dontGo2;
     private int dontGo3;

@@ -21,6 +21,8 @@ public class IntroManager : MonoBehaviour
             LoadLevelo.LoadPlayerPrefs();
         }
 
+        // LevelData and the online search tell the menu from a game by this state.
+        GlobalData.GameState = "INTRO";
         questionAsk = false;
         GlobalData.questionAsk = false;
 

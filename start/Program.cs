@@ -106,6 +106,10 @@ public static class Program
                     }
                     Engine.RunFrames(1);
                     break;
+                case "text":
+                    // Typed into a tk2d text input (or the text mesh its label is).
+                    TypeText(a[1], string.Join(" ", a.Skip(2)), w);
+                    break;
                 case "frames":
                     Engine.RunFrames(a.Count > 1 ? int.Parse(a[1]) : 1);
                     break;
@@ -123,7 +127,7 @@ public static class Program
                     w.WriteLine(a[1] + " = " + Show(Static(a[1])));
                     break;
                 case "help":
-                    w.WriteLine("press <object> <method> [arg] | button <name> | hold <name> [off] | axis <name> <value> | mouse <x> <y> | click [x y] | cell <x> <y> | touch <event> [swipe|x y] | gui click <label> | gui type <n> <text> | frames <n> | wait <seconds> | load <scene> | screen [filter] | get <Class.member> | quit");
+                    w.WriteLine("press <object> <method> [arg] | button <name> | hold <name> [off] | axis <name> <value> | mouse <x> <y> | click [x y] | cell <x> <y> | touch <event> [swipe|x y] | gui click <label> | gui type <n> <text> | text <object> <text> | frames <n> | wait <seconds> | load <scene> | screen [filter] | get <Class.member> | quit");
                     break;
                 default:
                     w.WriteLine("unknown command: " + a[0]);
@@ -165,6 +169,27 @@ public static class Program
         else
         {
             target.SendMessage(a[2]);
+        }
+        Engine.RunFrames(1);
+    }
+
+    static void TypeText(string name, string text, StringWriter w)
+    {
+        GameObject target = Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+        tk2dUITextInput input;
+        tk2dTextMesh mesh;
+        if (target != null && target.TryGetComponent(out input))
+        {
+            input.Text = text;
+        }
+        else if (target != null && target.TryGetComponent(out mesh))
+        {
+            mesh.text = text;
+        }
+        else
+        {
+            w.WriteLine("no text input " + name);
+            return;
         }
         Engine.RunFrames(1);
     }

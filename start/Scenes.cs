@@ -58,8 +58,31 @@ public static class Scenes
         { "Prefabs/Editor/FileManagerLoadFullCampaign", new[] { typeof(FileManagerLoadFullCampaign) } },
     };
 
+    // Objects and prefabs whose code reads their child sprites by index (name without its trailing
+    // number -> count): they get that many child placeholders holding a tk2dSprite, and one holding
+    // a tk2dTextMesh.
+    public static readonly Dictionary<string, int> SpriteChildren = new Dictionary<string, int>
+    {
+        { "DiceChoose", 8 }, { "ChosenSet", 8 }, { "miniSet2Damage", 4 }, { "miniSet2Effect", 4 },
+    };
+
+    static void Children(GameObject go)
+    {
+        int n;
+        if (go.transform.childCount > 0 || !SpriteChildren.TryGetValue(go.name.TrimEnd('0', '1', '2', '3', '4', '5', '6', '7', '8', '9'), out n))
+        {
+            return;
+        }
+        for (int i = 0; i <= n; i++)
+        {
+            var child = go.transform.Find(i < n ? "Sprite" + i : "Text").gameObject;
+            child.GetComponent(i < n ? typeof(tk2dSprite) : typeof(tk2dTextMesh));
+        }
+    }
+
     public static void Prefab(string path, GameObject asset)
     {
+        Children(asset);
         Type[] types;
         if (Prefabs.TryGetValue(path, out types))
         {
@@ -124,6 +147,13 @@ public static class Scenes
                     }
                 }
             }
+            if (f.GetValue(c) is Texture2D[] textures)
+            {
+                for (int i = 0; i < textures.Length; i++)
+                {
+                    textures[i] = textures[i] ?? new Texture2D(2, 2) { name = f.Name + i };
+                }
+            }
             if (f.GetValue(c) != null && !(f.GetValue(c) is UnityEngine.Object o && o == null))
             {
                 continue;
@@ -149,11 +179,20 @@ public static class Scenes
 
     static bool Wired(Type t)
     {
-        return t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !typeof(MonoBehaviour).IsAssignableFrom(t));
+        return t == typeof(GameObject) || t == typeof(Texture) || t == typeof(Texture2D) || (typeof(Component).IsAssignableFrom(t) && !typeof(MonoBehaviour).IsAssignableFrom(t));
     }
+
+    // Fields that the editor scenes wire to one object under another name: the board's tk2dCamera
+    // sits on the camera object that the code moves as camSprite.
+    static readonly Dictionary<string, string> SameObject = new Dictionary<string, string> { { "TCAM", "camSprite" } };
 
     static object Placeholder(string name, Type t, GameObject prefab)
     {
+        name = SameObject.TryGetValue(name, out var same) ? same : name;
+        if (t == typeof(Texture) || t == typeof(Texture2D))
+        {
+            return new Texture2D(1, 1) { name = name };
+        }
         GameObject go = prefab != null ? prefab.transform.Find(name).gameObject : null;
         foreach (var o in Engine.Objects)
         {
@@ -163,6 +202,7 @@ public static class Scenes
             }
         }
         go = go ?? GameObject.Find(name);
+        Children(go);
         return t == typeof(GameObject) ? (object)go : go.GetComponent(t);
     }
 }

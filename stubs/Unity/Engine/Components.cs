@@ -57,15 +57,37 @@ namespace UnityEngine
 
         float UnitsPerPixel { get { return orthographicSize * 2f / Screen.height; } }
 
+        // With a tk2dCamera beside it, as tk2d maps: the lower left corner is the camera position,
+        // nativeResolutionHeight units over the screen height, divided by ZoomFactor.
+        float Tk2dScale
+        {
+            get
+            {
+                tk2dCamera tk;
+                return TryGetComponent(out tk) ? tk.nativeResolutionHeight / Screen.height / tk.ZoomFactor : 0f;
+            }
+        }
+
         // orthographic mapping: the screen centre is the camera position, z is the distance in front
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
+            float k = Tk2dScale;
+            if (k > 0f)
+            {
+                return transform.position + new Vector3(p.x * k, p.y * k, p.z);
+            }
             Vector3 local = new Vector3((p.x - Screen.width / 2f) * UnitsPerPixel, (p.y - Screen.height / 2f) * UnitsPerPixel, p.z);
             return transform.position + transform.rotation * local;
         }
 
         public Vector3 WorldToScreenPoint(Vector3 w)
         {
+            float k = Tk2dScale;
+            if (k > 0f)
+            {
+                Vector3 d = w - transform.position;
+                return new Vector3(d.x / k, d.y / k, d.z);
+            }
             Vector3 local = Quaternion.Inverse(transform.rotation) * (w - transform.position);
             return new Vector3(local.x / UnitsPerPixel + Screen.width / 2f, local.y / UnitsPerPixel + Screen.height / 2f, local.z);
         }

@@ -337,6 +337,8 @@ namespace UnityEngine
                 foreach (MonoBehaviour mb in list)
                     if (Runs(mb) && mb.started) Call(mb, "LateUpdate");
 
+                // Destroy is done before rendering, so an object destroyed this frame draws no OnGUI.
+                RunDestroys();
                 GUI.BeginPass();
                 foreach (MonoBehaviour mb in behaviours.ToArray())
                     if (Runs(mb) && mb.started && HasMethod(mb.GetType(), "OnGUI")) Call(mb, "OnGUI");

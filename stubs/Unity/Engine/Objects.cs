@@ -119,6 +119,9 @@ namespace UnityEngine
         /// A blank stand-in (missing scene object or prefab): GetComponent adds missing engine components.
         public bool IsPlaceholder { get; set; }
 
+        /// How many objects with the asked component a blank object's GetComponentsInChildren answers.
+        public const int PlaceholderChildren = 5;
+
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
 
@@ -224,6 +227,19 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
+            if (IsPlaceholder && CanAutoAdd(typeof(T)))
+            {
+                // A blank object answers with itself and blank children, enough for the game's
+                // prefabs, which index their child sprites up to [4].
+                GetComponent<T>();
+                for (int i = Search<T>(this, true, false).Count(); i < PlaceholderChildren; i++)
+                {
+                    GameObject g = new GameObject(name + "Child" + i, isAsset);
+                    g.IsPlaceholder = true;
+                    g.transform.SetParent(trans, false);
+                    g.GetComponent<T>();
+                }
+            }
             T[] found = Search<T>(this, includeInactive, false).ToArray();
             if (found.Length == 0 && IsPlaceholder && CanAutoAdd(typeof(T))) return new T[] { GetComponent<T>() };
             return found;

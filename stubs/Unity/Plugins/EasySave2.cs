@@ -394,8 +394,7 @@ public class ES2Web
 		if (data != null)
 			form.AddField("data", data);
 		WWW www = new WWW(url, form);
-		while (!www.isDone)
-			yield return null;
+		yield return www;
 		isDone = true;
 		if (!string.IsNullOrEmpty(www.error)) {
 			isError = true;
