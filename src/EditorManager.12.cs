@@ -30,7 +30,11 @@ public partial class EditorManager : MonoBehaviour {
 			else if (activeButton == 5)
 				DrawTiles4();
 			else if (activeButton == 3 || activeButton == 4)
+			{
+				// PlaceItem places a mob for typeToMove 1 and an item for 2.
+				typeToMove = activeButton == 3 ? 1 : 2;
 				DrawItems();
+			}
 			else if (activeButton == 2)
 				DestroyTiles();
 			else if (activeButton == 6)

@@ -701,7 +701,7 @@ public partial class EditorManager : MonoBehaviour
     private void LoadMenu(int menuNumber)
     {
         myQuestion = Instantiate(EditorData.editorPrefabs[menuNumber], emptyQuestion.transform.position, emptyQuestion.transform.rotation) as GameObject;
-        myQuestion.name = "HoldGUI";
+        myQuestion.name = "HoldSave";
         myQuestion.transform.parent = emptyQuestion.transform;
     }
 

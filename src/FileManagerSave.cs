@@ -142,6 +142,18 @@ public class FileManagerSave : MonoBehaviour {
 			GlobalData.DUNGEON_COMMENT=slotDescription.text;
 			GlobalData.dungeonLayersTXT=LevelData.ConvertLevelToText(LevelData.dataTilesLayer,LevelData.dataSpecialTilesLayer,LevelData.dataRandomLayer,LevelData.dataObjectsLayer);
 			SaveLevel.SaveLevelToFile(slotName.text);
+			// The save is also the newest of LoadPrefInput's four quick slots; older ones move down.
+			for (int q = 3; q >= 1; q--)
+			{
+				if (ES2.Exists(SaveLevel.PrefsLevelId("slot" + q)))
+					ES2.Save<string>(ES2.Load<string>(SaveLevel.PrefsLevelId("slot" + q)), SaveLevel.PrefsLevelId("slot" + (q + 1)));
+			}
+			SaveLevel.SaveLevelToPrefs("slot1");
+			GlobalData.slot4Name=GlobalData.slot3Name; GlobalData.slot4Description=GlobalData.slot3Description;
+			GlobalData.slot3Name=GlobalData.slot2Name; GlobalData.slot3Description=GlobalData.slot2Description;
+			GlobalData.slot2Name=GlobalData.slot1Name; GlobalData.slot2Description=GlobalData.slot1Description;
+			GlobalData.slot1Name=slotName.text; GlobalData.slot1Description=slotDescription.text;
+			SaveLevel.SavePlayerPrefs();
 
 			AudioController.Play("HealingTile");
 			EditorManager.CancelMenu("HoldSave");

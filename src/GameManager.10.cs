@@ -241,10 +241,10 @@ public partial class GameManager : MonoBehaviour
 		}
 		else
 		{
-			if (ContentReward1Npc2 != "EMPTY-0")
+			if (ContentReward2Npc2 != "EMPTY-0")
 			{
 				AudioController.Play("Benediction");
-				TestReward(ContentReward2Npc1, objX);
+				TestReward(ContentReward2Npc2, objX);
 			}
 			else
 			{

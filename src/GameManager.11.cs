@@ -90,6 +90,37 @@ public partial class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Closes the main menu: the sliders and toggles MainMenu filled are copied back to GlobalData
+	/// and kept in the prefs.
+	/// </summary>
+	void CancelMain()
+	{
+		GlobalData.questionAsk = false;
+		mainMenuOn = false;
+		if (GlobalData.GameMode == "ONLINELEVELS" || GlobalData.GameMode == "LISTLEVELS")
+		{
+			mainMenuOnline.SetActive(false);
+		}
+		else if (GlobalData.GameMode == "EDITOR")
+		{
+			mainMenuEditor.SetActive(false);
+		}
+		else
+		{
+			mainMenuIntro.SetActive(false);
+		}
+		GlobalData.SoundVolume = soundSlide.Value;
+		GlobalData.MusicVolume = musicSlide.Value;
+		AudioController.SetCategoryVolume("Music", GlobalData.MusicVolume);
+		AudioController.SetCategoryVolume("SFX", GlobalData.SoundVolume);
+		GlobalData.showCursorEffect = cursoreffect.IsOn;
+		GlobalData.showFightDetails = showfightdetails.IsOn;
+		GlobalData.cameraPlayer = cameraplayer.IsOn;
+		SaveLevel.SavePlayerPrefs();
+		cantClick = false;
+	}
+
+	/// <summary>
 	/// Parses dungeonLayersTXT again from the source of the current mode before the board scene
 	/// is reloaded.
 	/// </summary>

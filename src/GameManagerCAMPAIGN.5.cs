@@ -22,7 +22,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 
 	private string[] indexValues2;
 
-	private int[] values2;
+	private int[] values2 = new int[8];
 
 	private int dontGo;
 	private int dontGo2;

@@ -21,7 +21,7 @@ public partial class GameManagerROGUE : MonoBehaviour
     private int actualPos;
     //End
     //New Rogue
-    public GameObject[,] darksLayer;
+    public GameObject[,] darksLayer = new GameObject[36, 32];
     private bool nothurt;
     private float smoothMove;
     private string[] indexValues2;
@@ -30,7 +30,7 @@ public partial class GameManagerROGUE : MonoBehaviour
     private int dontGo2;
     private int dontGo3;
     //pathfinding
-    private World world;
+    private World world = new World(36, 32, 1);
     public static bool cantClick;
     public static bool cantRun;
     #endregion public vars

@@ -310,7 +310,7 @@ public partial class GameManagerRPG : MonoBehaviour
 	private Texture text2;
 	private Texture text3;
 	private Texture text4;
-	public Texture[] cursorTextures = new Texture[2];
+	public Texture[] cursorTextures = new Texture[22];
 	public tk2dCamera TCAM;
 	public tk2dSprite DicePowerSprite;
 	public tk2dSprite icoStyle;
@@ -390,6 +390,193 @@ public partial class GameManagerRPG : MonoBehaviour
 		{
 			if (percentPower[i] == null) { percentPower[i] = GameObject.Find("percentPower" + i).GetComponent<tk2dTextMesh>(); }
 		}
+	}
+
+	/// <summary>
+	/// Builds the board from the level text (or from the save point on a reload), draws both dice
+	/// sets and centres the camera. Input stays locked until CanGO, one second later.
+	/// </summary>
+	void Start ()
+	{
+		if (Screen.width > 480)
+		{
+			tk2dSystem.CurrentPlatform = "2x";
+		}
+		else
+		{
+			tk2dSystem.CurrentPlatform = "1x";
+		}
+
+		secondTap = false;
+		Npc1.SetActive(false);
+		Npc2.SetActive(false);
+		Npc3.SetActive(false);
+		Npc4.SetActive(false);
+		Npc5.SetActive(false);
+		Npc1TXT.SetActive(false);
+		Npc2TXT.SetActive(false);
+		Npc3TXT.SetActive(false);
+		Npc4TXT.SetActive(false);
+		Npc5TXT.SetActive(false);
+
+		ratioWidth = Mathf.CeilToInt(384f / Screen.height * Screen.width / 64f * 64f);
+
+		cantClick = true;
+		cantHitKey = true;
+		inMovement = true;
+		moveToFight = false;
+		GlobalData.questionAsk = false;
+		inMovePos = new List<Vector3>();
+
+		DOTween.defaultEaseType = Ease.Unset;
+		goPlaceEffect = -1;
+		Invoke("CanGO", 1f);
+		toGoTeleport = -1;
+		toPlaySound = -1;
+		toModifLife = -1;
+		AnimeHitPlayer = false;
+		goDestroyWall = false;
+		idAtShop = false;
+		UncurseAtTemple = false;
+		inventoryOn = false;
+
+		AudioController.PlayMusic("MusicLevel");
+		AudioController.SetCategoryVolume("Music", GlobalData.MusicVolume);
+		AudioController.SetCategoryVolume("SFX", GlobalData.SoundVolume);
+
+		mainMenuOn = false;
+		mainMenuIntro.SetActive(false);
+
+		// ZeroAll empties the level arrays, and InitNumbers the equipment and the damaged mobs, so
+		// both run before the level text or the save point fills them.
+		ZeroAll();
+		InitNumbers();
+
+		GameRPGData.InitDice();
+		if (GlobalData.playerDiceSet[0, GlobalData.PLAYER_CLASSNUM] == -1 || GlobalData.playerDiceSet[1, GlobalData.PLAYER_CLASSNUM] == -1)
+		{
+			GlobalData.playerDiceSet[0, GlobalData.PLAYER_CLASSNUM] = 0;
+			GlobalData.playerDiceSet[1, GlobalData.PLAYER_CLASSNUM] = 1;
+		}
+		initDiceSet1();
+		initDiceSet2();
+		if (GlobalData.setDiceChosen == 0)
+		{
+			ChooseDiceSet(1);
+		}
+		else
+		{
+			ChooseDiceSet(2);
+		}
+
+		Physics.gravity = new Vector3(0, 0, 1000f);
+
+		LevelData.LoadLevelResources();
+		LevelData.LoadResources();
+		LevelData.InitMobsData();
+
+		mobDiceChosen = 0;
+		activeMob = null;
+		playerdamages = 0;
+		mobdamages = 0;
+		modifplayer = 0;
+		modifmob = 0;
+
+		if (!GlobalData.ReloadSavePointRPG)
+		{
+			LevelData.ConvertStringToLevelArrays(GlobalData.dungeonLayersTXT, LevelData.dataTilesLayer, LevelData.dataSpecialTilesLayer, LevelData.dataRandomLayer, LevelData.dataObjectsLayer);
+			CalcRandom();
+			LevelData.InitDarkLayers();
+			InitDarks();
+			InitObjects();
+			AddSomeEpic();
+			InitTiles();
+			InitDicePlayer();
+		}
+		else
+		{
+			GlobalData.ReloadSavePointRPG = false;
+			LoadLevelo.LoadPoint();
+			InitDarks();
+			InitTiles();
+			InitObjects();
+			ReplaceSomeEpic();
+			InitDicePlayer();
+			Inventory.Instance.ConvertTextToInventory();
+			Inventory.Instance.ReplaceItems();
+			StartCoroutine(ShowEquipAfterUI());
+			ReplaceCurses();
+			placeBackMini();
+			placeBackPower();
+		}
+
+		gameM = GameObject.Find("GAMEMANAGER");
+
+		switch (GlobalData.DUNGEON_SIZE)
+		{
+			case 1:
+				fondCarreauX = 1280f;
+				fondCarreauY = 992f;
+				fondcarreau.transform.localScale = new Vector3(fondCarreauX, fondCarreauY, 1f);
+				break;
+			case 2:
+				fondCarreauX = 1920f;
+				fondCarreauY = 1632f;
+				fondcarreau.transform.localScale = new Vector3(fondCarreauX, fondCarreauY, 1f);
+				break;
+			case 3:
+				fondCarreauX = 2560f;
+				fondCarreauY = 2272f;
+				fondcarreau.transform.localScale = new Vector3(fondCarreauX, fondCarreauY, 1f);
+				break;
+		}
+
+		Screen.showCursor = false;
+		if (Screen.height > 640)
+		{
+			pixelSize = 1.333f;
+			ChangeRatio(48f);
+			GlobalData.zoomState = 1;
+			TCAM.ZoomFactor = 0.75f;
+		}
+		else
+		{
+			TCAM.ZoomFactor = 1f;
+			pixelSize = 1f;
+			GlobalData.zoomState = 0;
+			ChangeRatio(64f);
+		}
+		CenterCamera(GlobalData.PlayerPosX, GlobalData.PlayerPosY);
+		StartCoroutine(WaitForCamera());
+
+		animatedFlame = GameObject.Find("AnimatedFlame");
+		animatedFlame.SetActive(false);
+		flameOn = false;
+		if (GlobalData.isOnFire != 0)
+		{
+			animatedFlame.SetActive(true);
+			flameOn = true;
+			effectFire.SetActive(true);
+			effectFireTxt.text = string.Empty + LevelData.DamageFire[GlobalData.DUNGEON_ZONE - 1, 1];
+			effectFireTxt.Commit();
+		}
+
+		ShowUpgradePlayer();
+		retraceWizardEye();
+		InitLevelPlayer();
+		initFace();
+		if (GlobalData.POWER_Vanish)
+		{
+			player.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0.5f);
+			ombre.color = new Color(1f, 1f, 1f, 0f);
+		}
+	}
+
+	// The HUD icons of the restored equipment wait one frame, until the UI manager has started.
+	System.Collections.IEnumerator ShowEquipAfterUI ()
+	{
+		yield return 0;
+		Inventory.Instance.ShowBackMiniEquip();
 	}
 
 	void FillArray (GameObject[] array, string fieldName)
@@ -2464,6 +2651,21 @@ public partial class GameManagerRPG : MonoBehaviour
         player.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0.5f);
         ombre.color = new Color(1f, 1f, 1f, 0f);
     }
+
+	/// <summary>
+	/// Puts every monster back at the depth of its tile after the back-to-first-row power brought
+	/// them forward.
+	/// </summary>
+	private void BringBackMobs()
+	{
+		for (int i = 0; i < listMonsters.Count; i++)
+		{
+			Vector3 pos = listMonsters[i].mob.transform.position;
+			listMonsters[i].mob.transform.position = new Vector3(pos.x, pos.y, GlobalData.calcZ(listMonsters[i].locX, listMonsters[i].locY));
+		}
+		AudioController.Play("PowerSpell");
+		ResetPower();
+	}
 
 	void SetLayerRecursively(GameObject obj, int newLayer)
 	{

@@ -10,6 +10,7 @@ public partial class GameManagerRPG : MonoBehaviour {
 	/// </summary>
 	public void Update(){
 		On_SimpleTap();
+		KeysTest();
 
         // Cancel is only read here while no question is open and no click or key lock is active;
         // KeysTest reads Cancel again without those conditions.

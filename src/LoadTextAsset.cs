@@ -52,6 +52,11 @@ public static class LoadLevelo
       return;
     path = "Temp/";
     TextAsset dataMap = FindLevel (savename);
+    // A campaign's maps ("CampaignMap"+n) are no assets: PrepareCampaign keeps them in the prefs.
+    if (dataMap == null && ES2.Exists (SaveLevel.PrefsLevelId (savename))) {
+      LoadGameLevelToPrefs (savename);
+      return;
+    }
     if (dataMap == null) {
       Debug.LogError ("No built-in level " + savename);
       return;

@@ -46,6 +46,7 @@ public class SelectLevelManager : MonoBehaviour
 	{
 		AudioController.Play ("Click");
 
+		GlobalData.lastLevelLoad[0] = lvlnumber;
 		GlobalData.levelToLoad = "Level " + lvlnumber;
 		GlobalData.numberLevelToLoad = lvlnumber;
 		GlobalData.ExistSavePointPUZZLE=false;

@@ -30,8 +30,8 @@ public class UIManagerCAMPAIGN : UIManager {
 		{
 			tk2dTextMesh txt = details.GetComponent<tk2dTextMesh>();
 			txt.text = GlobalData.PLAYER_NAME + "\nLEVEL : " + GlobalData.PLAYER_LEVEL + "\nGOLD : " + GlobalData.PLAYER_GOLD
-				+ "\nMOBS KILLED : " + GlobalData.statMobKilled + "\nDAMAGES DONE : " + GlobalData.statTotalDamages
-				+ "\nDAMAGES TAKEN : " + GlobalData.statTotalReceive + "\nSPELLS : " + GlobalData.statSpells
+				+ "\nMOBS KILLED : " + System.Linq.Enumerable.Sum(GlobalData.statMobKilled) + "\nDAMAGES DONE : " + GlobalData.statTotalDamages
+				+ "\nDAMAGES TAKEN : " + GlobalData.statTotalReceive + "\nSPELLS : " + System.Linq.Enumerable.Sum(GlobalData.statSpells)
 				+ "\nWALLS : " + GlobalData.statTotalWalls;
 			txt.Commit();
 		}

@@ -76,17 +76,19 @@ public static class Program
                     Engine.RunFrames(2);
                     break;
                 case "cell":
-                    // Clicks the screen point over a board cell's world position.
-                    Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(GlobalData.BasePosX + Num(a[1]) * 64, GlobalData.BasePosY - Num(a[2]) * 64, 0));
+                    // Clicks the screen point over a board cell's world position (x*64, y*64), seen through
+                    // the board's tk2d camera as the boards' detectLocation reads it back.
+                    Camera cam = tk2dCamera.Instance != null ? tk2dCamera.Instance.GetComponent<Camera>() : Camera.main;
+                    Vector3 p = cam.WorldToScreenPoint(new Vector3(Num(a[1]) * 64, Num(a[2]) * 64, 0));
                     Input.SetMousePosition(p);
                     Input.Click(0);
                     Engine.RunFrames(2);
                     break;
                 case "touch":
                     var g = new Gesture();
-                    if (a.Count > 2)
+                    if (a.Count > 3)
                     {
-                        g.position = new Vector2(Num(a[2]), a.Count > 3 ? Num(a[3]) : 0);
+                        g.position = new Vector2(Num(a[2]), Num(a[3]));
                     }
                     if (a.Count > 2 && Enum.TryParse(a[2], out EasyTouch.SwipeDirection dir))
                     {
@@ -110,6 +112,10 @@ public static class Program
                     // Typed into a tk2d text input (or the text mesh its label is).
                     TypeText(a[1], string.Join(" ", a.Skip(2)), w);
                     break;
+                case "toggle":
+                    // A click on a tk2d toggle button, or a tk2d slider dragged to a value.
+                    Toggle(a[1], a.Count > 2 ? a[2] : null, w);
+                    break;
                 case "frames":
                     Engine.RunFrames(a.Count > 1 ? int.Parse(a[1]) : 1);
                     break;
@@ -127,7 +133,7 @@ public static class Program
                     w.WriteLine(a[1] + " = " + Show(Static(a[1])));
                     break;
                 case "help":
-                    w.WriteLine("press <object> <method> [arg] | button <name> | hold <name> [off] | axis <name> <value> | mouse <x> <y> | click [x y] | cell <x> <y> | touch <event> [swipe|x y] | gui click <label> | gui type <n> <text> | text <object> <text> | frames <n> | wait <seconds> | load <scene> | screen [filter] | get <Class.member> | quit");
+                    w.WriteLine("press <object> <method> [arg] | button <name> | hold <name> [off] | axis <name> <value> | mouse <x> <y> | click [x y] | cell <x> <y> | touch <event> [swipe|x y] | gui click <label> | gui type <n> <text> | text <object> <text> | toggle <object> [slider value] | frames <n> | wait <seconds> | load <scene> | screen [filter] | get <Class.member> | quit");
                     break;
                 default:
                     w.WriteLine("unknown command: " + a[0]);
@@ -173,14 +179,40 @@ public static class Program
         Engine.RunFrames(1);
     }
 
+    static void Toggle(string name, string value, StringWriter w)
+    {
+        GameObject target = Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+        tk2dUIToggleButton toggle;
+        tk2dUIScrollbar slider;
+        if (target != null && value != null && target.TryGetComponent(out slider))
+        {
+            slider.Value = Num(value);
+        }
+        else if (target != null && value == null && target.TryGetComponent(out toggle))
+        {
+            toggle.Toggle();
+        }
+        else
+        {
+            w.WriteLine("no toggle " + name);
+            return;
+        }
+        Engine.RunFrames(1);
+    }
+
     static void TypeText(string name, string text, StringWriter w)
     {
         GameObject target = Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
         tk2dUITextInput input;
         tk2dTextMesh mesh;
+        UnityEngine.UI.InputField field;
         if (target != null && target.TryGetComponent(out input))
         {
             input.Text = text;
+        }
+        else if (target != null && target.TryGetComponent(out field))
+        {
+            field.text = text;
         }
         else if (target != null && target.TryGetComponent(out mesh))
         {

@@ -24,10 +24,13 @@ public static class Scenes
         { "IntroRPG1", new[] { ("GUIMANAGER", new[] { typeof(IntroRPG1Manager) }) } },
         { "DiceSelect", new[] { ("GUIMANAGER", new[] { typeof(DiceManager) }) } },
         { "DungeonBoard", new[] { ("GAMEMANAGER", new[] { typeof(GameManager) }), ("GUIMANAGER", new[] { typeof(UIManager) }) } },
-        { "DungeonBoardRPG", new[] { ("GAMEMANAGER", new[] { typeof(GameManagerRPG) }), ("GUIMANAGER", new[] { typeof(UIManagerRPG) }), ("InventoryObj", new[] { typeof(Inventory) }) } },
-        { "DungeonBoardCampaign", new[] { ("GAMEMANAGER", new[] { typeof(GameManagerCAMPAIGN) }), ("GUIMANAGER", new[] { typeof(UIManagerCAMPAIGN) }), ("InventoryObj", new[] { typeof(InventoryCAMPAIGN) }) } },
+        // The inventory starts first: the board's Start puts a saved inventory back into it.
+        { "DungeonBoardRPG", new[] { ("InventoryObj", new[] { typeof(Inventory) }), ("GAMEMANAGER", new[] { typeof(GameManagerRPG) }), ("GUIMANAGER", new[] { typeof(UIManagerRPG) }) } },
+        // The inventory starts first: the board's Start puts the carried-over items back in it.
+        { "DungeonBoardCampaign", new[] { ("InventoryObj", new[] { typeof(InventoryCAMPAIGN) }), ("GAMEMANAGER", new[] { typeof(GameManagerCAMPAIGN) }), ("GUIMANAGER", new[] { typeof(UIManagerCAMPAIGN) }) } },
+        { "DialogRPG", new[] { ("GUIMANAGER", new[] { typeof(DialogRPGManager) }) } },
         { "DungeonBoardRogue", new[] { ("GAMEMANAGER", new[] { typeof(GameManagerROGUE) }), ("GUIMANAGER", new[] { typeof(UIManagerROGUE) }), ("InventoryObj", new[] { typeof(InventoryROGUE) }), ("NameInput", new[] { typeof(OkNameRogue) }) } },
-        { "Editor", new[] { ("EDITORMANAGER", new[] { typeof(EditorManager) }) } },
+        { "Editor", new[] { ("EDITORMANAGER", new[] { typeof(EditorManager) }), ("BackToMain", new[] { typeof(BackToMain) }) } },
         { "HallOfFame", new[] { ("GUIMANAGER", new[] { typeof(HallManager) }) } },
         { "Credit", new[] { ("Credits", new[] { typeof(MoveCreditUp) }), ("BackToMain", new[] { typeof(BackToMain) }), ("BackToCredit", new[] { typeof(BackToCredit) }) } },
         // Scenes that src loads and holds no code for open empty.
@@ -91,6 +94,11 @@ public static class Scenes
                 Wire(asset.AddComponent(t), asset);
             }
         }
+        // Items in the inventory bag follow the cursor while held; the script starts off.
+        if (path.StartsWith("Prefabs/DropInBag/"))
+        {
+            asset.AddComponent<MoveToCursor>().enabled = false;
+        }
     }
 
     public static bool Build(string scene)
@@ -147,7 +155,7 @@ public static class Scenes
                     }
                 }
             }
-            if (f.GetValue(c) is Texture2D[] textures)
+            if (f.GetValue(c) is Texture[] textures)
             {
                 for (int i = 0; i < textures.Length; i++)
                 {
@@ -183,8 +191,8 @@ public static class Scenes
     }
 
     // Fields that the editor scenes wire to one object under another name: the board's tk2dCamera
-    // sits on the camera object that the code moves as camSprite.
-    static readonly Dictionary<string, string> SameObject = new Dictionary<string, string> { { "TCAM", "camSprite" } };
+    // sits on the camera object that the code moves as camSprite; gameM is the board's manager.
+    static readonly Dictionary<string, string> SameObject = new Dictionary<string, string> { { "TCAM", "camSprite" }, { "gameM", "GAMEMANAGER" } };
 
     static object Placeholder(string name, Type t, GameObject prefab)
     {

@@ -158,6 +158,7 @@ public class IntroTests
         {
             game.Open("Intro");
             game.Run("press INTROMANAGER ShowCodex");
+            game.Run("press Codex GoHome");
             game.Run("press Codex GoMobZone2");
             Assert.False(Shows(game.Run("screen pageMobZone2"), "pageMobZone2"));
             game.Run("press Codex GoMobType 1");

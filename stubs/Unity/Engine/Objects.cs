@@ -408,6 +408,19 @@ namespace UnityEngine
                 {
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
+                        // Serialized arrays of objects are copied too, their in-tree items remapped.
+                        if (f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1 && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()) && f.GetValue(c) is Array arr)
+                        {
+                            Array na = (Array)arr.Clone();
+                            for (int i = 0; i < na.Length; i++)
+                            {
+                                object e = na.GetValue(i);
+                                Object me;
+                                if (e != null && map.TryGetValue((Object)e, out me)) na.SetValue(me, i);
+                            }
+                            f.SetValue(c, na);
+                            continue;
+                        }
                         if (!typeof(Object).IsAssignableFrom(f.FieldType)) continue;
                         object v = f.GetValue(c);
                         Object mapped;

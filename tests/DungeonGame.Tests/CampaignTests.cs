@@ -1,0 +1,201 @@
+using System.Linq;
+using Xunit;
+
+// Campaign mode: the episode's dialogue, its boards one after the other, and the campaign files.
+public class CampaignTests
+{
+    // SelectLevelRPG1 -> Dialog(2) -> DialogRPG -> the first board of episode 2 (two maps).
+    static string StartEpisode(GameHarness game)
+    {
+        game.Open("SelectLevelRPG1");
+        game.Run("press GUIMANAGER Dialog 2");
+        game.Run("press GUIMANAGER GoOn");
+        game.Run("wait 1.5");
+        return game.Run("screen");
+    }
+
+    static int[] Hero()
+    {
+        return new[] { GlobalData.PlayerPosX, GlobalData.PlayerPosY };
+    }
+
+    // Clicks a cell twice, as a player confirms a move or an attack.
+    static void Tap(GameHarness game, int x, int y)
+    {
+        game.Run("cell " + x + " " + y);
+        game.Run("cell " + x + " " + y);
+        game.Run("wait 1");
+    }
+
+    // Walks to the nearest mob and hits it until one of the two falls; a weak hero comes to
+    // each blow with one life left.
+    static void FightNearestMob(GameHarness game, bool weak = false)
+    {
+        int[] hero = Hero();
+        MonsterR mob = GameManagerCAMPAIGN.Instance.listMonsters
+            .OrderBy(m => System.Math.Abs(m.locX - hero[0]) + System.Math.Abs(m.locY - hero[1])).First();
+        for (int i = 0; i < 30; i++)
+        {
+            if (GlobalData.PLAYER_LIFE <= 0 || !GameManagerCAMPAIGN.Instance.listMonsters.Contains(mob))
+            {
+                return;
+            }
+            hero = Hero();
+            if (System.Math.Abs(mob.locX - hero[0]) <= 1 && System.Math.Abs(mob.locY - hero[1]) <= 1)
+            {
+                if (weak)
+                {
+                    GlobalData.PLAYER_LIFE = 1;
+                }
+                Tap(game, mob.locX, mob.locY);
+                game.Run("wait 2");
+            }
+            else
+            {
+                Tap(game, hero[0] + System.Math.Sign(mob.locX - hero[0]), hero[1] + System.Math.Sign(mob.locY - hero[1]));
+            }
+        }
+        Assert.Fail("the fight did not end");
+    }
+
+    [Fact]
+    public void StartingAnEpisodeShowsItsDialogueThenItsFirstBoard()
+    {
+        using (var game = new GameHarness())
+        {
+            game.Open("SelectLevelRPG1");
+            string dialog = game.Run("press GUIMANAGER Dialog 2") + game.Run("screen");
+            Assert.Contains("scene DialogRPG", dialog);
+            Assert.Contains("TxtTitle: Episode 2", dialog);
+            Assert.Contains("TxtDialog: A new dungeon awaits.", dialog);
+
+            string board = StartEpisode(game);
+            Assert.Contains("scene DungeonBoardCampaign", board);
+            Assert.Contains("LevelName: Episode 2", board);
+            Assert.Contains("TxtLife: LIFE : 7/7", board);
+            Assert.Equal(4, GlobalData.DUNGEON_MODE);
+            Assert.Equal(new[] { 2, 2 }, Hero());
+            Assert.DoesNotContain("error", game.Run("frames 2"));
+        }
+    }
+
+    [Fact]
+    public void AFightWonOnTheFirstMapIsCarriedToTheSecondThenTheCampaignEnds()
+    {
+        using (var game = new GameHarness())
+        {
+            StartEpisode(game);
+            FightNearestMob(game);
+            Assert.True(GlobalData.PLAYER_GOLD > 0);
+            // A hit taken on the way, which the next map must not heal.
+            GlobalData.PLAYER_LIFE = 3;
+            int gold = GlobalData.PLAYER_GOLD;
+            int xp = (int)GlobalData.PLAYER_XP;
+
+            game.Run("press GAMEMANAGER ToNextLevel");
+            string second = game.Run("wait 1.5") + game.Run("screen");
+            Assert.Contains("scene DungeonBoardCampaign", second);
+            Assert.Contains("LevelName: The Crypt", second);
+            Assert.Contains("TxtLife: LIFE : 3/7", second);
+            Assert.Contains("TxtGold: " + gold, second);
+            Assert.Equal(xp, (int)GlobalData.PLAYER_XP);
+            Assert.Equal(2, GlobalData.campaignPosi);
+
+            // The last map's end panel shows the run, and its GoNext leads to the hall of fame.
+            game.Run("press GAMEMANAGER ToCredits");
+            string end = game.Run("screen EndDetails");
+            Assert.Contains("GOLD : " + gold, end);
+            Assert.Contains("MOBS KILLED : 1", end);
+            Assert.Contains("scene HallOfFame", game.Run("press GAMEMANAGER GoNext"));
+            Assert.True(GlobalData.newCampaignGame);
+        }
+    }
+
+    [Fact]
+    public void RestartGoesBackToTheSavePointNotToTheWayTheHeroWent()
+    {
+        using (var game = new GameHarness())
+        {
+            StartEpisode(game);
+            Tap(game, 2, 3);
+            game.Run("press GAMEMANAGER SavePoint");
+            game.Run("wait 1.5");
+            Assert.True(GlobalData.ExistSavePointCAMPAIGN);
+            FightNearestMob(game, true);
+            Assert.True(GlobalData.PLAYER_LIFE <= 0);
+            game.Run("wait 4");
+            Assert.True(GlobalData.questionAsk);
+
+            game.Run("press GAMEMANAGER ToRestart");
+            string board = game.Run("wait 1.5") + game.Run("screen");
+            Assert.Contains("scene DungeonBoardCampaign", board);
+            Assert.Equal(new[] { 2, 3 }, Hero());
+            Assert.Contains("TxtLife: LIFE : 7/7", board);
+        }
+    }
+
+    [Fact]
+    public void TheBoardRefusesWallsPurchasesWithoutGoldAndLeavingMidFight()
+    {
+        using (var game = new GameHarness())
+        {
+            StartEpisode(game);
+            Tap(game, 1, 2);
+            Tap(game, 0, 2);
+            Assert.Equal(new[] { 1, 2 }, Hero());
+
+            game.Run("press GAMEMANAGER BuyPotion");
+            Assert.Equal(0, GlobalData.PLAYER_GOLD);
+            Assert.False(GlobalData.buyItem4);
+
+            game.Run("press GAMEMANAGER CallInv");
+            Assert.True(GameManagerCAMPAIGN.inventoryOn);
+            Assert.Contains("ShowInv", game.Run("screen ShowInv"));
+            game.Run("press GAMEMANAGER CallInv");
+            Assert.False(GameManagerCAMPAIGN.inventoryOn);
+
+            GameManagerCAMPAIGN.Instance.inFight = true;
+            Assert.DoesNotContain("scene DiceSelect", game.Run("press GAMEMANAGER ChooseDiceChest"));
+        }
+    }
+
+    [Fact]
+    public void ACampaignSavedToANamedFileIsListedLoadedBackAndDeleted()
+    {
+        using (var game = new GameHarness())
+        {
+            StartEpisode(game);
+            string episode = GlobalData.CampaignTXT;
+            game.Run("press GAMEMANAGER ToMainMenu");
+            game.Run("press INTROMANAGER GoEditor");
+
+            game.Run("press EDITORMANAGER SaveMenu 21");
+            game.Run("press HoldSave SaveFile");
+            Assert.Contains("infoTXT: Empty name", game.Run("screen infoTXT"));
+            Assert.Contains("HoldSave", game.Run("screen HoldSave"));
+            game.Run("text slotName My/Camp");
+            game.Run("press HoldSave SaveFile");
+            Assert.Contains("infoTXT: No special characters allowed in name", game.Run("screen infoTXT"));
+            game.Run("text slotName My Camp");
+            game.Run("press HoldSave SaveFile");
+            Assert.DoesNotContain("HoldSave", game.Run("screen HoldSave"));
+
+            GlobalData.CampaignTXT = "";
+            game.Run("press EDITORMANAGER LoadMenu 25");
+            Assert.Contains("FileMapName(Clone): My Camp", game.Run("screen FileMapName"));
+            game.Run("press HoldSave LoadFile");
+            Assert.Equal("", GlobalData.CampaignTXT);
+            game.Run("press HoldSave SelectThisFile 1");
+            game.Run("press HoldSave LoadFile");
+            Assert.Equal(episode, GlobalData.CampaignTXT);
+            Assert.DoesNotContain("HoldSave", game.Run("screen HoldSave"));
+
+            game.Run("press EDITORMANAGER LoadMenu 25");
+            game.Run("press HoldSave SelectThisFile 1");
+            game.Run("press HoldSave DeleteFile");
+            Assert.DoesNotContain("My Camp", game.Run("screen FileMapName"));
+            game.Run("press HoldSave ToCancelLoad");
+            Assert.DoesNotContain("HoldSave", game.Run("screen HoldSave"));
+        }
+    }
+}
