@@ -196,7 +196,7 @@ public static class Scenes
 
     static object Placeholder(string name, Type t, GameObject prefab)
     {
-        name = SameObject.TryGetValue(name, out var same) ? same : name;
+        name = prefab == null && SameObject.TryGetValue(name, out var same) ? same : name;
         if (t == typeof(Texture) || t == typeof(Texture2D))
         {
             return new Texture2D(1, 1) { name = name };
