@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public partial class UIManager : MonoBehaviour {
 
@@ -35,5 +36,51 @@ public partial class UIManager : MonoBehaviour {
         tempoItem.transform.localPosition = new Vector3(0, 0, -4);
         tempoItem.GetComponent<tk2dButtonTooltip>().targetObject = gameM;
         tempoItem.name = "miniItemShop" + slot;
+    }
+
+    /// <summary>
+    /// Victory on the dice boards. Editor tries and online levels end as on the puzzle board; a
+    /// level of the story shows the level-won panel and advances the given progress slot (none
+    /// below 0), not the puzzle's, and grants no puzzle reward.
+    /// </summary>
+    protected void WinBoard(int progress)
+    {
+        if (GlobalData.GameMode != "NORMAL")
+        {
+            WinLevel();
+            return;
+        }
+        GlobalData.questionAsk = true;
+        StartCoroutine(VictoryBoard(progress));
+    }
+
+    IEnumerator VictoryBoard(int progress)
+    {
+        yield return new WaitForSeconds(1);
+
+        victoire = Instantiate(GameData.questionsPrefabs[0], questionPlace.transform.position, transform.rotation) as GameObject;
+        victoire.transform.parent = questionPlace.transform;
+        victoire.transform.localPosition = new Vector3(0, 120, -2);
+        victoire.name = "Victory";
+        AudioController.Play("LevelUp");
+        yield return new WaitForSeconds(0.8f);
+
+        victoire2 = Instantiate(GameData.questionsPrefabs[5], questionPlace.transform.position, transform.rotation) as GameObject;
+        victoire2.transform.parent = questionPlace.transform;
+        victoire2.transform.localPosition = new Vector3(0, 0, -2);
+        GameObject.Find("NEXTLEVEL").GetComponent<tk2dButtonClassic>().targetObject = gameM;
+        GameObject.Find("MAINMENU").GetComponent<tk2dButtonClassic>().targetObject = gameM;
+        GameObject.Find("MAPMENU").GetComponent<tk2dButtonClassic>().targetObject = gameM;
+        AudioObject cured = AudioController.Play("OhYeah" + GlobalData.PLAYER_GENDER);
+        if (cured != null)
+        {
+            cured.audio.pitch = AudioObject.TransformPitch(GlobalData.PLAYER_PITCH);
+        }
+
+        if (progress >= 0 && GlobalData.numberLevelToLoad == GlobalData.LevelReached[progress])
+        {
+            GlobalData.LevelReached[progress]++;
+        }
+        SaveLevel.SavePlayerPrefs();
     }
 }

@@ -9,6 +9,12 @@ public class UIManagerCAMPAIGN : UIManager {
 		get { return UIManager.Instance as UIManagerCAMPAIGN; }
 	}
 
+	// A campaign map is won without moving the puzzle's or the RPG's progress.
+	public new void WinLevel()
+	{
+		WinBoard(-1);
+	}
+
 	/// <summary>
 	/// Called once a fight round is resolved: the player's bars and the mob card are redrawn with
 	/// the new values.

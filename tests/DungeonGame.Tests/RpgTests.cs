@@ -136,6 +136,7 @@ public class RpgTests
     {
         using (var game = new GameHarness())
         {
+            GlobalData.LevelReached[1] = 2;
             Board(game);
             Key(game, "Right");
             Key(game, "Right");
@@ -155,6 +156,8 @@ public class RpgTests
             }
             Assert.Contains("NEXTLEVEL", game.Run("screen NEXTLEVEL"));
             Assert.Equal("10", Get(game, "GlobalData.PLAYER_XP"));
+            // The RPG progress moves on, the puzzle's does not.
+            Assert.Equal("[1, 3, 1]", Get(game, "GlobalData.LevelReached"));
             Assert.Contains("scene DungeonBoardRPG", game.Run("press GAMEMANAGER ToNextLevel"));
             Assert.Equal("Level 3", Get(game, "GlobalData.levelToLoad"));
         }
