@@ -124,6 +124,18 @@ public class IntroManager : MonoBehaviour
         Application.LoadLevel("Editor");
     }
 
+    // The RPG begins on the dice screen, whose Back returns here.
+    void GoDice()
+    {
+        if (MenuOpen())
+        {
+            return;
+        }
+        AudioController.Play("Click");
+        GlobalData.pageToReload = "Intro";
+        Application.LoadLevel("DiceSelect");
+    }
+
     void GoHallOfFame()
     {
         if (MenuOpen())
