@@ -10,7 +10,6 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
     public void Update()
     {
         On_SimpleTap();
-        KeysTest();
         // Cancel returns to the menu only when no question is open and clicks and keys are
         // allowed.
         if (!GlobalData.questionAsk && !cantClick)
