@@ -38,7 +38,8 @@ public class RpgTests
     {
         using (var game = new GameHarness())
         {
-            game.Open("DiceSelect");
+            game.Open("Intro");
+            Assert.Contains("scene DiceSelect", game.Run("press INTROMANAGER GoDice"));
             game.Run("press GUIMANAGER DiceChoose 1");
             Assert.Contains("scene DiceSelect", game.Run("press GUIMANAGER StartRPG"));
             game.Run("press GUIMANAGER DiceChoose 3");
