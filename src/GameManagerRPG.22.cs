@@ -375,21 +375,6 @@ public partial class GameManagerRPG : MonoBehaviour
 		dontGo2 = Screen.height - Mathf.RoundToInt((Screen.height / 480.0f) * 45.0f);
 		dontGo3 = Mathf.RoundToInt((Screen.height / 480.0f) * 45.0f);
 		soundList[0] = "Ouch" + GlobalData.PLAYER_GENDER;
-		// The scene wires these arrays; slots it leaves empty get the objects named after them.
-		FillArray(cadreP, "cadreP");
-		FillArray(cursed, "cursed");
-		FillArray(dice, "dice");
-		FillArray(infoSpot, "infoSpot");
-		FillArray(miniPower, "miniPower");
-		FillArray(PersoFace, "PersoFace");
-		FillArray(set1damage, "set1damage");
-		FillArray(set1effect, "set1effect");
-		FillArray(set2damage, "set2damage");
-		FillArray(set2effect, "set2effect");
-		for (int i = 0; i < percentPower.Length; i++)
-		{
-			if (percentPower[i] == null) { percentPower[i] = GameObject.Find("percentPower" + i).GetComponent<tk2dTextMesh>(); }
-		}
 	}
 
 	/// <summary>
@@ -577,14 +562,6 @@ public partial class GameManagerRPG : MonoBehaviour
 	{
 		yield return 0;
 		Inventory.Instance.ShowBackMiniEquip();
-	}
-
-	void FillArray (GameObject[] array, string fieldName)
-	{
-		for (int i = 0; i < array.Length; i++)
-		{
-			if (array[i] == null) { array[i] = GameObject.Find(fieldName + i); }
-		}
 	}
 
 	void On_SimpleTap()  // SIMPLETOUCH/CLICK==GO!
