@@ -61,31 +61,8 @@ public static class Scenes
         { "Prefabs/Editor/FileManagerLoadFullCampaign", new[] { typeof(FileManagerLoadFullCampaign) } },
     };
 
-    // Objects and prefabs whose code reads their child sprites by index (name without its trailing
-    // number -> count): they get that many child placeholders holding a tk2dSprite, and one holding
-    // a tk2dTextMesh.
-    public static readonly Dictionary<string, int> SpriteChildren = new Dictionary<string, int>
-    {
-        { "DiceChoose", 8 }, { "ChosenSet", 8 }, { "miniSet2Damage", 4 }, { "miniSet2Effect", 4 },
-    };
-
-    static void Children(GameObject go)
-    {
-        int n;
-        if (go.transform.childCount > 0 || !SpriteChildren.TryGetValue(go.name.TrimEnd('0', '1', '2', '3', '4', '5', '6', '7', '8', '9'), out n))
-        {
-            return;
-        }
-        for (int i = 0; i <= n; i++)
-        {
-            var child = go.transform.Find(i < n ? "Sprite" + i : "Text").gameObject;
-            child.GetComponent(i < n ? typeof(tk2dSprite) : typeof(tk2dTextMesh));
-        }
-    }
-
     public static void Prefab(string path, GameObject asset)
     {
-        Children(asset);
         Type[] types;
         if (Prefabs.TryGetValue(path, out types))
         {
@@ -210,7 +187,6 @@ public static class Scenes
             }
         }
         go = go ?? GameObject.Find(name);
-        Children(go);
         return t == typeof(GameObject) ? (object)go : go.GetComponent(t);
     }
 }

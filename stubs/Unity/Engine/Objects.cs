@@ -120,7 +120,7 @@ namespace UnityEngine
         public bool IsPlaceholder { get; set; }
 
         /// How many objects with the asked component a blank object's GetComponentsInChildren answers.
-        public const int PlaceholderChildren = 5;
+        public const int PlaceholderChildren = 9;
 
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
@@ -230,7 +230,7 @@ namespace UnityEngine
             if (IsPlaceholder && CanAutoAdd(typeof(T)))
             {
                 // A blank object answers with itself and blank children, enough for the game's
-                // prefabs, which index their child sprites up to [4].
+                // prefabs, which index their child sprites up to [8].
                 GetComponent<T>();
                 for (int i = Search<T>(this, true, false).Count(); i < PlaceholderChildren; i++)
                 {
