@@ -83,6 +83,11 @@ public class OnlineTests : IDisposable
         Assert.Equal("bob", Get("GlobalData.PLAYER_NAME"));
         Assert.Equal("bob@mail.net", Get("GlobalData.PLAYER_ID"));
         Assert.Equal("True", Get("GlobalData.isLiteVersion"));
+
+        // A stored account, even one with a column past its name, logs in lite.
+        File.AppendAllText(Path.Combine(serverData, "users.txt"), "ann@mail.net\tpw2\tann\t1\n");
+        Assert.Contains("AccountName: ann", LogIn("ann@mail.net", "pw2"));
+        Assert.Equal("True", Get("GlobalData.isLiteVersion"));
     }
 
     [Fact]
