@@ -10,10 +10,13 @@ public partial class GameManagerRPG : MonoBehaviour {
 	/// </summary>
 	public void Update(){
 		On_SimpleTap();
-		KeysTest();
+		// No key acts while a question, a menu or the death panel is open, as no click does.
+		if(!GlobalData.questionAsk){
+			KeysTest();
+		}
 
         // Cancel is only read here while no question is open and no click or key lock is active;
-        // KeysTest reads Cancel again without those conditions.
+        // KeysTest reads Cancel again without the click and key locks.
         if(!GlobalData.questionAsk && !cantClick && !cantHitKey){
             if (Input.GetButton("Cancel")){
                 AudioController.Play("SubClick");

@@ -165,6 +165,47 @@ public class RpgTests
     }
 
     [Fact]
+    public void LevelOneIsWonAndLevelTwoStaysOpenAfterANewStart()
+    {
+        string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dungeon-test-" + System.Guid.NewGuid().ToString("N"));
+        using (var game = new GameHarness(data))
+        {
+            ToMap(game);
+            game.Run("press GUIMANAGER GoLevel 1");
+            game.Run("press GUIMANAGER GoLevel 1");
+            game.Run("wait 1");
+            game.Run("press GAMEMANAGER ToCancel2 1");
+            // The boss is placed at a free cell of the board: the keys lead the hero to it and fight.
+            for (int i = 0; i < 40 && !game.Run("screen NEXTLEVEL").Contains("NEXTLEVEL"); i++)
+            {
+                int x = GlobalData.PlayerPosX, y = GlobalData.PlayerPosY;
+                for (int c = 0; c < GlobalData.COLUMNS * GlobalData.ROWS; c++)
+                {
+                    if (LevelData.dataObjectsLayer[c / GlobalData.ROWS, c % GlobalData.ROWS].StartsWith("MOB"))
+                    {
+                        x = c / GlobalData.ROWS;
+                        y = c % GlobalData.ROWS;
+                    }
+                }
+                Key(game, x > GlobalData.PlayerPosX ? "Right" : x < GlobalData.PlayerPosX ? "Left" : y > GlobalData.PlayerPosY ? "Up" : "Down", 3);
+            }
+            Assert.True(GlobalData.PLAYER_LIFE > 0);
+            Assert.Contains("NEXTLEVEL", game.Run("screen NEXTLEVEL"));
+            game.Run("press GAMEMANAGER ToMap");
+            Assert.Contains("levelTAG1", game.Run("screen levelTAG"));
+            Assert.DoesNotContain("levelTAG2", game.Run("screen levelTAG"));
+        }
+        using (var game = new GameHarness(data))
+        {
+            game.Open("Intro");
+            game.Run("press INTROMANAGER GoDice");
+            game.Run("press GUIMANAGER StartRPG");
+            Assert.Contains("levelTAG1", game.Run("screen levelTAG"));
+        }
+        System.IO.Directory.Delete(data, true);
+    }
+
+    [Fact]
     public void DeathShowsTheRestartMenuAndRestartRefillsLife()
     {
         using (var game = new GameHarness())
@@ -175,6 +216,12 @@ public class RpgTests
             GlobalData.PLAYER_LIFE = 1;
             Key(game, "Right", 6);
             Assert.True(GlobalData.PLAYER_LIFE <= 0);
+            // While the death panel is open, the keys neither move the hero nor fight.
+            int mobLife = GlobalData.MOB_LIFE;
+            Key(game, "Right", 3);
+            Key(game, "Up");
+            Assert.Equal(mobLife, GlobalData.MOB_LIFE);
+            Assert.Equal("4,2", GlobalData.PlayerPosX + "," + GlobalData.PlayerPosY);
             Assert.Contains("ToRestart", game.Run("screen ToRestart"));
             Assert.Contains("scene DungeonBoardRPG", game.Run("press GAMEMANAGER ToRestart"));
             game.Run("wait 1");
