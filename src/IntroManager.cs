@@ -146,6 +146,20 @@ public class IntroManager : MonoBehaviour
         Application.LoadLevel("HallOfFame");
     }
 
+    // A rogue run left for the main menu (loadbackRogue) is loaded back where it was saved.
+    void ContinueRogue()
+    {
+        if (MenuOpen() || !GlobalData.loadbackRogue)
+        {
+            return;
+        }
+        AudioController.Play("Click");
+        GlobalData.GameMode = "NORMAL";
+        GlobalData.GameState = "ROGUE";
+        GlobalData.DUNGEON_MODE = 3;
+        Application.LoadLevel("DungeonBoardRogue");
+    }
+
     void GoCredits()
     {
         if (MenuOpen())

@@ -1587,7 +1587,7 @@ public partial class UIManager : MonoBehaviour {
     /// on each step, then switches to game-over music. After that it opens the death menu for the
     /// current GameMode and points its buttons at the game manager.
     /// </summary>
-    IEnumerator TetedeMort()
+    protected virtual IEnumerator TetedeMort()
     {
         GameObject fondNoir = Instantiate(GameData.questionsPrefabs[6], transform.position, transform.rotation) as GameObject;
         fondNoir.transform.position = new Vector3(0, 0, -5);

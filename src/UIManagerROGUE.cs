@@ -30,6 +30,13 @@ public class UIManagerROGUE : UIManager {
         }
     }
 
+    // The puzzle's death menu (restart, main menu, save point) is not offered: the dead panel alone
+    // ends the run.
+    protected override IEnumerator TetedeMort()
+    {
+        yield break;
+    }
+
     void EndRun()
     {
         GameManagerROGUE.cantRun = true;

@@ -29,7 +29,8 @@ public static class Scenes
         // The inventory starts first: the board's Start puts the carried-over items back in it.
         { "DungeonBoardCampaign", new[] { ("InventoryObj", new[] { typeof(InventoryCAMPAIGN) }), ("GAMEMANAGER", new[] { typeof(GameManagerCAMPAIGN) }), ("GUIMANAGER", new[] { typeof(UIManagerCAMPAIGN) }) } },
         { "DialogRPG", new[] { ("GUIMANAGER", new[] { typeof(DialogRPGManager) }) } },
-        { "DungeonBoardRogue", new[] { ("GAMEMANAGER", new[] { typeof(GameManagerROGUE) }), ("GUIMANAGER", new[] { typeof(UIManagerROGUE) }), ("InventoryObj", new[] { typeof(InventoryROGUE) }), ("NameInput", new[] { typeof(OkNameRogue) }) } },
+        // The inventory starts first: the board's Start puts the saved bag back into it.
+        { "DungeonBoardRogue", new[] { ("InventoryObj", new[] { typeof(InventoryROGUE) }), ("GAMEMANAGER", new[] { typeof(GameManagerROGUE) }), ("GUIMANAGER", new[] { typeof(UIManagerROGUE) }), ("NameInput", new[] { typeof(OkNameRogue) }) } },
         { "Editor", new[] { ("EDITORMANAGER", new[] { typeof(EditorManager) }), ("BackToMain", new[] { typeof(BackToMain) }) } },
         { "HallOfFame", new[] { ("GUIMANAGER", new[] { typeof(HallManager) }) } },
         { "Credit", new[] { ("Credits", new[] { typeof(MoveCreditUp) }), ("BackToMain", new[] { typeof(BackToMain) }), ("BackToCredit", new[] { typeof(BackToCredit) }) } },
