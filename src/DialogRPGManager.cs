@@ -14,13 +14,6 @@ public class DialogRPGManager : MonoBehaviour {
 		TxtDialog.Commit();
 	}
 
-	void Update () {
-		if(Input.GetButtonDown("Submit"))
-		{
-			GoOn();
-		}
-	}
-
 	void GoOn () {
 		AudioController.Play("Click");
 		// The board reads these flags: a new campaign starts from its first map.

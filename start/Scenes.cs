@@ -29,14 +29,14 @@ public static class Scenes
         // The inventory starts first: the board's Start puts the carried-over items back in it.
         { "DungeonBoardCampaign", new[] { ("InventoryObj", new[] { typeof(InventoryCAMPAIGN) }), ("GAMEMANAGER", new[] { typeof(GameManagerCAMPAIGN) }), ("GUIMANAGER", new[] { typeof(UIManagerCAMPAIGN) }) } },
         { "DialogRPG", new[] { ("GUIMANAGER", new[] { typeof(DialogRPGManager) }) } },
+        { "Dialog", new[] { ("GUIMANAGER", new[] { typeof(DialogManager) }) } },
+        { "Campaign", new[] { ("GUIMANAGER", new[] { typeof(CampaignManager) }) } },
         // The inventory starts first: the board's Start puts the saved bag back into it.
         { "DungeonBoardRogue", new[] { ("InventoryObj", new[] { typeof(InventoryROGUE) }), ("GAMEMANAGER", new[] { typeof(GameManagerROGUE) }), ("GUIMANAGER", new[] { typeof(UIManagerROGUE) }), ("NameInput", new[] { typeof(OkNameRogue) }) } },
         { "Editor", new[] { ("EDITORMANAGER", new[] { typeof(EditorManager) }), ("BackToMain", new[] { typeof(BackToMain) }) } },
         { "HallOfFame", new[] { ("GUIMANAGER", new[] { typeof(HallManager) }) } },
         { "Credit", new[] { ("Credits", new[] { typeof(MoveCreditUp) }), ("BackToMain", new[] { typeof(BackToMain) }), ("BackToCredit", new[] { typeof(BackToCredit) }) } },
         // Scenes that src loads and holds no code for open empty.
-        { "Campaign", new (string, Type[])[0] },
-        { "Dialog", new (string, Type[])[0] },
         { "SelectCoop", new (string, Type[])[0] },
         { "DungeonBoardCOOP", new (string, Type[])[0] },
         { "DungeonBoardPVP", new (string, Type[])[0] },

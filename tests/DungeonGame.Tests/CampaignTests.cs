@@ -92,7 +92,11 @@ public class CampaignTests
             int gold = GlobalData.PLAYER_GOLD;
             int xp = (int)GlobalData.PLAYER_XP;
 
-            game.Run("press GAMEMANAGER ToNextLevel");
+            // Episode 2 has a dialogue between its two maps.
+            string dialog = game.Run("press GAMEMANAGER ToNextLevel") + game.Run("screen Txt");
+            Assert.Contains("scene Dialog", dialog);
+            Assert.Contains("TxtDialog: The stairs go down into the crypt.", dialog);
+            game.Run("press GUIMANAGER GoOn");
             string second = game.Run("wait 1.5") + game.Run("screen");
             Assert.Contains("scene DungeonBoardCampaign", second);
             Assert.Contains("LevelName: The Crypt", second);
@@ -101,13 +105,76 @@ public class CampaignTests
             Assert.Equal(xp, (int)GlobalData.PLAYER_XP);
             Assert.Equal(2, GlobalData.campaignPosi);
 
-            // The last map's end panel shows the run, and its GoNext leads to the hall of fame.
-            game.Run("press GAMEMANAGER ToCredits");
-            string end = game.Run("screen EndDetails");
-            Assert.Contains("GOLD : " + gold, end);
-            Assert.Contains("MOBS KILLED : 1", end);
-            Assert.Contains("scene HallOfFame", game.Run("press GAMEMANAGER GoNext"));
+            // After the last map, the closing dialogue, then the hall of fame.
+            dialog = game.Run("press GAMEMANAGER ToNextLevel") + game.Run("screen Txt");
+            Assert.Contains("scene Dialog", dialog);
+            Assert.Contains("TxtDialog: The dungeon is cleared.", dialog);
+            Assert.Contains("scene HallOfFame", game.Run("press GUIMANAGER GoOn"));
             Assert.True(GlobalData.newCampaignGame);
+        }
+    }
+
+    [Fact]
+    public void TheMapShowsTheEpisodeAndLeadsBackToTheSavedCell()
+    {
+        using (var game = new GameHarness())
+        {
+            StartEpisode(game);
+            Tap(game, 2, 3);
+            Tap(game, 2, 4);
+            string map = game.Run("press GAMEMANAGER ToMap") + game.Run("screen Txt");
+            Assert.Contains("scene Campaign", map);
+            Assert.Contains("TxtTitle: Episode 2", map);
+            Assert.Contains("TxtPosition: MAP 1 / 2", map);
+
+            string board = game.Run("press GUIMANAGER GoOn") + game.Run("wait 1.5") + game.Run("screen");
+            Assert.Contains("scene DungeonBoardCampaign", board);
+            Assert.Equal(new[] { 2, 4 }, Hero());
+            Assert.StartsWith("PLAYER", LevelData.dataObjectsLayer[2, 4]);
+            Assert.DoesNotContain("error", game.Run("frames 2"));
+        }
+    }
+
+    // The first map of episode 2 holds an NPC at (1,5), a shop at (3,5) and a temple at (5,5).
+    [Fact]
+    public void TheNpcRewardsTheShopSellsAndTheTempleTakesADeity()
+    {
+        using (var game = new GameHarness())
+        {
+            StartEpisode(game);
+            Tap(game, 2, 3);
+            Tap(game, 2, 4);
+            Tap(game, 1, 5);
+            Assert.Contains("TextNpc1: Welcome, hero. Take this.", game.Run("screen TextNpc1"));
+            game.Run("press GAMEMANAGER RewardsNPC1 1");
+            Tap(game, 1, 5);
+            Assert.Equal(80, GlobalData.PLAYER_GOLD);
+            Assert.Equal(new[] { 1, 5 }, Hero());
+
+            Tap(game, 2, 4);
+            Tap(game, 3, 4);
+            Tap(game, 3, 5);
+            Assert.Contains("ShopRPG", game.Run("screen Shop"));
+            // 80 gold is short of a potion's 100.
+            game.Run("press GAMEMANAGER BuyPotion");
+            Assert.False(GlobalData.buyItem4);
+            GlobalData.PLAYER_GOLD = 150;
+            game.Run("press GAMEMANAGER BuyPotion");
+            Assert.True(GlobalData.buyItem4);
+            Assert.Equal(50, GlobalData.PLAYER_GOLD);
+            game.Run("press GAMEMANAGER ToCancel");
+
+            Tap(game, 4, 4);
+            Tap(game, 5, 5);
+            Assert.Contains("QUESTION", game.Run("screen QUESTION"));
+            game.Run("press GAMEMANAGER ChooseDeity1");
+            Assert.Equal(1, GlobalData.religionChosen);
+            Assert.True(GlobalData.inReligion);
+
+            // The end panel shows the run, and its GoNext leads to the hall of fame.
+            game.Run("press GAMEMANAGER ToCredits");
+            Assert.Contains("GOLD : 50", game.Run("screen EndDetails"));
+            Assert.Contains("scene HallOfFame", game.Run("press GAMEMANAGER GoNext"));
         }
     }
 
