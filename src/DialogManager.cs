@@ -19,19 +19,7 @@ public class DialogManager : MonoBehaviour {
 		AudioController.Play("Click");
 		if (GlobalData.campaignPosi < GlobalData.campaignLenght)
 		{
-			// The next map, loaded as the board's ToNextLevel loads it when no dialogue comes first.
-			GlobalData.campaignPosi++;
-			GlobalData.dungeonLayersTXT = GlobalData.campaignLevels[GlobalData.campaignPosi - 1];
-			GlobalData.levelToLoad = "CampaignMap" + GlobalData.campaignPosi;
-			LoadLevelo.LoadGameLevelToPrefs(GlobalData.levelToLoad);
-			LevelData.ConvertStringToLevelArrays(GlobalData.dungeonLayersTXT, LevelData.dataTilesLayer, LevelData.dataSpecialTilesLayer, LevelData.dataRandomLayer, LevelData.dataObjectsLayer);
-			SaveLevel.SavePointCampaign();
-			GameManagerCAMPAIGN.PrepReload();
-			GlobalData.newCampaignGame = false;
-			GlobalData.nextCampaignLevel = true;
-			GlobalData.loadbackCampaign = false;
-			GlobalData.questionAsk = false;
-			GlobalData.moveState = false;
+			GameManagerCAMPAIGN.NextMap();
 			Application.LoadLevel("DungeonBoardCampaign");
 		}
 		else

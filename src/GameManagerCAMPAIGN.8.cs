@@ -67,28 +67,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
         // otherwise the Dialog scene is shown first.
         if (GlobalData.campaignPosi < GlobalData.campaignLenght && GlobalData.campaignDialogs[GlobalData.campaignPosi] == string.Empty || GlobalData.campaignDialogs[GlobalData.campaignPosi] == null)
         {
-            // campaignPosi is incremented first, so map names and saves count from 1 while
-            // campaignLevels is read at the 0-based index posi - 1. Example: posi 0 becomes 1,
-            // loads campaignLevels[0] and scene data "CampaignMap1".
-            GlobalData.campaignPosi++;
-
-            GlobalData.dungeonLayersTXT = GlobalData.campaignLevels[GlobalData.campaignPosi - 1];
-
-            GlobalData.levelToLoad = "CampaignMap" + GlobalData.campaignPosi;
-            LoadLevelo.LoadGameLevelToPrefs(GlobalData.levelToLoad);
-            // The layer arrays must be filled from the level text before SavePointCampaign runs,
-            // so the save stores the new map and not the one just finished.
-            LevelData.ConvertStringToLevelArrays(GlobalData.dungeonLayersTXT, LevelData.dataTilesLayer, LevelData.dataSpecialTilesLayer, LevelData.dataRandomLayer, LevelData.dataObjectsLayer);
-
-            SaveLevel.SavePointCampaign();
-            PrepReload();
-            // These flags are read by the DungeonBoardCampaign scene, so they must be set before
-            // LoadLevel is called.
-            GlobalData.newCampaignGame = false;
-            GlobalData.nextCampaignLevel = true;
-            GlobalData.loadbackCampaign = false;
-            GlobalData.questionAsk = false;
-            GlobalData.moveState = false;
+            NextMap();
             LoadingTXT.SetActive(true);
             Application.LoadLevel("DungeonBoardCampaign");
         }
@@ -98,6 +77,34 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
                 Application.LoadLevel("Dialog");
         }
 
+    }
+
+    // The next map of the campaign, without a dialogue before it: ToNextLevel and the Dialog
+    // scene's GoOn load it through here, then open DungeonBoardCampaign.
+    public static void NextMap()
+    {
+        // campaignPosi is incremented first, so map names and saves count from 1 while
+        // campaignLevels is read at the 0-based index posi - 1. Example: posi 0 becomes 1,
+        // loads campaignLevels[0] and scene data "CampaignMap1".
+        GlobalData.campaignPosi++;
+
+        GlobalData.dungeonLayersTXT = GlobalData.campaignLevels[GlobalData.campaignPosi - 1];
+
+        GlobalData.levelToLoad = "CampaignMap" + GlobalData.campaignPosi;
+        LoadLevelo.LoadGameLevelToPrefs(GlobalData.levelToLoad);
+        // The layer arrays must be filled from the level text before SavePointCampaign runs,
+        // so the save stores the new map and not the one just finished.
+        LevelData.ConvertStringToLevelArrays(GlobalData.dungeonLayersTXT, LevelData.dataTilesLayer, LevelData.dataSpecialTilesLayer, LevelData.dataRandomLayer, LevelData.dataObjectsLayer);
+
+        SaveLevel.SavePointCampaign();
+        PrepReload();
+        // These flags are read by the DungeonBoardCampaign scene, so they must be set before
+        // LoadLevel is called.
+        GlobalData.newCampaignGame = false;
+        GlobalData.nextCampaignLevel = true;
+        GlobalData.loadbackCampaign = false;
+        GlobalData.questionAsk = false;
+        GlobalData.moveState = false;
     }
 
     void ToCancel()
