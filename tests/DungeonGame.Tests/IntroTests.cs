@@ -148,6 +148,10 @@ public class IntroTests
             Assert.True(Shows(game.Run("screen ItemSelected"), "ItemSelectedLootPotion6(Clone)"));
             game.Run("press Codex GoTemples");
             Assert.True(Shows(game.Run("screen templePages"), "templePages0"));
+
+            // Closed, the codex takes all its objects with it.
+            game.Run("press Codex Cancel");
+            Assert.DoesNotContain("TxtItemName", game.Run("frames 1") + game.Run("screen"));
         }
     }
 

@@ -166,6 +166,18 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
+    public void Search_CancelledThenOpenedAgain_ListsTheMaps()
+    {
+        PublishTwo();
+        Search("press INTROMANAGER ShowSearch");
+        game.Run("press SearchUI Cancel");
+        Assert.DoesNotContain("ListElement1", game.Run("frames 1") + game.Run("screen"));
+        string screen = Search("press INTROMANAGER ShowSearch");
+        Assert.Contains("MapNameTXT: Second Map", screen);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void Search_Paging_TenAPage()
     {
         LogIn("bob@mail.net", "pw1");

@@ -170,6 +170,8 @@ namespace UnityEngine
         public static float FrameTime = 1f / 30f;
         /// GameObject.Find of a missing name makes a blank placeholder.
         public static bool PlaceholderFind = true;
+        /// The script whose method or coroutine runs now; a blank that Find makes for it belongs to its prefab.
+        internal static MonoBehaviour Running;
         public static List<string> Errors = new List<string>();
         public static bool InFrame { get; private set; }
         public static int FrameCount { get; private set; }
@@ -525,6 +527,8 @@ namespace UnityEngine
 
         static void Invoke(MonoBehaviour mb, MethodInfo m, object[] args, string name)
         {
+            MonoBehaviour before = Running;
+            Running = mb;
             try
             {
                 object r = m.Invoke(mb, args);
@@ -538,6 +542,10 @@ namespace UnityEngine
             catch (Exception e)
             {
                 Report(e, mb.GetType().Name + "." + name);
+            }
+            finally
+            {
+                Running = before;
             }
         }
 
@@ -641,6 +649,8 @@ namespace UnityEngine
             co.lastFrame = FrameCount;
             co.wait = null;
             bool more;
+            MonoBehaviour before = Running;
+            Running = co.owner;
             try
             {
                 more = co.routine.MoveNext();
@@ -649,6 +659,10 @@ namespace UnityEngine
             {
                 Report(e, co.owner.GetType().Name + " coroutine " + (co.methodName ?? co.routine.GetType().Name));
                 more = false;
+            }
+            finally
+            {
+                Running = before;
             }
             if (co.done) return;
             if (!more)

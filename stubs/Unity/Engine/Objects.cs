@@ -114,6 +114,7 @@ namespace UnityEngine
         internal bool activeSelfFlag = true;
         internal bool keepOnLoad;
         internal bool isAsset;
+        internal bool prefabInstance;
         Transform trans;
 
         /// A blank stand-in (missing scene object or prefab): GetComponent adds missing engine components.
@@ -350,6 +351,10 @@ namespace UnityEngine
             {
                 root = new GameObject(parts[0]);
                 root.IsPlaceholder = true;
+                // made for a prefab's script, it is that prefab instance's object and goes with it
+                Transform owner = Engine.Running != null && Engine.Running.gameObject != null ? Engine.Running.transform : null;
+                while (owner != null && !owner.gameObject.prefabInstance) owner = owner.parent;
+                if (owner != null) root.trans.SetParent(owner, false);
             }
             Transform cur = root.trans;
             for (int i = 1; i < parts.Length; i++)
@@ -393,6 +398,7 @@ namespace UnityEngine
             List<Component> added = new List<Component>();
             GameObject copy = CopyNode(src, map, added);
             copy.name = src.name + "(Clone)";
+            copy.prefabInstance = src.isAsset;
             if (parent != null) copy.trans.SetParent(parent, false);
             if (pos != null) copy.trans.position = pos.Value;
             if (rot != null) copy.trans.rotation = rot.Value;
