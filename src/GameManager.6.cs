@@ -19,7 +19,8 @@ public partial class GameManager : MonoBehaviour
 		testIndex (GlobalData.PlayerPosX, GlobalData.PlayerPosY);
 		// The square being left keeps its object only if it is ITEM 6-10, ITEM 17-23 or WALL 2-3.
 		// This keeps temples, shops, traps, teleports, panels and fire on the map. Any other
-		// square is reset to the empty code "0-0-0-1".
+		// square is reset to the empty code "0-0-0-1", and put back if the step is refused.
+		string leftSquare = LevelData.dataObjectsLayer [GlobalData.PlayerPosX, GlobalData.PlayerPosY];
 		if ((indexTest [0] == "ITEM" & (int.Parse (indexTest [1]) >= 6 & int.Parse (indexTest [1]) <= 10)) || (indexTest [0] == "ITEM" & (int.Parse (indexTest [1]) >= 17 & int.Parse (indexTest [1]) <= 23)) || (indexTest [0] == "WALL" & (int.Parse (indexTest [1]) >= 2 & int.Parse (indexTest [1]) <= 3))) {
 		} else {
 			LevelData.dataObjectsLayer [GlobalData.PlayerPosX, GlobalData.PlayerPosY] = "0-0-0-1";
@@ -265,6 +266,7 @@ public partial class GameManager : MonoBehaviour
 			testIndex (GlobalData.PlayerPosX, GlobalData.PlayerPosY);
 
 		} else {
+			LevelData.dataObjectsLayer [GlobalData.PlayerPosX, GlobalData.PlayerPosY] = leftSquare;
 			AudioController.Play ("DoorClosed");
 			if(moreThanOne)
 			{

@@ -80,11 +80,11 @@ public class InputText : MonoBehaviour
             // An edit writes to the detected level's slot and clears the edit flag; otherwise the
             // text goes to the selected type's slot.
             if (EditorManager.panelModif) {
-                GlobalData.panelContent[EditorManager.detectedLevel] = panelText;
+                GlobalData.panelContent[EditorManager.detectedLevel - 1] = panelText;
                 EditorManager.panelModif = false;
             }    
             else {
-                GlobalData.panelContent[EditorManager.typeSelected] = panelText;
+                GlobalData.panelContent[EditorManager.typeSelected - 1] = panelText;
             }
         }
     }

@@ -111,6 +111,43 @@ public class EditorTests
         }
     }
 
+    // The editor's text prompt for a panel, typed, submitted and closed.
+    static void TypePanel(GameHarness game, string text)
+    {
+        Object prompt = Object.Instantiate(EditorData.editorPrefabs[20]);
+        game.Run("frames 1");
+        game.Run("text txtInputPanel " + text);
+        game.Run("button Submit");
+        Object.Destroy(prompt);
+    }
+
+    [Fact]
+    public void APanelsTextTypedInThePromptIsKeptForThatPanel()
+    {
+        using (var game = Editor())
+        {
+            game.Run("press EDITORMANAGER SelectPencil");
+            game.Run("press EDITORMANAGER PencilSelected 4");
+            for (int i = 0; i < 7; i++)
+            {
+                game.Run("press EDITORMANAGER testObjDown");
+            }
+            game.Run("cell 11 4");
+            Assert.StartsWith("ITEM-23-1-", LevelData.dataObjectsLayer[11, 4]);
+            TypePanel(game, "Mind the gap");
+            Assert.Equal(new[] { "Mind the gap", null }, GlobalData.panelContent.Take(2));
+            game.Run("text canvasPanel Mind the gap");
+            game.Run("press EDITORMANAGER PanelValidate");
+
+            // Moved, the panel shows its text and a new one replaces it.
+            game.Run("cell 11 4");
+            game.Run("cell 12 4");
+            Assert.Equal("Mind the gap", EditorManager.infoPanel);
+            TypePanel(game, "Turn back");
+            Assert.Equal(new[] { "Turn back", null }, GlobalData.panelContent.Take(2));
+        }
+    }
+
     [Fact]
     public void RandomizeTrashSettingsZoomAndPan()
     {

@@ -158,6 +158,9 @@ public class PuzzleTests
             Tap(game, 4, 2);
             Tap(game, 5, 2);
             Pos(4, 2);
+            // The board rebuilt from its grid still holds the hero the door turned back.
+            game.Run("press GAMEMANAGER ChangeStyle");
+            game.Run("wait 1.5");
             Tap(game, 2, 3);
             Tap(game, 2, 4);
             Tap(game, 1, 4);
