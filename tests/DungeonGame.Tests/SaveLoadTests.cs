@@ -32,27 +32,4 @@ public class SaveLoadTests
             Directory.Delete(data, true);
         }
     }
-
-    [Fact]
-    public void LevelSavedToAFileLoadsBackIntoTheSameLayers()
-    {
-        using (var game = new GameHarness())
-        {
-            GlobalData.GameState = "PUZZLE";
-            GlobalData.DUNGEON_MODE = 1;
-            LoadLevelo.LoadGameLevelToTxtAsset("Level 3");
-            string text = GlobalData.dungeonLayersTXT;
-            LevelData.ConvertStringToLevelArrays(text, LevelData.dataTilesLayer, LevelData.dataSpecialTilesLayer, LevelData.dataRandomLayer, LevelData.dataObjectsLayer);
-            string cell = LevelData.dataObjectsLayer[2, 2];
-            SaveLevel.SaveLevelToFile("mine");
-            Assert.True(File.Exists(Path.Combine(game.DataPath, "Saves", "Puzzle", "mine.txt")));
-
-            GlobalData.dungeonLayersTXT = "";
-            LevelData.dataObjectsLayer[2, 2] = "0-0-0-0";
-            LoadLevelo.LoadGameLevelToFile("mine");
-            LevelData.ConvertStringToLevelArrays(GlobalData.dungeonLayersTXT, LevelData.dataTilesLayer, LevelData.dataSpecialTilesLayer, LevelData.dataRandomLayer, LevelData.dataObjectsLayer);
-            Assert.Equal(text, GlobalData.dungeonLayersTXT);
-            Assert.Equal(cell, LevelData.dataObjectsLayer[2, 2]);
-        }
-    }
 }

@@ -11,16 +11,11 @@ namespace UnityEngine
 
         public float fieldOfView { get; set; } = 60f;
         public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; } = true;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
         public Color backgroundColor { get; set; } = Color.black;
-        public int cullingMask { get; set; } = -1;
-        public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public Matrix4x4 projectionMatrix { get; set; } = Matrix4x4.identity;
-        public void ResetProjectionMatrix() { projectionMatrix = Matrix4x4.identity; }
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
 
@@ -92,9 +87,6 @@ namespace UnityEngine
             return new Vector3(local.x / UnitsPerPixel + Screen.width / 2f, local.y / UnitsPerPixel + Screen.height / 2f, local.z);
         }
 
-        public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
-        public Vector3 ViewportToWorldPoint(Vector3 v) { return ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z)); }
-        public Vector3 WorldToViewportPoint(Vector3 w) { Vector3 s = WorldToScreenPoint(w); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
 
         public Ray ScreenPointToRay(Vector3 p)
         {
@@ -108,7 +100,6 @@ namespace UnityEngine
         public Vector3 origin { get; set; }
         public Vector3 direction { get { return dir; } set { dir = value.normalized; } }
         public Ray(Vector3 origin, Vector3 direction) : this() { this.origin = origin; dir = direction.normalized; }
-        public Vector3 GetPoint(float distance) { return origin + dir * distance; }
     }
 
     public struct RaycastHit
@@ -123,7 +114,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
         /// No physics scene: nothing is ever hit.
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
@@ -140,7 +130,6 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public float radius { get; set; } = 0.5f;
     }
 
     public class MeshCollider : Collider { }
@@ -155,7 +144,6 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return false; }
-        public static RaycastHit[] RaycastAll(Ray ray) { return new RaycastHit[0]; }
     }
 
     public class Rigidbody : Component
@@ -165,8 +153,6 @@ namespace UnityEngine
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
         public float mass { get; set; } = 1f;
-        public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
 
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(Vector3 force, ForceMode mode)
@@ -186,7 +172,6 @@ namespace UnityEngine
         }
 
         public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
     }
 
     public enum FilterMode { Point, Bilinear, Trilinear }
@@ -199,7 +184,6 @@ namespace UnityEngine
         public virtual int height { get; set; }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; }
     }
 
     public class Texture2D : Texture
@@ -222,19 +206,11 @@ namespace UnityEngine
             if (x < 0 || y < 0 || x >= width || y >= height) return;
             pixels[y * width + x] = c;
         }
-        public Color GetPixel(int x, int y)
-        {
-            if (width == 0 || height == 0) return Color.clear;
-            x = Mathf.Clamp(x, 0, width - 1);
-            y = Mathf.Clamp(y, 0, height - 1);
-            return pixels[y * width + x];
-        }
         public void SetPixels(Color[] colors)
         {
             if (colors == null) return;
             Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length));
         }
-        public Color[] GetPixels() { return (Color[])pixels.Clone(); }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
         public bool Resize(int w, int h)
@@ -245,7 +221,6 @@ namespace UnityEngine
             return true;
         }
         public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
-        public byte[] EncodeToPNG() { return new byte[0]; }
     }
 
     public class Shader : Object
@@ -272,12 +247,7 @@ namespace UnityEngine
         public Vector2 mainTextureScale { get; set; } = Vector2.one;
         public Vector2 mainTextureOffset { get; set; }
         public Color color { get; set; } = Color.white;
-        public int renderQueue { get; set; }
 
-        public void SetColor(string prop, Color c) { if (prop == "_Color") color = c; }
-        public Color GetColor(string prop) { return color; }
-        public void SetTexture(string prop, Texture t) { if (prop == "_MainTex") mainTexture = t; }
-        public Texture GetTexture(string prop) { return mainTexture; }
         public void SetFloat(string prop, float v) { }
     }
 
@@ -287,11 +257,6 @@ namespace UnityEngine
         Material[] mats;
 
         public bool enabled { get; set; } = true;
-        public bool isVisible { get { return enabled && gameObject != null && gameObject.activeInHierarchy; } }
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public bool castShadows { get; set; }
-        public bool receiveShadows { get; set; }
 
         internal override Component CloneFor(GameObject owner)
         {
@@ -312,7 +277,6 @@ namespace UnityEngine
             set { mat = value; }
         }
 
-        public Material sharedMaterial { get { return material; } set { mat = value; } }
 
         public Material[] materials
         {
@@ -324,7 +288,6 @@ namespace UnityEngine
             }
         }
 
-        public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
     }
 
     public class MeshRenderer : Renderer { }
@@ -334,16 +297,12 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
-        public Vector3[] vertices { get; set; } = new Vector3[0];
-        public int[] triangles { get; set; } = new int[0];
-        public Vector2[] uv { get; set; } = new Vector2[0];
         public Color[] colors { get; set; } = new Color[0];
     }
 
     public class MeshFilter : Component
     {
         public Mesh mesh { get; set; } = new Mesh();
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
     }
 
     public class AudioClip : Object
@@ -356,9 +315,6 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
-        public AudioClip clip { get; set; }
         public bool isPlaying { get; private set; }
         public float time { get; set; }
 
@@ -373,7 +329,6 @@ namespace UnityEngine
     public class AudioListener : Behaviour
     {
         public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
@@ -386,7 +341,6 @@ namespace UnityEngine
         public float time { get; set; }
         public float length { get; set; }
         public bool enabled { get; set; }
-        public float weight { get; set; }
         public WrapMode wrapMode { get; set; }
     }
 
@@ -397,7 +351,6 @@ namespace UnityEngine
         public bool isPlaying { get { return playing != null; } }
         public string playing { get; private set; }
         public WrapMode wrapMode { get; set; }
-        public bool playAutomatically { get; set; } = true;
 
         public AnimationState this[string n]
         {
@@ -419,37 +372,26 @@ namespace UnityEngine
         public void Stop() { playing = null; }
         public void Stop(string n) { if (playing == n) playing = null; }
         public bool IsPlaying(string n) { return playing == n; }
-        public void Rewind() { }
-        public void Sample() { }
         public System.Collections.IEnumerator GetEnumerator() { return states.Values.GetEnumerator(); }
     }
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed { get; set; } = 1f;
         public void Play(string state) { }
-        public void SetTrigger(string n) { parameters[n] = true; }
-        public void SetBool(string n, bool v) { parameters[n] = v; }
-        public bool GetBool(string n) { object v; return parameters.TryGetValue(n, out v) && v is bool && (bool)v; }
-        public void SetInteger(string n, int v) { parameters[n] = v; }
-        public void SetFloat(string n, float v) { parameters[n] = v; }
+        public void SetFloat(string n, float v) { }
     }
 
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
         public bool loop { get; set; }
-        public bool enableEmission { get; set; } = true;
         public Color startColor { get; set; } = Color.white;
-        public float startSize { get; set; } = 1f;
-        public float startSpeed { get; set; } = 5f;
         public float duration { get; set; } = 5f;
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
         public void Clear() { }
-        public void Emit(int count) { }
     }
 
     public enum LightType { Spot, Directional, Point }
@@ -457,7 +399,6 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
         public float range { get; set; } = 10f;
         public LightType type { get; set; } = LightType.Point;
     }
@@ -476,7 +417,6 @@ namespace UnityEngine
     {
         public Texture texture { get; set; }
         public Color color { get; set; } = Color.white;
-        public Rect pixelInset { get; set; }
     }
 
     public class Font : Object { }

@@ -82,12 +82,10 @@ namespace UnityEngine
 
         public static void print(object message) { Debug.Log(message); }
 
-        public bool useGUILayout { get; set; } = true;
 
         // ---- Invoke
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Engine.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
         public bool IsInvoking() { return Engine.IsInvoking(this, null); }
@@ -242,7 +240,7 @@ namespace UnityEngine
             {
                 pendingScene = null;
                 foreach (GameObject g in objects.ToArray())
-                    if (!g.destroyed && g.transform.parent == null && !g.keepOnLoad) DestroyNow(g);
+                    if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
                 objects.RemoveAll(g => g.destroyed);
                 behaviours.RemoveAll(b => b.destroyed);
                 destroyQueue.RemoveAll(d => !Object.IsAlive(d.Key));

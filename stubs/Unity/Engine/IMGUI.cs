@@ -61,11 +61,6 @@ namespace UnityEngine
         public GUIStyleState normal { get; set; } = new GUIStyleState();
         public GUIStyleState hover { get; set; } = new GUIStyleState();
         public GUIStyleState active { get; set; } = new GUIStyleState();
-        public GUIStyleState focused { get; set; } = new GUIStyleState();
-        public GUIStyleState onNormal { get; set; } = new GUIStyleState();
-        public RectOffset padding { get; set; } = new RectOffset();
-        public RectOffset margin { get; set; } = new RectOffset();
-        public RectOffset border { get; set; } = new RectOffset();
         public float lineHeight { get { return fontSize > 0 ? fontSize * 1.2f : 16f; } }
 
         public static GUIStyle none { get { return new GUIStyle { name = "none" }; } }
@@ -79,7 +74,6 @@ namespace UnityEngine
             float h = lineHeight;
             return new Vector2(t.Length * h * 0.5f, h);
         }
-        public float CalcHeight(GUIContent content, float width) { return lineHeight; }
 
         public void Draw(Rect position, GUIContent content, bool isHover, bool isActive, bool on, bool hasKeyboardFocus) { }
         public void Draw(Rect position, string text, bool isHover, bool isActive, bool on, bool hasKeyboardFocus) { }
@@ -99,7 +93,6 @@ namespace UnityEngine
         public GUIStyle verticalScrollbar { get; set; } = new GUIStyle { name = "verticalscrollbar" };
         public GUIStyle[] customStyles { get; set; } = new GUIStyle[0];
 
-        public GUIStyle GetStyle(string styleName) { return FindStyle(styleName) ?? new GUIStyle { name = styleName }; }
 
         public GUIStyle FindStyle(string styleName)
         {
@@ -136,14 +129,8 @@ namespace UnityEngine
         public Vector2 mousePosition { get; set; }
         public int clickCount { get; set; }
         public int button { get; set; }
-        public KeyCode keyCode { get; set; }
         public char character { get; set; }
-        public bool shift { get; set; }
-        public bool control { get; set; }
         public bool alt { get; set; }
-        public Vector2 delta { get; set; }
-        public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
-        public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseDrag || type == EventType.MouseMove; } }
 
         public void Use() { type = EventType.Used; }
     }
@@ -172,7 +159,6 @@ namespace UnityEngine
         /// Sets the text of the index-th TextField/PasswordField/TextArea drawn in the next OnGUI pass.
         public static void Type(int index, string text) { typed[index] = text; }
 
-        public static IList<string> PendingClicks { get { return clicks.AsReadOnly(); } }
 
         internal static void BeginPass()
         {
@@ -238,7 +224,6 @@ namespace UnityEngine
         public static Color contentColor { get; set; } = Color.white;
         public static Color backgroundColor { get; set; } = Color.white;
         public static bool enabled { get; set; } = true;
-        public static bool changed { get; set; }
         public static int depth { get; set; }
         public static string tooltip { get; set; } = "";
         public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
@@ -290,7 +275,6 @@ namespace UnityEngine
         public static string TextArea(Rect r, string text, int maxLength, GUIStyle style) { return Field("TextArea", text, maxLength, false); }
 
         public static float HorizontalSlider(Rect r, float value, float left, float right) { return value; }
-        public static float VerticalSlider(Rect r, float value, float top, float bottom) { return value; }
 
         public delegate void WindowFunction(int id);
 
@@ -304,13 +288,9 @@ namespace UnityEngine
         public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) { return Window(id, clientRect, func, text); }
         public static void DragWindow() { }
         public static void DragWindow(Rect r) { }
-        public static void FocusControl(string name) { }
-        public static void SetNextControlName(string name) { }
-        public static string GetNameOfFocusedControl() { return ""; }
 
         public static void BeginGroup(Rect r) { }
         public static void BeginGroup(Rect r, string text) { Record("Group \"" + text + "\""); }
-        public static void EndGroup() { }
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) { return scrollPosition; }
         public static void EndScrollView() { }
     }
@@ -344,14 +324,11 @@ namespace UnityEngine
 
         public static void BeginHorizontal(params GUILayoutOption[] options) { }
         public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] options) { }
-        public static void EndHorizontal() { }
         public static void BeginVertical(params GUILayoutOption[] options) { }
         public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options) { }
-        public static void EndVertical() { }
         public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
         public static void EndScrollView() { }
         public static void Space(float pixels) { }
-        public static void FlexibleSpace() { }
 
         public static void Label(string text, params GUILayoutOption[] options) { GUI.Record("Label \"" + text + "\""); }
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("Label \"" + text + "\""); }
@@ -402,6 +379,5 @@ namespace UnityEngine
         }
         public static Rect GetRect(float width, float height, params GUILayoutOption[] options) { return Make(null, options, width, height); }
         public static Rect GetRect(float width, float height, GUIStyle style, params GUILayoutOption[] options) { return Make(style, options, width, height); }
-        public static Rect GetLastRect() { return new Rect(); }
     }
 }

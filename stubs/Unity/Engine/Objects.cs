@@ -35,7 +35,6 @@ namespace UnityEngine
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        public int GetInstanceID() { return GetHashCode(); }
 
         public static Object Instantiate(Object original) { return Clone(original, null, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation, null); }
@@ -77,12 +76,6 @@ namespace UnityEngine
         public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
 
-        public static void DontDestroyOnLoad(Object obj)
-        {
-            GameObject go = obj as GameObject;
-            if (go == null && obj is Component) go = ((Component)obj).gameObject;
-            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
-        }
 
         public static T FindObjectOfType<T>() where T : Object
         {
@@ -112,7 +105,6 @@ namespace UnityEngine
     {
         internal List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true;
-        internal bool keepOnLoad;
         internal bool isAsset;
         internal bool prefabInstance;
         Transform trans;
@@ -296,10 +288,6 @@ namespace UnityEngine
                 Debug.LogWarning("SendMessage " + methodName + " has no receiver on " + name);
         }
 
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (Transform t = trans; t != null; t = t.parent) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
 
         public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -372,7 +360,6 @@ namespace UnityEngine
             return cur.gameObject;
         }
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject FindGameObjectWithTag(string tag)
         {
             return Engine.All.FirstOrDefault(g => !g.destroyed && g.tag == tag && g.activeInHierarchy);
@@ -382,13 +369,6 @@ namespace UnityEngine
             return Engine.All.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
         }
 
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            GameObject g = new GameObject(type.ToString());
-            g.AddComponent<MeshRenderer>();
-            g.AddComponent<BoxCollider>();
-            return g;
-        }
 
         // ---- copying (Instantiate)
 
@@ -558,7 +538,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled { get { return enabledFlag && gameObjectRef != null && gameObjectRef.activeInHierarchy; } }
     }
 
     public enum Space { World, Self }
@@ -632,8 +611,6 @@ namespace UnityEngine
             return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         public Vector3 position
         {
@@ -648,7 +625,6 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = FromTo(Vector3.up, value) ; } }
         public Vector3 right { get { return rotation * Vector3.right; } set { rotation = FromTo(Vector3.right, value); } }
@@ -695,13 +671,7 @@ namespace UnityEngine
             rotation = FromTo(Vector3.forward, f);
         }
 
-        public int childCount { get { children.RemoveAll(c => c.destroyed); return children.Count; } }
 
-        public Transform GetChild(int index)
-        {
-            children.RemoveAll(c => c.destroyed);
-            return children[index];
-        }
 
         public Transform root
         {
@@ -713,25 +683,9 @@ namespace UnityEngine
             }
         }
 
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parent) if (t == p) return true;
-            return false;
-        }
 
-        public void DetachChildren()
-        {
-            foreach (Transform c in children.ToArray()) c.SetParent(null, true);
-        }
 
-        public void SetAsLastSibling()
-        {
-            if (parentRef == null) return;
-            parentRef.children.Remove(this);
-            parentRef.children.Add(this);
-        }
 
-        public int GetSiblingIndex() { return parentRef == null ? 0 : parentRef.children.IndexOf(this); }
 
         public Transform Find(string n)
         {

@@ -9,23 +9,14 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static float clock, scale = 1f, dt;
+        static float clock, dt;
 
         public static float deltaTime { get { return dt; } }
-        public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-        public static float smoothDeltaTime { get { return dt; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get { return clock; } }
-        public static float timeSinceLevelLoad { get { return clock; } }
-        public static float realtimeSinceStartup { get { return (float)(DateTime.Now - start).TotalSeconds; } }
-        public static float timeScale { get { return scale; } set { scale = value; } }
-        public static int frameCount { get { return Engine.FrameCount; } }
-
-        static readonly DateTime start = DateTime.Now;
 
         internal static void Advance(float frame)
         {
-            dt = frame * scale;
+            dt = frame;
             clock += dt;
         }
 
@@ -33,7 +24,6 @@ namespace UnityEngine
         {
             clock = 0f;
             dt = 0f;
-            scale = 1f;
         }
     }
 
@@ -53,7 +43,6 @@ namespace UnityEngine
         public static void Hold(string button, bool down) { if (down) held.Add(button); else held.Remove(button); }
         public static void SetAxis(string axis, float value) { axes[axis] = value; }
         public static void SetMousePosition(Vector3 p) { mouse = p; }
-        public static void SetMouseButton(int button, bool down) { Hold(MouseKey(button), down); }
         /// Mouse button down one frame, up the next.
         public static void Click(int button) { Press(MouseKey(button)); }
 
@@ -96,7 +85,6 @@ namespace UnityEngine
             float v;
             return axes.TryGetValue(name, out v) ? v : 0f;
         }
-        public static float GetAxisRaw(string name) { return GetAxis(name); }
 
         public static bool GetKey(KeyCode key) { return GetButton("#key" + key); }
         public static bool GetKeyDown(KeyCode key) { return GetButtonDown("#key" + key); }
@@ -104,16 +92,12 @@ namespace UnityEngine
         public static bool GetKey(string key) { return GetButton("#key" + key); }
         public static bool GetKeyDown(string key) { return GetButtonDown("#key" + key); }
         public static bool GetKeyUp(string key) { return GetButtonUp("#key" + key); }
-        public static bool anyKey { get { return now.Count > 0; } }
-        public static bool anyKeyDown { get { return now.Any(k => !before.Contains(k)); } }
 
         public static bool GetMouseButton(int button) { return GetButton(MouseKey(button)); }
-        public static bool GetMouseButtonDown(int button) { return GetButtonDown(MouseKey(button)); }
         public static bool GetMouseButtonUp(int button) { return GetButtonUp(MouseKey(button)); }
 
         public static Vector3 mousePosition { get { return mouse; } }
         public static int touchCount { get { return 0; } }
-        public static bool multiTouchEnabled { get; set; }
     }
 
     public enum KeyCode
@@ -133,8 +117,6 @@ namespace UnityEngine
     public static class Application
     {
         public static void LoadLevel(string name) { Engine.RequestLoad(name); }
-        public static string loadedLevelName { get { return Engine.CurrentScene; } }
-        public static bool isLoadingLevel { get { return false; } }
 
         public static string persistentDataPath
         {
@@ -156,13 +138,7 @@ namespace UnityEngine
                 return RuntimePlatform.LinuxPlayer;
             }
         }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
 
-        public static bool QuitRequested { get; private set; }
-        public static void Quit() { QuitRequested = true; }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 
@@ -250,7 +226,6 @@ namespace UnityEngine
         }
 
         public static void UnloadAsset(Object asset) { }
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
     }
 
     public class AsyncOperation : YieldInstruction
@@ -395,12 +370,6 @@ namespace UnityEngine
             }
         }
 
-        public static void DeleteAll()
-        {
-            Data.Clear();
-            dirty = true;
-            if (!Engine.InFrame) Save();
-        }
     }
 
     public static class Screen
@@ -408,16 +377,12 @@ namespace UnityEngine
         public static int width { get; set; } = 1024;
         public static int height { get; set; } = 768;
         [Obsolete] public static bool showCursor { get; set; } = true;
-        public static bool fullScreen { get; set; }
-        public static float dpi { get { return 96f; } }
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
     public enum CursorMode { Auto, ForceSoftware }
 
     public static class Cursor
     {
-        public static bool visible { get { return Screen.showCursor; } set { Screen.showCursor = value; } }
         public static Texture2D texture { get; private set; }
         public static void SetCursor(Texture2D tex, Vector2 hotspot, CursorMode mode) { texture = tex; }
     }
@@ -433,7 +398,6 @@ namespace UnityEngine
         public static void LogException(Exception e) { Engine.Report(e, "Debug.LogException"); }
         public static void DrawLine(Vector3 a, Vector3 b) { }
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void Break() { }
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]

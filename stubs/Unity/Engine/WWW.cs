@@ -79,7 +79,6 @@ namespace UnityEngine
         byte[] body = new byte[0];
         string err;
         volatile bool done;
-        Dictionary<string, string> respHeaders = new Dictionary<string, string>();
 
         public string url { get; private set; }
 
@@ -129,8 +128,6 @@ namespace UnityEngine
                 using (HttpResponseMessage resp = client.SendAsync(req).GetAwaiter().GetResult())
                 {
                     body = resp.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-                    foreach (var h in resp.Headers) respHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-                    foreach (var h in resp.Content.Headers) respHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
                     if (!resp.IsSuccessStatusCode) err = (int)resp.StatusCode + " " + resp.ReasonPhrase;
                 }
             }
@@ -159,11 +156,9 @@ namespace UnityEngine
 
         public bool isDone { get { return done; } }
         public float progress { get { return done ? 1f : 0f; } }
-        public float uploadProgress { get { return done ? 1f : 0f; } }
 
         public string error { get { WaitDone(); return err; } }
         public byte[] bytes { get { WaitDone(); return body; } }
-        public int bytesDownloaded { get { return done ? body.Length : 0; } }
 
         public string text
         {
@@ -175,7 +170,6 @@ namespace UnityEngine
             }
         }
 
-        public Dictionary<string, string> responseHeaders { get { WaitDone(); return respHeaders; } }
 
         public Texture2D texture
         {
@@ -194,11 +188,6 @@ namespace UnityEngine
             return WebUtility.UrlEncode(s);
         }
 
-        public static string UnEscapeURL(string s)
-        {
-            if (s == null) return null;
-            return WebUtility.UrlDecode(s);
-        }
 
         public void Dispose() { }
     }

@@ -30,7 +30,6 @@ public static class AudioController
 	public static string LastPlayed;
 	public static string CurrentMusic;
 
-	static Dictionary<string, float> categoryVolumes = new Dictionary<string, float>();
 
 	public static AudioObject Play(string audioID)
 	{
@@ -56,12 +55,6 @@ public static class AudioController
 
 	public static void SetCategoryVolume(string name, float volume)
 	{
-		categoryVolumes[name] = volume;
 	}
 
-	public static float GetCategoryVolume(string name)
-	{
-		float v;
-		return categoryVolumes.TryGetValue(name, out v) ? v : 1f;
-	}
 }

@@ -134,17 +134,7 @@ namespace DG.Tweening
 			return Make(target, duration);
 		}
 
-		public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
-		{
-			target.localScale = endValue;
-			return Make(target, duration);
-		}
 
-		public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
-		{
-			target.rotation = Quaternion.Euler(endValue.x, endValue.y, endValue.z);
-			return Make(target, duration);
-		}
 
 		// A punch returns to where it started.
 		public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f, bool snapping = false)

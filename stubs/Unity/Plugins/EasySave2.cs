@@ -258,14 +258,6 @@ public static class ES2
 		WriteText(Parse(identifier), text);
 	}
 
-	public static byte[] LoadRaw(string identifier)
-	{
-		Id id = Parse(identifier);
-		string text = ReadText(id);
-		if (text == null)
-			throw new FileNotFoundException("ES2: no data at " + identifier);
-		return Encoding.UTF8.GetBytes(text);
-	}
 
 	public static bool Exists(string identifier)
 	{

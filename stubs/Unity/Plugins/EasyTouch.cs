@@ -9,7 +9,6 @@ public class Gesture
 	public int touchCount = 1;
 	public Vector2 deltaPosition;
 	public Vector2 position;
-	public GameObject pickObject;
 }
 
 public static class EasyTouch
@@ -29,27 +28,17 @@ public static class EasyTouch
 	public static event GestureHandler On_PinchEnd;
 
 	static bool enablePinch = true;
-	static bool enableTwist = true;
 
 	public static void SetEnablePinch(bool enable)
 	{
 		enablePinch = enable;
 	}
 
-	public static bool GetEnablePinch()
-	{
-		return enablePinch;
-	}
 
 	public static void SetEnableTwist(bool enable)
 	{
-		enableTwist = enable;
 	}
 
-	public static bool GetEnableTwist()
-	{
-		return enableTwist;
-	}
 
 	// Raises the event named eventName ("On_PinchIn" or "PinchIn"). False when the name is unknown,
 	// the event is a pinch while pinch is disabled, or nobody listens.
@@ -91,6 +80,5 @@ public static class EasyTouch
 		On_PinchOut = null;
 		On_PinchEnd = null;
 		enablePinch = true;
-		enableTwist = true;
 	}
 }

@@ -82,11 +82,6 @@ public class GoTweenConfig
 		return this;
 	}
 
-	public GoTweenConfig setEaseType(GoEaseType easeType)
-	{
-		this.easeType = easeType;
-		return this;
-	}
 
 	public GoTweenConfig onComplete(Action<AbstractGoTween> onComplete)
 	{
@@ -142,8 +137,4 @@ public static class GoKitTweenExtensions
 		return Go.to(self, duration, new GoTweenConfig().position(endValue, isRelative));
 	}
 
-	public static GoTween localPositionTo(this Transform self, float duration, Vector3 endValue, bool isRelative = false)
-	{
-		return Go.to(self, duration, new GoTweenConfig().localPosition(endValue, isRelative));
-	}
 }

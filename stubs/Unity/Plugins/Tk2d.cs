@@ -63,9 +63,6 @@ public class tk2dBaseSprite : Behaviour
 	public Vector3 scale = Vector3.one;
 	public tk2dSpriteCollectionData Collection;
 
-	public tk2dSpriteDefinition CurrentSprite {
-		get { return new tk2dSpriteDefinition { name = tk2dSpriteCollectionData.NameOf(spriteId) }; }
-	}
 
 	public int GetSpriteIdByName(string name)
 	{
@@ -103,7 +100,6 @@ public class tk2dSprite : tk2dBaseSprite
 
 public class tk2dSlicedSprite : tk2dBaseSprite
 {
-	public Vector2 dimensions = new Vector2(64, 64);
 }
 
 public class tk2dTextMesh : Behaviour
@@ -112,7 +108,6 @@ public class tk2dTextMesh : Behaviour
 	public Color color = Color.white;
 	public tk2dFontData font;
 	public TextAnchor anchor = TextAnchor.LowerLeft;
-	public int maxChars = 16;
 	public Vector3 scale = Vector3.one;
 
 	// Text as of the last Commit().
@@ -155,7 +150,6 @@ public class tk2dCamera : Behaviour
 {
 	public float ZoomFactor = 1f;
 	public float nativeResolutionHeight = 768f;
-	public float nativeResolutionWidth = 1024f;
 
 	// First tk2dCamera on an active object, or null.
 	public static tk2dCamera Instance {
@@ -191,7 +185,6 @@ public class tk2dUIScrollableArea : Behaviour
 {
 	public float Value;
 	public float ContentLength;
-	public float VisibleAreaLength = 768f;
 }
 
 public class tk2dUIScrollbar : Behaviour
