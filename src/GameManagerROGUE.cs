@@ -476,6 +476,9 @@ public partial class GameManagerROGUE : MonoBehaviour {
             InitDarks();
             InitTiles();
             InitObjects();
+            // Once the objects are rebuilt the run is under way again, so a save from here on (the
+            // death's record) no longer holds a run to load back.
+            GlobalData.loadbackRogue = false;
             ReplaceSomeEpic();
             InitDicePlayer();
 
