@@ -21,7 +21,7 @@ public class CameraZoom : MonoBehaviour
 			zoomState++ ;
 			ZoomBoard();
 		}
-		else if (Input.GetAxis("Mouse ScrollWheel") < 0f && zoomState!=0 ) 
+		else if (Input.GetAxis("Mouse ScrollWheel") > 0f && zoomState!=0 ) 
 		{
 			zoomState-- ;
 			ZoomBoard();
