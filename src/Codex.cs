@@ -916,6 +916,10 @@ public class Codex : MonoBehaviour
 		zone2Activated = false;
 		zone3Activated = false;
 		zone4Activated = false;
+		if (mobTypActivated) { // leaving the mob per type pages, their mob index does not fit a zone page
+			activeMob = 1;
+			activeRank = 1;
+		}
 		mobTypActivated = false;
 		showingClass = false;
 		diceMobShow = false;
