@@ -167,9 +167,9 @@ public class DiceManager : MonoBehaviour
 		diceSet2Contain.SetActive(false);
 
 		
-		// A -1 in the first slot is treated as a fresh deck: only the intro prompt shows and the
-		// Start button keeps its dimmed look.
-		if(GlobalData.playerDiceSet[0,0] == -1)
+		// Two empty slots for the current class are treated as a fresh deck: only the intro prompt
+		// shows and the Start button keeps its dimmed look.
+		if(GlobalData.playerDiceSet[0,GlobalData.PLAYER_CLASSNUM] == -1 && GlobalData.playerDiceSet[1,GlobalData.PLAYER_CLASSNUM] == -1)
 		{
 
 			textIntro.SetActive(true);
@@ -178,10 +178,21 @@ public class DiceManager : MonoBehaviour
 		}
 		else
 		{
-			InitPouch1();
-			InitPouch2();
-			textStart.GetComponent<tk2dTextMesh>().color = Color.white;
-			buttonStart.GetComponent<tk2dSprite>().color = Color.white;
+			set1full = GlobalData.playerDiceSet[0,GlobalData.PLAYER_CLASSNUM] != -1;
+			set2full = GlobalData.playerDiceSet[1,GlobalData.PLAYER_CLASSNUM] != -1;
+			if(set1full)
+				InitPouch1();
+			if(set2full)
+				InitPouch2();
+			if(set1full && set2full)
+			{
+				textStart.GetComponent<tk2dTextMesh>().color = Color.white;
+				buttonStart.GetComponent<tk2dSprite>().color = Color.white;
+			}
+			else
+			{
+				textIntro2.SetActive(true);
+			}
 
 		}
 	
@@ -1410,6 +1421,9 @@ public class DiceManager : MonoBehaviour
 		dice[3].SetActive(false);
 		
 		
+		set1full = GlobalData.playerDiceSet[0,classSelected] != -1;
+		set2full = GlobalData.playerDiceSet[1,classSelected] != -1;
+		
 		if(GlobalData.playerDiceSet[0,classSelected] != -1)
 				InitPouch1();
 			
@@ -1448,8 +1462,11 @@ public class DiceManager : MonoBehaviour
 		float valX = findSquare.transform.localPosition.x -32;
 		float valY = findSquare.transform.localPosition.y -35;
 		miniCancel1.transform.localPosition = new Vector3(valX, valY, -0.2f);	
+		miniCancel1.SetActive(true);
 		
+		InitPouch1();
 		InitSet2(0);
+		SaveLevel.SavePlayerPrefs();
 	}
 	
 	else if(GlobalData.playerDiceSet[0,GlobalData.PLAYER_CLASSNUM]  != GlobalData.playerDiceSet[2,GlobalData.PLAYER_CLASSNUM])
@@ -1463,8 +1480,11 @@ public class DiceManager : MonoBehaviour
 		float valX = findSquare.transform.localPosition.x -32;
 		float valY = findSquare.transform.localPosition.y -35;
 		miniCancel2.transform.localPosition = new Vector3(valX, valY, -0.2f);
+		miniCancel2.SetActive(true);
 		
+		InitPouch2();
 		InitSet2(1);
+		SaveLevel.SavePlayerPrefs();
 	}
 	
 	}

@@ -64,6 +64,10 @@ public class RpgTests
             Assert.Contains("scene DiceSelect", game.Run("press GUIMANAGER GoDice"));
             Assert.DoesNotContain("ArcherSelect", game.Run("screen Select"));
             game.Run("press GUIMANAGER SelectArcher");
+            // The archer has no dice yet, so Start waits for two.
+            Assert.Contains("scene DiceSelect", game.Run("press GUIMANAGER StartRPG"));
+            game.Run("press GUIMANAGER DiceChoose 1");
+            game.Run("press GUIMANAGER DiceChoose 2");
             Assert.Contains("scene SelectLevelRPG1", game.Run("press GUIMANAGER StartRPG"));
             Assert.Equal("Warrior", Get(game, "GlobalData.PLAYER_CLASS"));
             game.Run("press GUIMANAGER GoDice");
