@@ -318,7 +318,7 @@ public partial class EditorManager : MonoBehaviour {
 				// of that kind can be redrawn.
 				int wall = LevelData.dataSpecialTilesLayer[boardX, boardY];
 				LevelData.dataSpecialTilesLayer[boardX, boardY] = 0;
-				LevelData.dataObjectsLayer[boardX, boardY] = "0-0-0-1";
+				if (wall != 3) LevelData.dataObjectsLayer[boardX, boardY] = "0-0-0-1";
 				AudioController.Play("Erase");
 				EraseQuadWalls(boardX, boardY, wall); DrawQuadWalls(boardX, boardY, wall);
 		}
@@ -353,7 +353,7 @@ public partial class EditorManager : MonoBehaviour {
 		} else if(LevelData.dataSpecialTilesLayer[boardX, boardY] != 0 && Input.mousePosition.x < dontGoX && Input.mousePosition.y < dontGoY && Input.mousePosition.y > dontGoY2) {
 				int wall = LevelData.dataSpecialTilesLayer[boardX, boardY];
 				LevelData.dataSpecialTilesLayer[boardX, boardY] = 0;
-				LevelData.dataObjectsLayer[boardX, boardY] = "0-0-0-1";
+				if (wall != 3) LevelData.dataObjectsLayer[boardX, boardY] = "0-0-0-1";
 				AudioController.Play("Erase");
 				EraseQuadWalls(boardX, boardY, wall); DrawQuadWalls(boardX, boardY, wall);
 		}
@@ -381,7 +381,7 @@ public partial class EditorManager : MonoBehaviour {
 				int wall = LevelData.dataSpecialTilesLayer[boardX+1, boardY];
 				LevelData.dataSpecialTilesLayer[boardX+1, boardY] = 0;
 				AudioController.Play("Erase");
-				LevelData.dataObjectsLayer[boardX+1, boardY] = "0-0-0-1";
+				if (wall != 3) LevelData.dataObjectsLayer[boardX+1, boardY] = "0-0-0-1";
 				EraseQuadWalls(boardX+1, boardY, wall); DrawQuadWalls(boardX+1, boardY, wall);
 		}
 		}
@@ -406,7 +406,7 @@ public partial class EditorManager : MonoBehaviour {
 				int wall = LevelData.dataSpecialTilesLayer[boardX, boardY+1];
 				LevelData.dataSpecialTilesLayer[boardX, boardY+1] = 0;
 				AudioController.Play("Erase");
-				LevelData.dataObjectsLayer[boardX, boardY+1] = "0-0-0-1";
+				if (wall != 3) LevelData.dataObjectsLayer[boardX, boardY+1] = "0-0-0-1";
 				EraseQuadWalls(boardX, boardY+1, wall); DrawQuadWalls(boardX, boardY+1, wall);
 		}
 		}
@@ -431,7 +431,7 @@ public partial class EditorManager : MonoBehaviour {
 				int wall = LevelData.dataSpecialTilesLayer[boardX+1, boardY+1];
 				LevelData.dataSpecialTilesLayer[boardX+1, boardY+1] = 0;
 				AudioController.Play("Erase");
-				LevelData.dataObjectsLayer[boardX+1, boardY+1] = "0-0-0-1";
+				if (wall != 3) LevelData.dataObjectsLayer[boardX+1, boardY+1] = "0-0-0-1";
 				EraseQuadWalls(boardX+1, boardY+1, wall); DrawQuadWalls(boardX+1, boardY+1, wall);
 		}
 		}
