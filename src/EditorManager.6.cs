@@ -336,6 +336,15 @@ public partial class EditorManager : MonoBehaviour
 			{
 				// Deleting a monster hands one unit back to that level's placement budget.
 				mobLevels[detectedLevel-1] = mobLevels[detectedLevel-1] + 1;
+				xpReached = xpReached - (detectedLevel * 10);
+				int i = 1;
+				float stock = 1;
+				do
+				{
+					stock = ((i / 2f)*(60+((i-1)*30)));
+					++i;
+				} while(stock <= (xpReached - (lvlofBoss * 10)));
+				lvlXpReached = (i-1) + ((GlobalData.DUNGEON_ZONE - 1) * 20);
 
                 testMobsColor();
                 if (activeButton == 3) 		// Mode nb mobs
@@ -363,7 +372,7 @@ public partial class EditorManager : MonoBehaviour
 			else if (detectedCat == "ITEM") 
 			{
 				// Deleting an item hands one unit back to the budget of its type.
-				objNumToPlace[detectedType] = objNumToPlace[detectedType] + 1;
+				objNumToPlace[detectedType < 24 ? detectedType : detectedType - 4] = objNumToPlace[detectedType < 24 ? detectedType : detectedType - 4] + 1;
 
                 testObjsColor();
                 if (detectedType == 23)
