@@ -15,9 +15,9 @@ public partial class EditorManager : MonoBehaviour
         // resets them again after the old layer is cleared.
         InitNumbers();
         int totalObj = 0;
-        // Only the first seven item counts are summed; objNumToPlace[5], [6] and [7] are
+        // All eight item counts are summed; objNumToPlace[5], [6] and [7] are
         // decremented below and are part of this total.
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < 8; i++)
         {
             totalObj += objNumToPlace[i];
         }
@@ -321,7 +321,7 @@ public partial class EditorManager : MonoBehaviour
                         actualObj++;
                     }
                 }
-                else if (objNow && totalObjsPlaced != totalObj && !secondItemPlace)
+                else if (objNow && totalObjsPlaced != totalObj)
                 {
                     if (objNumToPlace[objLevel] == 0) { objLevel++; }
                     LevelData.dataObjectsLayer[DestX, DestY] = "ITEM-" + objLevel + "-0-" + randomPlace;
