@@ -770,8 +770,8 @@ public partial class GameManager : MonoBehaviour {
 		firsttwo = indexValues2[0] + indexValues2[1];
 		values2[1] = int.Parse(indexValues2[1]);
 		values2[2] = int.Parse(indexValues2[2]);
-		// This writes values[3], not values2[3].
-		values[3] = int.Parse(indexValues2[3]);
+		// This writes values2[3].
+		values2[3] = int.Parse(indexValues2[3]);
 		
 	}
 	
@@ -871,10 +871,11 @@ public partial class GameManager : MonoBehaviour {
 			}
 			
 			// When the remaining burn is no larger than force, only isOnFire turns are charged to
-			// playerdamages and the fire goes out. The life loss below still uses the full force.
+			// playerdamages and the fire goes out. The life loss below uses those same turns.
 			if(GlobalData.isOnFire <= force){
 			
 				playerdamages = playerdamages + (LevelData.DamageFire[GlobalData.DUNGEON_ZONE - 1,1] * GlobalData.isOnFire);
+				force = GlobalData.isOnFire;
 				AudioController.Play("FireOff");
 				animatedFlame.SetActive(false);
 				GlobalData.isOnFire = 0;
