@@ -406,16 +406,17 @@ public partial class GameManager : MonoBehaviour
 			plusB = 0;
 			if (GlobalData.BonusRestoreLife ) {
 				// Each bonus adds 20% of max life and the sum is capped at max life. With both
-				// bonuses plusB is already 20% when the second adds, so the second addition puts
-				// 40% of max life on top, before the cap.
+				// bonuses the second adds only its own 20%, giving 40% of max life in total,
+				// before the cap.
 				plusB += Mathf.RoundToInt(GlobalData.PLAYER_LIFEMAX * 20f / 100f);
 				GlobalData.PLAYER_LIFE += plusB;;
 				if(GlobalData.PLAYER_LIFE > GlobalData.PLAYER_LIFEMAX)
 					GlobalData.PLAYER_LIFE = GlobalData.PLAYER_LIFEMAX;
 			}
 			if (GlobalData.BonusLifeAfterFight) {
-				plusB += Mathf.RoundToInt(GlobalData.PLAYER_LIFEMAX * 20f / 100f);
-				GlobalData.PLAYER_LIFE += plusB;
+				int bonusLife = Mathf.RoundToInt(GlobalData.PLAYER_LIFEMAX * 20f / 100f);
+				plusB += bonusLife;
+				GlobalData.PLAYER_LIFE += bonusLife;
 				if(GlobalData.PLAYER_LIFE > GlobalData.PLAYER_LIFEMAX)
 					GlobalData.PLAYER_LIFE = GlobalData.PLAYER_LIFEMAX;
 			}
