@@ -241,7 +241,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 								// drops back to alerted with a fresh alert countdown rather than
 								// straight to sleep. This decrement ignores DRAGON.
 								listMonsters [i].mobRound = listMonsters [i].mobRound - 1;
-								if (listMonsters [i].mobRound == 0) {
+								if (listMonsters [i].mobRound <= 0) {
 									listMonsters [i].mobState = 2;
 									listMonsters [i].mobRound = GlobalData.NbRoundAlert;
 									anim = listMonsters [i].mobStatus.GetComponent<tk2dSpriteAnimator> ();
