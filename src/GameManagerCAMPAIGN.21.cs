@@ -422,9 +422,9 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 
         // The relative level subtracts 20 per minizone past the first: level 45 in minizone 2
         // gives 25.
-        listMonsters.Add(new MonsterR(objectsLayer[npcx, npcy], npcx, npcy, type, num, num, level, level - ((GlobalData.DUNGEON_MINIZONE - 1) * 20), zo, 3, mo, 0, false, mobRarity, false, -1, mobLifeBar));
-        // A boss gets a second entry, with the boss flag set, for the same object, status icon and
-        // life bar.
+        if (level < GlobalData.BOSSLEVEL) { listMonsters.Add(new MonsterR(objectsLayer[npcx, npcy], npcx, npcy, type, num, num, level, level - ((GlobalData.DUNGEON_MINIZONE - 1) * 20), zo, 3, mo, 0, false, mobRarity, false, -1, mobLifeBar)); }
+        // A boss gets a single entry instead, with the boss flag set, for the same object, status
+        // icon and life bar.
         if (level >= GlobalData.BOSSLEVEL) { listMonsters.Add(new MonsterR(objectsLayer[npcx, npcy], npcx, npcy, type, num, num, level, level - ((GlobalData.DUNGEON_MINIZONE - 1) * 20), zo, 3, mo, 0, false, mobRarity, true, -1, mobLifeBar)); }
         anim = listMonsters[listMonsters.Count - 1].mobStatus.GetComponent<tk2dSpriteAnimator>();
         anim.Play("Hunt");
