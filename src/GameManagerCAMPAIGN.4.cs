@@ -368,6 +368,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 						MoveMonsters();
 						i++;
 
+						if(attackMe){return;}
 					}
 					while(i<toMoveNumbers & !mobAttakeMe);
 
@@ -605,10 +606,9 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 				}
 				//PUT OUT FIRE!
 				else{
-					// The put-out step writes to boardX/boardY, which a key press does not update,
-					// so it affects the last clicked or targeted cell rather than the neighbour.
-					LevelData.dataObjectsLayer[(int)GlobalData.boardX,(int)GlobalData.boardY] = "0-0-0-1-0-0-0-0";
-					stopFire(GlobalData.boardX,GlobalData.boardY);
+					// The put-out step writes to the neighbouring cell in the pressed direction.
+					LevelData.dataObjectsLayer[GlobalData.PlayerPosX,GlobalData.PlayerPosY+1] = "0-0-0-1-0-0-0-0";
+					stopFire(GlobalData.PlayerPosX,GlobalData.PlayerPosY+1);
 					MoveMonsters();
 				}
 
@@ -702,8 +702,8 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 
 				//PUT OUT FIRE!!! ;)
 				else{
-					LevelData.dataObjectsLayer[(int)GlobalData.boardX,(int)GlobalData.boardY] = "0-0-0-1-0-0-0-0";
-					stopFire(GlobalData.boardX,GlobalData.boardY);
+					LevelData.dataObjectsLayer[GlobalData.PlayerPosX,GlobalData.PlayerPosY-1] = "0-0-0-1-0-0-0-0";
+					stopFire(GlobalData.PlayerPosX,GlobalData.PlayerPosY-1);
 					MoveMonsters();
 				}
 
@@ -792,8 +792,8 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 				}
 				//PUT OUT FIRE!! ;)
 				else{
-					LevelData.dataObjectsLayer[(int)GlobalData.boardX,(int)GlobalData.boardY] = "0-0-0-1-0-0-0-0";
-					stopFire(GlobalData.boardX,GlobalData.boardY);
+					LevelData.dataObjectsLayer[GlobalData.PlayerPosX+1,GlobalData.PlayerPosY] = "0-0-0-1-0-0-0-0";
+					stopFire(GlobalData.PlayerPosX+1,GlobalData.PlayerPosY);
 					MoveMonsters();
 				}
 
@@ -885,8 +885,8 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 				}
 				//PUT OUT FIRE!!
 				else{
-					LevelData.dataObjectsLayer[(int)GlobalData.boardX,(int)GlobalData.boardY] = "0-0-0-1-0-0-0-0";
-					stopFire(GlobalData.boardX,GlobalData.boardY);
+					LevelData.dataObjectsLayer[GlobalData.PlayerPosX-1,GlobalData.PlayerPosY] = "0-0-0-1-0-0-0-0";
+					stopFire(GlobalData.PlayerPosX-1,GlobalData.PlayerPosY);
 					MoveMonsters();
 				}
 			}
