@@ -126,9 +126,9 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 						cursor.transform.position = new Vector3(posX,posY,0);
 					}
 					
-					// The column and row are added to give a single number, which is compared with
+					// The column and row are combined into a single number, which is compared with
 					// the value from the previous frame to tell whether the hover moved.
-					actualPos = GlobalData.boardX + GlobalData.boardY;
+					actualPos = GlobalData.boardX * GlobalData.ROWS + GlobalData.boardY;
 					if (actualPos!=oldPos)
 					{
 						// When the hover moves, the old path markers are removed and secondTap is
@@ -150,7 +150,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 					}
 					// This is saved after the comparison so that the next frame compares against
 					// this frame's tile.
-					oldPos = GlobalData.boardX + GlobalData.boardY;		
+					oldPos = GlobalData.boardX * GlobalData.ROWS + GlobalData.boardY;		
 					
 			}
 		}
