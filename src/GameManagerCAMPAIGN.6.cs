@@ -361,6 +361,9 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 
 
 
+    // The first pass's wall damage, shown by the second pass: CheckHitPlayer resets toModifLife in between.
+    private int wallDamage;
+
     /// <summary>
     /// Breaks a wall in one of two ways. Without the spell it takes two calls: the first charges
     /// the health cost and moves the hero, and the second (goDestroyWall set) clears the wall and
@@ -411,6 +414,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
             }
             // Kept in toModifLife because the local toHit is 0 again on the second call.
             toModifLife = toHit;
+            wallDamage = toHit;
             goDestroyWall = true;
         }
         else if(!GlobalData.WallSpell && goDestroyWall) {
@@ -439,7 +443,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
             // Damage feedback appears only while the hero is alive. At 0 or below nothing is shown
             // here.
             if (GlobalData.PLAYER_LIFE > 0 && !GlobalData.WallSpell) {
-                UIManagerCAMPAIGN.Instance.ShowPlayerDamages(toHit);
+                UIManagerCAMPAIGN.Instance.ShowPlayerDamages(wallDamage);
                 AudioObject boing = AudioController.Play("Ouch" + GlobalData.PLAYER_GENDER);
                 AnimeHitPlayer = true;
                 AnimeHit(player);
