@@ -145,7 +145,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
                 AudioController.Play("HealingTile");
                 r++;
                 
-            } while (r != force && GlobalData.POWER_RegenRound <= 0);
+            } while (r != force && GlobalData.POWER_RegenRound > 0);
             
             // When the regen rounds are used up, the power ends through ResetPower.
             if (GlobalData.POWER_RegenRound <= 0)
