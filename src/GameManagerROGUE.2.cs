@@ -125,6 +125,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 				{
 					if (GlobalData.IceSpell == false)
 					{
+						if (count < toMoveNumbers)
 						do
 						{
 							TestPoison(1);
