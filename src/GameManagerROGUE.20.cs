@@ -295,7 +295,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
                                 // GlobalData.DRAGON is. At 0 it drops to alert with a fresh
                                 // NbRoundAlert count, not to sleep.
                                 listMonsters[i].mobRound--;
-                                if (listMonsters[i].mobRound == 0) {
+                                if (listMonsters[i].mobRound <= 0) {
                                     listMonsters[i].mobState = 2;
                                     listMonsters[i].mobRound = GlobalData.NbRoundAlert;
                                     anim = listMonsters[i].mobStatus.GetComponent<tk2dSpriteAnimator>();
