@@ -1117,8 +1117,9 @@ private void TestRarity(GameObject Mobinou, int moblevel)
 		// Life is capped after each bonus, so the second bonus adds nothing when the first already
 		// filled life.
 		if (GlobalData.BonusLifeAfterFight) {
-			plusB +=Mathf.RoundToInt(GlobalData.PLAYER_LIFEMAX*20f/100f);
-			GlobalData.PLAYER_LIFE += plusB;
+			int lifeGain = Mathf.RoundToInt(GlobalData.PLAYER_LIFEMAX*20f/100f);
+			plusB += lifeGain;
+			GlobalData.PLAYER_LIFE += lifeGain;
 			if (GlobalData.PLAYER_LIFE > GlobalData.PLAYER_LIFEMAX) {
 				GlobalData.PLAYER_LIFE = GlobalData.PLAYER_LIFEMAX;
 			}
