@@ -349,7 +349,9 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		mobLifeBar.transform.parent = objectsLayer[npcx,npcy].transform;
 		mobLifeBar.SetActive(false);
 		
-		listMonsters.Add(new MonsterR(objectsLayer[npcx,npcy],npcx,npcy,Spec,3,3,level,level-((GlobalData.DUNGEON_MINIZONE-1) * 20),MonstersType,3,mobTempGo,0,false,mobRarity,false,-1,mobLifeBar));	
+		if (level < GlobalData.BOSSLEVEL) {
+			listMonsters.Add(new MonsterR(objectsLayer[npcx,npcy],npcx,npcy,Spec,3,3,level,level-((GlobalData.DUNGEON_MINIZONE-1) * 20),MonstersType,3,mobTempGo,0,false,mobRarity,false,-1,mobLifeBar));	
+		}
 		
 		
 		if (level >= GlobalData.BOSSLEVEL) {
@@ -358,7 +360,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 
 
 		
-		// Uses the last entry added, which is the second entry when the level reached BOSSLEVEL.
+		// Uses the entry just added, which is the boss entry when the level reached BOSSLEVEL.
 		anim = listMonsters[listMonsters.Count - 1].mobStatus.GetComponent<tk2dSpriteAnimator>();
 		
 		anim.Play("Hunt");
