@@ -620,8 +620,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
                     }
                     else
                     { //YES ICE SPELL!!
-                        LevelData.dataObjectsLayer[GlobalData.boardX, GlobalData.boardY] = "0-0-0-1-0-0-0-0";
-                        stopFire(GlobalData.boardX, GlobalData.boardY);
+                        LevelData.dataObjectsLayer[GlobalData.PlayerPosX, GlobalData.PlayerPosY + 1] = "0-0-0-1-0-0-0-0";
+                        stopFire(GlobalData.PlayerPosX, GlobalData.PlayerPosY + 1);
                         MoveMonsters();
                     }
                 }
@@ -716,8 +716,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
                     }
                     else
                     { //YES ICE SPELL!!
-                        LevelData.dataObjectsLayer[GlobalData.boardX, GlobalData.boardY] = "0-0-0-1-0-0-0-0";
-                        stopFire(GlobalData.boardX, GlobalData.boardY);
+                        LevelData.dataObjectsLayer[GlobalData.PlayerPosX, GlobalData.PlayerPosY - 1] = "0-0-0-1-0-0-0-0";
+                        stopFire(GlobalData.PlayerPosX, GlobalData.PlayerPosY - 1);
                         MoveMonsters();
                     }
                 }
@@ -810,8 +810,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
                     }
                     else
                     { //YES ICE SPELL!!
-                        LevelData.dataObjectsLayer[GlobalData.boardX, GlobalData.boardY] = "0-0-0-1-0-0-0-0";
-                        stopFire(GlobalData.boardX, GlobalData.boardY);
+                        LevelData.dataObjectsLayer[GlobalData.PlayerPosX + 1, GlobalData.PlayerPosY] = "0-0-0-1-0-0-0-0";
+                        stopFire(GlobalData.PlayerPosX + 1, GlobalData.PlayerPosY);
                         MoveMonsters();
                     }
 
@@ -907,8 +907,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
                     }
                     else
                     { //YES ICE SPELL!!
-                        LevelData.dataObjectsLayer[GlobalData.boardX, GlobalData.boardY] = "0-0-0-1-0-0-0-0";
-                        stopFire(GlobalData.boardX, GlobalData.boardY);
+                        LevelData.dataObjectsLayer[GlobalData.PlayerPosX - 1, GlobalData.PlayerPosY] = "0-0-0-1-0-0-0-0";
+                        stopFire(GlobalData.PlayerPosX - 1, GlobalData.PlayerPosY);
                         MoveMonsters();
                     }
 
