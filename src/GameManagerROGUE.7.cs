@@ -147,9 +147,9 @@ public partial class GameManagerROGUE : MonoBehaviour
                 cursor.transform.position = new Vector3(posX, posY, 0);
             }
 
-            // Tiles are compared by the sum of column and row, not by the pair. An equal sum
-            // counts as the same tile.
-            actualPos = (GlobalData.boardX + GlobalData.boardY);
+            // Tiles are compared by one index built from column and row, so each tile has its
+            // own value.
+            actualPos = (GlobalData.boardX + GlobalData.boardY * GlobalData.COLUMNS);
 
             // A new tile clears the old path dots and resets the confirming tap. Then the info
             // panel is refreshed and a path is traced, but only while neither cantRun nor
@@ -173,7 +173,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 
             }
             // oldPos is stored after the comparison so the next call compares against this one.
-            oldPos = (GlobalData.boardX + GlobalData.boardY);
+            oldPos = (GlobalData.boardX + GlobalData.boardY * GlobalData.COLUMNS);
         }
     }
 
