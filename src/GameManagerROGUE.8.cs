@@ -321,6 +321,9 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		}
 	}
 
+	// The first pass's wall damage, shown by the second pass: CheckHitPlayer resets toModifLife in between.
+	private int wallDamage;
+
 	/// <summary>
 	/// Without a wall spell this runs in two calls. The first call takes the damage, walks the
 	/// player onto the wall and sets goDestroyWall. The second call clears the wall and plays the
@@ -357,7 +360,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			} else {
 				if (!GlobalData.BonusWalls) {
 					hitPlayer = Mathf.RoundToInt(LevelData.DamageTiles[GlobalData.DUNGEON_MINIZONE - 1] * 0.3f);
-					GlobalData.PLAYER_LIFE -= (LevelData.DamageTiles[GlobalData.DUNGEON_MINIZONE - 1] - Mathf.RoundToInt(LevelData.DamageTiles[GlobalData.DUNGEON_ZONE - 1] * 0.3f));
+					GlobalData.PLAYER_LIFE -= (LevelData.DamageTiles[GlobalData.DUNGEON_MINIZONE - 1] - Mathf.RoundToInt(LevelData.DamageTiles[GlobalData.DUNGEON_MINIZONE - 1] * 0.3f));
 				} else {
 					hitPlayer = LevelData.DamageTiles[GlobalData.DUNGEON_MINIZONE - 1] / 2;
 					GlobalData.PLAYER_LIFE -= LevelData.DamageTiles[GlobalData.DUNGEON_MINIZONE - 1] / 2;
@@ -373,6 +376,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			// The damage is kept in toModifLife, because hitPlayer is local and resets to 0 on the
 			// next call.
 			toModifLife = hitPlayer;
+			wallDamage = hitPlayer;
 			goDestroyWall = true;
 		} else if (!GlobalData.WallSpell & goDestroyWall) {
 			goDestroyWall = false;
@@ -395,7 +399,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			UIManagerROGUE.Instance.UpdateLifeBar ();
 			// Hurt feedback only plays while the player is still alive.
 			if (GlobalData.PLAYER_LIFE > 0 & !GlobalData.WallSpell) {
-				UIManagerROGUE.Instance.ShowPlayerDamages(hitPlayer);
+				UIManagerROGUE.Instance.ShowPlayerDamages(wallDamage);
 				AudioObject ouch = AudioController.Play("Ouch" + GlobalData.PLAYER_GENDER);
 				AnimeHitPlayer = true;
 				AnimeHit(player);
