@@ -405,6 +405,7 @@ public partial class GameManagerRPG : MonoBehaviour	{
 			if (GlobalData.PLAYER_LIFE <= 0f)
 			{
 				RemoveDice();
+				return;
 			
 				
 			}	
