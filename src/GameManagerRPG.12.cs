@@ -87,13 +87,16 @@ public partial class GameManagerRPG : MonoBehaviour {
                         case 5:
                             // Reach is not blocked by wall or ice, only by a pending power spell
                             // or being unable to run.
-                            if (!GlobalData.PowerSpell & !cantRun) {
+                            if (!GlobalData.PowerSpell & !cantRun & !GlobalData.POWER_Reach) {
                                 GlobalData.POWER_Reach = true;
                                 AudioController.Play("CastSpell");
                                 // Increases the range of the current player class by one; nothing
                                 // here takes the bonus back.
                                 LevelData.playerRange[GlobalData.PLAYER_CLASSNUM] = LevelData.playerRange[GlobalData.PLAYER_CLASSNUM] + 1;
                                 powerActivated.SetActive(true);
+                            }
+                            else if (GlobalData.POWER_Reach) {
+                                AudioController.Play("NotGood");
                             }
                             else {
                                 // Clear the flag on failure so a refused Reach does not count as
