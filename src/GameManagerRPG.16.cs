@@ -297,7 +297,7 @@ public partial class GameManagerRPG : MonoBehaviour
 				else
 				{
 					listMonsters[i].mobRound--;
-					if (listMonsters[i].mobRound == 0)
+					if (listMonsters[i].mobRound <= 0)
 					{
 						listMonsters[i].mobState = 2;
 						listMonsters[i].mobRound = GlobalData.NbRoundAlert;
