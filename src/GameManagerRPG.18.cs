@@ -225,7 +225,7 @@ public partial class GameManagerRPG : MonoBehaviour
 				LaunchAltAction(numPower[GlobalData.PLAYER_CLASSNUM,powerNum]);
 			}
 		}
-		else if(!cantClick & !GlobalData.questionAsk & attackResolved & altActivated)
+		else if(!cantClick & !GlobalData.questionAsk & attackResolved & altActivated & GlobalData.activeAltPower==numPower[GlobalData.PLAYER_CLASSNUM,powerNum])
 		{
 			if(powerNum==0)
 			{
