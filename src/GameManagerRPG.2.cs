@@ -220,23 +220,18 @@ public partial class GameManagerRPG : MonoBehaviour {
 					} else if (values[1] == 29) {	// if is NPC2			
 						objectsLayer[col,row] = Instantiate(LevelData.itemsPrefabs[values[1] - 4],transform.position, transform.rotation) as GameObject;
 						objectsLayer[col,row].transform.position = new Vector3(col * 64, row * 64, GlobalData.calcZ(col, row) + 1);
-						listItems.Add(new Item(objectsLayer[col,row],col, row)); // update our Items list
 					} else if (values[1] == 30) {	// if is NPC3			
 						objectsLayer[col,row] = Instantiate(LevelData.itemsPrefabs[values[1] - 4],transform.position, transform.rotation) as GameObject;
 						objectsLayer[col,row].transform.position = new Vector3(col * 64, row * 64, GlobalData.calcZ(col, row) + 1);
-						listItems.Add(new Item(objectsLayer[col,row],col, row)); // update our Items list
 					} else if (values[1] == 31) {	// if is NPC4			
 						objectsLayer[col,row] = Instantiate(LevelData.itemsPrefabs[values[1] - 4],transform.position, transform.rotation) as GameObject;
 						objectsLayer[col,row].transform.position = new Vector3(col * 64, row * 64, GlobalData.calcZ(col, row) + 1);
-						listItems.Add(new Item(objectsLayer[col,row],col, row)); // update our Items list
 					} else if (values[1] == 32) {	// if is NPC5			
 						objectsLayer[col,row] = Instantiate(LevelData.itemsPrefabs[values[1] - 4],transform.position, transform.rotation) as GameObject;
 						objectsLayer[col,row].transform.position = new Vector3(col * 64, row * 64, GlobalData.calcZ(col, row) + 1);
-						listItems.Add(new Item(objectsLayer[col,row],col, row)); // update our Items list
 					} else if (values[1] == 33) {	// if is BARRIER			
 						objectsLayer[col,row] = Instantiate(LevelData.itemsPrefabs[values[1] - 4],transform.position, transform.rotation) as GameObject;
 						objectsLayer[col,row].transform.position = new Vector3(col * 64, row * 64, GlobalData.calcZ(col, row) + 1);
-						listItems.Add(new Item(objectsLayer[col,row],col, row)); // update our Items list
 					} else {	// if is chest,trap,barrel,exit				
 						// For these items, the prefab index equals the item type. Items are placed
 						// one z step beyond the value calcZ gives a monster on the same tile.
@@ -588,6 +583,7 @@ public partial class GameManagerRPG : MonoBehaviour {
 			playerHolder = Instantiate(LevelData.playerPrefabs[16],objectsLayer[col,row].transform.position, transform.rotation) as GameObject;
 			playerHolder.name = "PlayerHolder";
 			objectsLayer[col,row].transform.parent = playerHolder.transform;
+			player = objectsLayer[col,row];
 				
 					
 			int xLess = col-1;
@@ -607,6 +603,7 @@ public partial class GameManagerRPG : MonoBehaviour {
 			LevelData.dataDarksLayer[col,row] = false;
 				
 			
+			testValues2(col, row);
 			if (LevelData.dataTilesLayer[col,row] == false & indexValues2[0] != "MOB" & indexValues2[0] != "WALL" & !(indexValues2[0] == "ITEM" & values2[1] >= 0 & values2[1] <= 5) 
 			    & !(indexValues2[0] == "ITEM" & values2[1] >= 8 & values2[1] <= 15) & !(indexValues2[0] == "ITEM" & values2[1] >= 28 & values2[1] <= 33)) {
 				world.MarkPosition(new Point3D(col, row, 0), false);
