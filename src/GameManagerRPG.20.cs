@@ -474,7 +474,7 @@ public partial class GameManagerRPG : MonoBehaviour
             rewardCopy.transform.position = new Vector3(rewardCopy.transform.position.x, rewardCopy.transform.position.y, -5);
 
             // The cell is emptied only when no reward object took the NPC's place.
-            if (flag2)
+            if (flag2 || objectsLayer[npcx, npcy] == rewardCopy)
             {
                 world.MarkPosition(new Point3D(npcx, npcy, 0), false);
                 LevelData.dataObjectsLayer[npcx, npcy] = "0-0-0-1";
@@ -599,7 +599,7 @@ public partial class GameManagerRPG : MonoBehaviour
             ZoomIcon aux = rewardCopy.AddComponent<ZoomIcon>();
             rewardCopy.transform.position = new Vector3(rewardCopy.transform.position.x, rewardCopy.transform.position.y, -5);
 
-            if (flag2)
+            if (flag2 || objectsLayer[npcx, npcy] == rewardCopy)
             {
                 world.MarkPosition(new Point3D(npcx, npcy, 0), false);
                 LevelData.dataObjectsLayer[npcx, npcy] = "0-0-0-1";
