@@ -139,6 +139,8 @@ public partial class GameManagerRPG : MonoBehaviour  {
 	
 		} 
 	}
+	// The first pass's wall damage, shown by the second pass: CheckHitPlayer resets toModifLife in between.
+	int wallDamage;
 	//permet de detruire un mur, on modifie le layer, on le poser puis utilise le destroy classique en plus
 	void destroyWall(int movex, int movey)
 	{
@@ -210,6 +212,7 @@ public partial class GameManagerRPG : MonoBehaviour  {
 					
 					
 					toModifLife = tempDamage;//a voir si toModifLife sert a QQchose
+					wallDamage = tempDamage;
 
 					// This is set only after movePosition, so the second pass can tell that the
 					// first pass has already run.
@@ -250,7 +253,7 @@ public partial class GameManagerRPG : MonoBehaviour  {
 					
 					//ainon refaire attaquer le player
 					if (GlobalData.PLAYER_LIFE > 0 & GlobalData.WallSpell == false) { 
-						UIManagerRPG.Instance.ShowPlayerDamages(tempDamage);
+						UIManagerRPG.Instance.ShowPlayerDamages(wallDamage);
 					
 						var audioHurt = AudioController.Play("Ouch"+GlobalData.PLAYER_GENDER);
 						
