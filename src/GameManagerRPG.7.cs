@@ -429,7 +429,7 @@ public partial class GameManagerRPG : MonoBehaviour
 				ModifLife (num2, -1);
 				AudioController.Play ("HealingTile");
 				num++;
-			} while (num != force && GlobalData.POWER_RegenRound <= 0);
+			} while (num != force && GlobalData.POWER_RegenRound > 0);
 			if (GlobalData.POWER_RegenRound <= 0) {
 				ResetPower ();
 			}
