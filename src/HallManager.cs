@@ -805,6 +805,7 @@ public class HallManager : MonoBehaviour {
                 else
                 {
                     deityDead2.SetActive(false);
+                    deityDead3.SetActive(false);
                 }
             }
             else
@@ -830,6 +831,7 @@ public class HallManager : MonoBehaviour {
                 else
                 {
                     deityDead2.SetActive(false);
+                    deityDead3.SetActive(false);
                 }
 
 
@@ -839,6 +841,8 @@ public class HallManager : MonoBehaviour {
         else
         {
             deityDead1.SetActive(false);
+            deityDead2.SetActive(false);
+            deityDead3.SetActive(false);
         }
 
 
