@@ -300,8 +300,8 @@ public class Inventory : MonoBehaviour {
 					AudioController.Play("Slide");
 					equiped[ind].item.GetComponent<MoveToCursor>().enabled = true;
 				}
-			} else if(itemOnTheMove==ind){
-			ReplaceItem();
+			} else if(itemOnTheMove==ind || itemOnTheMove==-1){
+			if(itemOnTheMove!=-1){ReplaceItem();}
 			}
 			else if(ind==-1)
 			{
@@ -364,11 +364,14 @@ public class Inventory : MonoBehaviour {
 					equiped[itemOnTheMove].item.transform.parent = pos[posiNum-1].transform;
 					equiped[itemOnTheMove].item.transform.localPosition = new Vector3(0,0,0);
 					equiped[itemOnTheMove].position = posiNum;
-					// Unequipping a non-cursed item: clear the slot globals and the mini icon,
-					// then call EquipItem with cursed=true. That call subtracts the bonus that was
+					// Unequipping a non-cursed item: call EquipItem with cursed=true, then clear
+					// the slot globals and the mini icon. That call subtracts the bonus that was
 					// added when the item was equipped.
 					if(posiMove>40 && !equiped[itemOnTheMove].cursed)
 					{
+						// The cursed=true flag here means "remove effects"; it does not describe
+						// the item itself.
+						EquipItem(equiped[itemOnTheMove].id,true,equiped[itemOnTheMove].tier);
 						if(posiMove==41)
 						{
 							// The mini icon object is found by name, so its name must stay
@@ -393,9 +396,6 @@ public class Inventory : MonoBehaviour {
 							GameManagerRPG.Instance.ShowUpgradePlayer();
 						}
 
-						// The cursed=true flag here means "remove effects"; it does not describe
-						// the item itself.
-						EquipItem(equiped[itemOnTheMove].id,true,equiped[itemOnTheMove].tier);
 					}
 					itemOnTheMove=-1;
 					occupiedSpace [posiMove-1] = false;
@@ -657,8 +657,8 @@ public class Inventory : MonoBehaviour {
 				numberi=42;
 				GlobalData.armorEquiped=numItem;
 			}
-			// armorEquiped is set on both paths, even when the armor went into the bag.
-			GlobalData.armorEquiped=numItem;
+			// armorEquiped is set only when the armor went into its slot.
+			if(numberi==42){GlobalData.armorEquiped=numItem;}
 			id = equiped.Count-1;
 			if(equip[numItem].rarity=="B"){
 				itemTake =  UnityEngine.Object.Instantiate (UnityEngine.Resources.Load("Prefabs/DropInBag/Basic/item"+GlobalData.PLAYER_CLASS+"2") as GameObject, pos[numberi-1].transform.position, transform.rotation) as GameObject;
@@ -692,7 +692,7 @@ public class Inventory : MonoBehaviour {
 				GlobalData.accessoryEquiped=numItem;
 			}
 			
-			GlobalData.accessoryEquiped=numItem;
+			if(numberi==43){GlobalData.accessoryEquiped=numItem;}
 			id = equiped.Count-1;
 			if(equip[numItem].rarity=="B"){
 				itemTake =  UnityEngine.Object.Instantiate (UnityEngine.Resources.Load("Prefabs/DropInBag/Basic/item"+GlobalData.PLAYER_CLASS+"3") as GameObject, pos[numberi-1].transform.position, transform.rotation) as GameObject;
@@ -1495,9 +1495,8 @@ public class Inventory : MonoBehaviour {
 			if(cursed)
 			{
 				
-				// vsELEMENTS is assigned, not added: 6×tier while worn (18 at tier 3), and the
-				// negative value on removal.
-				GlobalData.vsELEMENTS=(-6*tier);
+				// Worn, the amulet sets 6×tier (18 at tier 3); its removal takes that back.
+				GlobalData.vsELEMENTS-=(6*tier);
 				UIManagerRPG.Instance.UpdatePlayerStats();
 			}else{
 				GlobalData.accessoryEquiped = numItem;
@@ -1830,12 +1829,18 @@ public class Inventory : MonoBehaviour {
 			{
 				GlobalData.BonusMana=false;
 				// ManaBonus is a percentage. Both mana values grow by ceil(PLAYER_MANA × ManaBonus
-				// / 100): at 40 mana and a 20% bonus, each gains 8. On removal the bonus is
-				// lowered first and the formula is added again, not subtracted. The maximum is
-				// computed from PLAYER_MANA after it has already been increased.
+				// / 100): at 40 mana and a 20% bonus, each gains 8. On removal both gains are
+				// worked back from the current mana and subtracted before the bonus is lowered.
+				// The maximum is computed from PLAYER_MANA after it has already been increased.
+				// A cursed amulet put on leaves the bonus below 0, which takes its share off.
+				GlobalData.PLAYER_MANAMAX-=Mathf.CeilToInt(GlobalData.PLAYER_MANA*GlobalData.ManaBonus/100f);
+				GlobalData.PLAYER_MANA-=Mathf.CeilToInt(GlobalData.PLAYER_MANA*GlobalData.ManaBonus/(100f+GlobalData.ManaBonus));
 				GlobalData.ManaBonus-=20;
-				GlobalData.PLAYER_MANA+=Mathf.CeilToInt(GlobalData.PLAYER_MANA*GlobalData.ManaBonus/100f);
-				GlobalData.PLAYER_MANAMAX+=Mathf.CeilToInt(GlobalData.PLAYER_MANA*GlobalData.ManaBonus/100f);
+				if(GlobalData.ManaBonus<0){
+					GlobalData.PLAYER_MANA+=Mathf.CeilToInt(GlobalData.PLAYER_MANA*GlobalData.ManaBonus/100f);
+					GlobalData.PLAYER_MANAMAX+=Mathf.CeilToInt(GlobalData.PLAYER_MANA*GlobalData.ManaBonus/100f);
+				}
+				if(GlobalData.PLAYER_MANA<0){GlobalData.PLAYER_MANA=0;}
 				UIManagerRPG.Instance.UpdatePlayerStats();
 			}else{
 				GlobalData.accessoryEquiped = numItem;
@@ -2195,10 +2200,16 @@ public class Inventory : MonoBehaviour {
 		}else if(!(itemOnTheMove==-1) && posiMove>=41  && equiped[itemOnTheMove].cursed)
 		{		
 			AudioController.Play("Trash");
-			// Called with false: the cursed equipped item had its stats subtracted when it went
-			// on, so adding them once here cancels that before it is destroyed. The slot globals
-			// are not cleared here.
+			// Called twice with false, as GoUncurse does, to cancel the subtraction made when the
+			// item went on, then once with true to remove its effects before it is destroyed. The
+			// slot globals are cleared afterwards.
 			EquipItem(equiped[itemOnTheMove].id,false,equiped[itemOnTheMove].tier);
+			EquipItem(equiped[itemOnTheMove].id,false,equiped[itemOnTheMove].tier);
+			EquipItem(equiped[itemOnTheMove].id,true,equiped[itemOnTheMove].tier);
+			if(posiMove==41){UnityEngine.Object.Destroy(GameObject.Find("miniItemShop1"));GlobalData.weaponEquiped=-1;GlobalData.weaponPower=-1;}
+			else if(posiMove==42){UnityEngine.Object.Destroy(GameObject.Find("miniItemShop2"));GlobalData.armorEquiped=-1;GlobalData.armorPower=-1;}
+			else if(posiMove==43){UnityEngine.Object.Destroy(GameObject.Find("miniItemShop3"));GlobalData.accessoryEquiped=-1;GlobalData.accessoryPower=-1;}
+			GameManagerRPG.Instance.ShowUpgradePlayer();
 			UIManagerRPG.Instance.UpdatePlayerStats();
 			UnityEngine.Object.Destroy(equiped[itemOnTheMove].item);
 			equiped.RemoveAt(itemOnTheMove);
