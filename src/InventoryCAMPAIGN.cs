@@ -437,11 +437,12 @@ public class InventoryCAMPAIGN : MonoBehaviour
                 equiped[itemOnTheMove].item.transform.parent = pos[posiNum - 1].transform;
                 equiped[itemOnTheMove].item.transform.localPosition = new Vector3(0, 0, 0);
                 equiped[itemOnTheMove].position = posiNum;
-                // Taking a non-cursed item out of an equipment slot clears the matching GlobalData
-                // slot and its mini display. It then calls EquipItem with the reversing flag to
-                // subtract the stats the item had given.
+                // Taking a non-cursed item out of an equipment slot first calls EquipItem with the
+                // reversing flag to subtract the stats the item had given. It then clears the
+                // matching GlobalData slot and its mini display.
                 if (posiMove > 40 & !equiped[itemOnTheMove].cursed)
                 {
+                    EquipItem(equiped[itemOnTheMove].id, true, equiped[itemOnTheMove].tier);
                     if (posiMove == 41)
                     {
                         // The weapon mini display is looked up by the fixed name "miniItemShop1".
@@ -462,7 +463,6 @@ public class InventoryCAMPAIGN : MonoBehaviour
 
 
 
-                    EquipItem(equiped[itemOnTheMove].id, true, equiped[itemOnTheMove].tier);
                 }
                 itemOnTheMove = -1;
 
@@ -471,7 +471,7 @@ public class InventoryCAMPAIGN : MonoBehaviour
 
             }
         }
-        else if (posiNum == 41 & !(GlobalData.weaponEquiped == -1) || posiNum == 42 & !(GlobalData.armorEquiped == -1) || posiNum == 43 & !(GlobalData.accessoryEquiped == -1))
+        else if (posiNum == 41 & equiped[itemOnTheMove].type == 0 & !(GlobalData.weaponEquiped == -1) || posiNum == 42 & equiped[itemOnTheMove].type == 1 & !(GlobalData.armorEquiped == -1) || posiNum == 43 & equiped[itemOnTheMove].type == 2 & !(GlobalData.accessoryEquiped == -1))
         {
 
             bool tesclasse = false;
@@ -770,9 +770,8 @@ public class InventoryCAMPAIGN : MonoBehaviour
                     }
                 }
             }
-            // This sets armorEquiped to the bought item even when it went into the bag because the
-            // slot was already filled.
-            GlobalData.armorEquiped = numItem;
+            // This sets armorEquiped to the bought item only when it went into the armor slot.
+            if (posLibre == 42) { GlobalData.armorEquiped = numItem; }
 
             if (equip[numItem].rarity == "B")
             {
@@ -1148,8 +1147,9 @@ public class InventoryCAMPAIGN : MonoBehaviour
                 else
                 {
 
-                    // Unlike the other weapons, this branch does not write weaponEquiped or
-                    // weaponPower. Only the type check at the top of EquipItem sets weaponEquiped.
+                    // Unlike the other weapons, this branch does not write weaponEquiped. Only the
+                    // type check at the top of EquipItem sets weaponEquiped.
+                    GlobalData.weaponPower = -1;
                     UIManagerCAMPAIGN.Instance.ShowWeapon(numItem, tier);
                     GlobalData.PLAYER_ATTACK_BONUS_EQUIP += 10 * t;
                     // Poison bonus is 2 per tier, for example +6 at tier 3. It is stored
@@ -1628,9 +1628,8 @@ public class InventoryCAMPAIGN : MonoBehaviour
                 break;
             case 44:
 
-                // This assigns vsELEMENTS directly, so removal sets it to -6 × tier rather than
-                // back to 0. At tier 2 that leaves -12.
-                if (cursed) { GlobalData.vsELEMENTS = -6 * t; UIManagerCAMPAIGN.Instance.UpdatePlayerStats(); }
+                // Removal subtracts 6 × tier from vsELEMENTS, so a clean amulet returns it to 0.
+                if (cursed) { GlobalData.vsELEMENTS -= 6 * t; UIManagerCAMPAIGN.Instance.UpdatePlayerStats(); }
                 else
                 {
                     GlobalData.accessoryEquiped = numItem;
@@ -2194,7 +2193,7 @@ public class InventoryCAMPAIGN : MonoBehaviour
     /// </summary>
     private void BuyIdentify()
     {
-        if (!(itemOnTheMove == -1) & !equiped[itemOnTheMove].identified & GlobalData.PLAYER_GOLD >= 50 & posiMove < 41)
+        if (!(itemOnTheMove == -1) && !equiped[itemOnTheMove].identified & GlobalData.PLAYER_GOLD >= 50 & posiMove < 41)
         {
             AudioController.Play("Money");
             if (equiped[itemOnTheMove].cursed) { equiped[itemOnTheMove].item.GetComponent<tk2dSprite>().color = Color.red; }
@@ -2220,7 +2219,7 @@ public class InventoryCAMPAIGN : MonoBehaviour
     /// </summary>
     private void BuyIdentifyShop()
     {
-        if (!(itemOnTheMove == -1) & !equiped[itemOnTheMove].identified & GlobalData.PLAYER_GOLD >= 30 & posiMove < 41)
+        if (!(itemOnTheMove == -1) && !equiped[itemOnTheMove].identified & GlobalData.PLAYER_GOLD >= 30 & posiMove < 41)
         {
             AudioController.Play("Money");
             if (equiped[itemOnTheMove].cursed) { equiped[itemOnTheMove].item.GetComponent<tk2dSprite>().color = Color.red; }
@@ -2247,7 +2246,7 @@ public class InventoryCAMPAIGN : MonoBehaviour
     /// </summary>
     private void GoUncurse()
     {
-        if (!(itemOnTheMove == -1) & equiped[itemOnTheMove].cursed & GlobalData.PLAYER_PIETY >= 100 & equiped[itemOnTheMove].type < 3)
+        if (!(itemOnTheMove == -1) && equiped[itemOnTheMove].cursed & GlobalData.PLAYER_PIETY >= 100 & equiped[itemOnTheMove].type < 3)
         {
             AudioController.Play("Temple");
             equiped[itemOnTheMove].item.GetComponent<tk2dSprite>().color = Color.white;
@@ -2355,10 +2354,15 @@ public class InventoryCAMPAIGN : MonoBehaviour
             UIManagerCAMPAIGN.Instance.UpdatePlayerStats();
         }
         //jete un objet déja équiper
-        else if (!(itemOnTheMove == -1) & posiMove >= 41 & equiped[itemOnTheMove].cursed)
+        else if (!(itemOnTheMove == -1) && posiMove >= 41 & equiped[itemOnTheMove].cursed)
         {
             AudioController.Play("Trash");
             EquipItem(equiped[itemOnTheMove].id, false, equiped[itemOnTheMove].tier);
+            if (posiMove == 41) { Destroy(GameObject.Find("miniItemShop1")); GlobalData.weaponEquiped = -1; GlobalData.weaponPower = -1; }
+            else if (posiMove == 42) { Destroy(GameObject.Find("miniItemShop2")); GlobalData.armorEquiped = -1; GlobalData.armorPower = -1; }
+            else if (posiMove == 43) { Destroy(GameObject.Find("miniItemShop3")); GlobalData.accessoryEquiped = -1; GlobalData.accessoryPower = -1; }
+            miniPower[posiMove - 41].SetActive(false);
+            GameManagerCAMPAIGN.Instance.ShowUpgradePlayer();
             UIManagerCAMPAIGN.Instance.UpdatePlayerStats();
 
 
