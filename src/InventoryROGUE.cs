@@ -358,6 +358,10 @@ public class InventoryROGUE : MonoBehaviour
                     equiped[itemOnTheMove].position = posiNum;
                     if (posiMove > 40 & !equiped[itemOnTheMove].cursed)
                     {
+                        // When an uncursed item leaves an equip slot, its bonuses are removed by
+                        // the cursed branch of EquipItem. A cursed item never reaches here,
+                        // because the condition above keeps it in its slot.
+                        EquipItem(equiped[itemOnTheMove].id, true, equiped[itemOnTheMove].tier);
 						if (posiMove == 41) {
 							Destroy (GameObject.Find ("miniItemShop1"));
 							GlobalData.weaponEquiped = -1;
@@ -376,10 +380,6 @@ public class InventoryROGUE : MonoBehaviour
                             GlobalData.accessoryPower = -1;
 							GameManagerROGUE.Instance.ShowUpgradePlayer ();
 						}
-                        // When an uncursed item leaves an equip slot, its bonuses are removed by
-                        // the cursed branch of EquipItem. A cursed item never reaches here,
-                        // because the condition above keeps it in its slot.
-                        EquipItem(equiped[itemOnTheMove].id, true, equiped[itemOnTheMove].tier);
 
                     }
                     itemOnTheMove = -1;
@@ -390,7 +390,7 @@ public class InventoryROGUE : MonoBehaviour
             }
             else
             {
-                if ((posiNum == 41 & GlobalData.weaponEquiped != -1) | (posiNum == 42 & GlobalData.armorEquiped != -1) | (posiNum == 43 & GlobalData.accessoryEquiped != -1))
+                if ((posiNum == 41 & GlobalData.weaponEquiped != -1 & equiped[itemOnTheMove].type == 0) | (posiNum == 42 & GlobalData.armorEquiped != -1 & equiped[itemOnTheMove].type == 1) | (posiNum == 43 & GlobalData.accessoryEquiped != -1 & equiped[itemOnTheMove].type == 2))
                 {
                     bool classOk = false;
                     switch (GlobalData.PLAYER_CLASSNUM)
@@ -690,7 +690,7 @@ public class InventoryROGUE : MonoBehaviour
 				}
 			}
 
-            GlobalData.armorEquiped = numItem;
+            if (theSpace == 42) GlobalData.armorEquiped = numItem;
 
             if (equip[numItem].rarity == "B")
             {
@@ -724,7 +724,7 @@ public class InventoryROGUE : MonoBehaviour
 				}
 			}
 
-            GlobalData.accessoryEquiped = numItem;
+            if (theSpace == 43) GlobalData.accessoryEquiped = numItem;
 
 
             if (equip[numItem].rarity == "B")
