@@ -25,7 +25,7 @@ public class LogIn : MonoBehaviour {
   
   public bool IsContainSpecialCharacters(string stringToCheck)
   {
-    Regex regex = new Regex("[^a-z0-9@.]");
+    Regex regex = new Regex("[^a-z0-9@._+-]");
     return regex.IsMatch(stringToCheck);
   }
   
