@@ -7,6 +7,7 @@ public class OkNameRogue : MonoBehaviour {
     
     if (Input.GetButton ("Submit") && !cantHitKey) {
       UIManagerROGUE.Instance.OkName ();
+      StartCoroutine (WaitForKeyUp ("Submit"));
     }
   }
   
