@@ -81,9 +81,9 @@ public class SelectLevelManager : MonoBehaviour
 	void InitLevelButtons()
 	{
 	    
-		// Levels 1 through LevelReached[0] get clickable buttons. With LevelReached[0] = 4, LVL1
+		// Levels 1 through LevelReached[0], at most 30, get clickable buttons. With LevelReached[0] = 4, LVL1
 		// to LVL4 are unlocked and LVL5 to LVL30 are locked.
-		for (int i = 1; i <= GlobalData.LevelReached[0] ; i++)
+		for (int i = 1; i <= Mathf.Min (GlobalData.LevelReached[0], 30) ; i++)
 		{
 				
 			// Find returns null when no object named LVLi exists, and the parent lookup below then
