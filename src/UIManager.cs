@@ -418,13 +418,16 @@ public partial class UIManager : MonoBehaviour {
         {
             // A flagged tile takes priority over the object on it, except for cells starting
             // "MOB-7", which fall through so that mob can still be inspected.
-            if (LevelData.dataTilesLayer[xBoardPos, yBoardPos] && detectedBefore != "tile" && !LevelData.dataObjectsLayer[xBoardPos, yBoardPos].StartsWith("MOB-7"))
+            if (LevelData.dataTilesLayer[xBoardPos, yBoardPos] && !LevelData.dataObjectsLayer[xBoardPos, yBoardPos].StartsWith("MOB-7"))
             {
-                DestroyImmediate(detectedStuff);
-                detectedStuff = Instantiate(GameData.gamePrefabs[22], itemSelected.transform.position, transform.rotation) as GameObject;
-                detectedStuff.transform.parent = myDad.transform;
+                if (detectedBefore != "tile")
+                {
+                    DestroyImmediate(detectedStuff);
+                    detectedStuff = Instantiate(GameData.gamePrefabs[22], itemSelected.transform.position, transform.rotation) as GameObject;
+                    detectedStuff.transform.parent = myDad.transform;
 
-                detectedBefore = "tile";
+                    detectedBefore = "tile";
+                }
             }
             else if (indexValues[0] == "WALL" && indexValues[1] == "1" && detectedBefore != "wall1")
             {
@@ -796,18 +799,18 @@ public partial class UIManager : MonoBehaviour {
         DestroyImmediate(detectedStuff);
 
         // Types 6 and 7 first get an extra prefab depending on class and on whether running away
-        // is allowed. The mob card below is then assigned to detectedStuff as well. That leaves
-        // the extra object parented under myDad with no field pointing to it, so the next
-        // DestroyImmediate(detectedStuff) does not remove it.
+        // is allowed. The mob card below is then assigned to detectedStuff, and the extra object
+        // is parented to that card, so the next DestroyImmediate(detectedStuff) removes both.
+        GameObject extraCard = null;
         if (values[1] == 6 && GlobalData.PLAYER_CLASSNUM != 4 && !GameManager.cantRun)
         {
-            detectedStuff = Instantiate(GameData.gamePrefabs[28], itemSelected.transform.position, transform.rotation) as GameObject;
-            detectedStuff.transform.parent = myDad.transform;
+            extraCard = Instantiate(GameData.gamePrefabs[28], itemSelected.transform.position, transform.rotation) as GameObject;
+            extraCard.transform.parent = myDad.transform;
         }
         else if (values[1] == 7 && GlobalData.PLAYER_CLASSNUM != 0 && !GameManager.cantRun)
         {
-            detectedStuff = Instantiate(GameData.gamePrefabs[22], itemSelected.transform.position, transform.rotation) as GameObject;
-            detectedStuff.transform.parent = myDad.transform;
+            extraCard = Instantiate(GameData.gamePrefabs[22], itemSelected.transform.position, transform.rotation) as GameObject;
+            extraCard.transform.parent = myDad.transform;
         }
 
         // Bosses are mobs whose relative level is at least BOSSLEVEL. They get the same card plus
@@ -876,6 +879,11 @@ public partial class UIManager : MonoBehaviour {
                 txtPoisonEffect.GetComponent<tk2dTextMesh>().text = "- " + poisonValue;
                 txtPoisonEffect.GetComponent<tk2dTextMesh>().Commit();
             }
+        }
+
+        if (extraCard != null)
+        {
+            extraCard.transform.parent = detectedStuff.transform;
         }
 
         // Bonuses count in steps of 10 percent. The starting point is bonus minus malus, and
@@ -3557,9 +3565,10 @@ public partial class UIManager : MonoBehaviour {
     {
         if (GlobalData.ownedDice[diceUnlocked] == 0)
             {
-            // Making room for the die card moves both victory panels, so victoire and victoire2
-            // must already exist.
-            victoire2.transform.localPosition = new Vector3(0, -100, -2);
+            // Making room for the die card moves the victory panels, so victoire must already
+            // exist. victoire2 is moved only when it was created.
+            if (victoire2 != null)
+                victoire2.transform.localPosition = new Vector3(0, -100, -2);
             GameObject dicou = Instantiate(GameData.dicePrefabs[4], questionPlace.transform.position, transform.rotation) as GameObject;
             dicou.transform.parent = questionPlace.transform;
             dicou.transform.localPosition = new Vector3(200, 100, -2);

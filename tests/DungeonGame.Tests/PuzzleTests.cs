@@ -178,23 +178,7 @@ public class PuzzleTests
         string data = Path.Combine(Path.GetTempPath(), "dungeon-test-" + Guid.NewGuid().ToString("N"));
         using (var game = Board(1, data))
         {
-            Tap(game, 3, 2);
-            Fight(game, 4, 2);
-            Tap(game, 2, 3);
-            Tap(game, 2, 4);
-            Tap(game, 1, 4);
-            Tap(game, 4, 2);
-            Tap(game, 5, 2);
-            Tap(game, 6, 2);
-            Fight(game, 7, 2);
-            Tap(game, 7, 2);
-            Tap(game, 8, 2);
-            Fight(game, 9, 2);
-            Assert.Contains("TxtPlayerLevel: Lvl: 2", game.Run("screen"));
-            Tap(game, 9, 2);
-            Tap(game, 10, 2);
-            Fight(game, 11, 2);
-            game.Run("wait 2");
+            Win(game);
             Assert.True(Shows(game.Run("screen Victory"), "Victory"));
             Assert.Equal(2, GlobalData.LevelReached[0]);
             Assert.Contains("scene DungeonBoard", game.Run("press GAMEMANAGER ToNextLevel"));
@@ -206,7 +190,41 @@ public class PuzzleTests
             game.Run("press GAMEMODE StartPuzzle");
             Assert.Contains("LVL2OK: 2", game.Run("screen"));
         }
+        // The last level of the lite set gives its die, and the win is saved.
+        using (var game = Board(10, data))
+        {
+            Win(game);
+            Assert.True(Shows(game.Run("screen NewDice"), "NewDice"));
+            Assert.Equal(4, GlobalData.ownedDice[4]);
+        }
+        using (var game = new GameHarness(data))
+        {
+            game.Open("Intro");
+            Assert.Equal(11, GlobalData.LevelReached[0]);
+        }
         Directory.Delete(data, true);
+    }
+
+    // Clears the corridor to the boss and kills it.
+    static void Win(GameHarness game)
+    {
+        Tap(game, 3, 2);
+        Fight(game, 4, 2);
+        Tap(game, 2, 3);
+        Tap(game, 2, 4);
+        Tap(game, 1, 4);
+        Tap(game, 4, 2);
+        Tap(game, 5, 2);
+        Tap(game, 6, 2);
+        Fight(game, 7, 2);
+        Tap(game, 7, 2);
+        Tap(game, 8, 2);
+        Fight(game, 9, 2);
+        Assert.Contains("TxtPlayerLevel: Lvl: 2", game.Run("screen"));
+        Tap(game, 9, 2);
+        Tap(game, 10, 2);
+        Fight(game, 11, 2);
+        game.Run("wait 2");
     }
 
     [Fact]
