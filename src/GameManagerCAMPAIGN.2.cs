@@ -399,46 +399,32 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 					  objectsLayer[i, j] = Instantiate((GameObject)LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i*64, j*64, GlobalData.calcZ(i,j) + 1);
 						
-						// Types 28 to 33 are already added to listItems here, and the switch below
-						// adds them again, so each of them ends up in the list twice.
-						listItems.Add(new Item(objectsLayer[i, j], i, j)); //ITEM INERT
-						
 					}
 					else if (values[1] == 29) //NPC TILE 2
                     {
 					  objectsLayer[i, j] = Instantiate((GameObject)LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i*64, j*64, GlobalData.calcZ(i,j) + 1);
-			
-						listItems.Add(new Item(objectsLayer[i, j], i, j)); //ITEM INERT
 					}
 					else if (values[1] == 30) //NPC TILE 3
                     {
 					  objectsLayer[i, j] = Instantiate((GameObject)LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i*64, j*64, GlobalData.calcZ(i,j) + 1);
-						
-						listItems.Add(new Item(objectsLayer[i, j], i, j)); //ITEM INERT
 					}
 					else if (values[1] == 31) //NPC TILE 4
                     {
 					  objectsLayer[i, j] = Instantiate((GameObject)LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i*64, j*64, GlobalData.calcZ(i,j) + 1);
-						
-						listItems.Add(new Item(objectsLayer[i, j], i, j)); //ITEM INERT
 					}
 					else if (values[1] == 32) //NPC TILE 5
                     {
 					  objectsLayer[i, j] = Instantiate((GameObject)LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i*64, j*64, GlobalData.calcZ(i,j) + 1);
-						
-						listItems.Add(new Item(objectsLayer[i, j], i, j)); //ITEM INERT
 					}
 					
 					else if (values[1] == 33)
                     {
 					  objectsLayer[i, j] = Instantiate((GameObject)LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i*64, j*64, GlobalData.calcZ(i,j) + 1);
-						
-						listItems.Add(new Item(objectsLayer[i, j], i, j));
 					}
 					else {
 					objectsLayer[i, j] = Instantiate((GameObject)LevelData.itemsPrefabs[values[1]], transform.position, transform.rotation) as GameObject;
@@ -850,8 +836,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
                     Object.DestroyImmediate(darksLayer[xx, yy]);
                     LevelData.dataDarksLayer[xx, yy] = false;
 
-					// This check reuses indexValues2 and values2 from the last cell scanned,
-					// because testValues2 is not called for (xx, yy) here.
+					testValues2(xx, yy);
 					if (LevelData.dataTilesLayer[xx,yy] == false && indexValues2[0] != "MOB" 
 						&& indexValues2[0] != "WALL"
                         && !(indexValues2[0] == "ITEM" && values2[1] >= 0  && values2[1] <= 5 )

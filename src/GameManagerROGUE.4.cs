@@ -284,32 +284,24 @@ public partial class GameManagerROGUE : MonoBehaviour
 							objectsLayer [col, row].transform.position = new Vector3 (col * 64, row * 64, GlobalData.calcZ (col, row) + 1);
 						//for npc objects
 						} else if (values [1] == 28) {
-							// Items 28 to 33 use the prefab at value - 4. They are added to
-							// listItems here, and for 28 to 32 again in the switch below, so those
-							// items appear twice in the list.
+							// Items 28 to 33 use the prefab at value - 4.
 							objectsLayer [col, row] = Instantiate (LevelData.itemsPrefabs [values [1] - 4], transform.position, transform.rotation) as GameObject;
 							objectsLayer [col, row].transform.position = new Vector3 (col * 64, row * 64, GlobalData.calcZ (col, row) + 1);
-							listItems.Add (new Item (objectsLayer [col, row], col, row));
 						} else if (values [1] == 29) {
 							objectsLayer [col, row] = Instantiate (LevelData.itemsPrefabs [values [1] - 4], transform.position, transform.rotation) as GameObject;
 							objectsLayer [col, row].transform.position = new Vector3 (col * 64, row * 64, GlobalData.calcZ (col, row) + 1);
-							listItems.Add (new Item (objectsLayer [col, row], col, row));
 						} else if (values [1] == 30) {
 							objectsLayer [col, row] = Instantiate (LevelData.itemsPrefabs [values [1] - 4], transform.position, transform.rotation) as GameObject;
 							objectsLayer [col, row].transform.position = new Vector3 (col * 64, row * 64, GlobalData.calcZ (col, row) + 1);
-							listItems.Add (new Item (objectsLayer [col, row], col, row));
 						} else if (values [1] == 31) {
 							objectsLayer [col, row] = Instantiate (LevelData.itemsPrefabs [values [1] - 4], transform.position, transform.rotation) as GameObject;
 							objectsLayer [col, row].transform.position = new Vector3 (col * 64, row * 64, GlobalData.calcZ (col, row) + 1);
-							listItems.Add (new Item (objectsLayer [col, row], col, row));
 						} else if (values [1] == 32) {
 							objectsLayer [col, row] = Instantiate (LevelData.itemsPrefabs [values [1] - 4], transform.position, transform.rotation) as GameObject;
 							objectsLayer [col, row].transform.position = new Vector3 (col * 64, row * 64, GlobalData.calcZ (col, row) + 1);
-							listItems.Add (new Item (objectsLayer [col, row], col, row));
 						} else if (values [1] == 33) {
 							objectsLayer [col, row] = Instantiate (LevelData.itemsPrefabs [values [1] - 4], transform.position, transform.rotation) as GameObject;
 							objectsLayer [col, row].transform.position = new Vector3 (col * 64, row * 64, GlobalData.calcZ (col, row) + 1);
-							listItems.Add (new Item (objectsLayer [col, row], col, row));
 						} else {
 							objectsLayer [col, row] = Instantiate (LevelData.itemsPrefabs [values [1]], transform.position, transform.rotation) as GameObject;
 							objectsLayer [col, row].transform.position = new Vector3 (col * 64, row * 64, GlobalData.calcZ (col, row) + 1);
