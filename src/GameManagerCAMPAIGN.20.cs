@@ -850,7 +850,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 			EQUIPEHOLD.SetActive(true);
 			ZoomIcon scriptAddObject = npc3.AddComponent<ZoomIcon>();
 			npc3.transform.position=new Vector3(npc3.transform.position.x, npc3.transform.position.y, -5);
-			if (rwnpcMarked){
+			if (rwnpcMarked || objectsLayer[npcx,npcy] == npc3){
 				world.MarkPosition(new Point3D(npcx, npcy, 0),false);
 				LevelData.dataObjectsLayer [npcx, npcy]="0-0-0-1-0-0-0-0";
 			}
@@ -937,7 +937,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 			EQUIPEHOLD.SetActive(true);
 			ZoomIcon scriptAddObject = npc4.AddComponent<ZoomIcon>();
 			npc4.transform.position=new Vector3(npc4.transform.position.x, npc4.transform.position.y, -5);
-			if (rwnpcMarked){
+			if (rwnpcMarked || objectsLayer[npcx,npcy] == npc4){
 				world.MarkPosition(new Point3D(npcx, npcy, 0),false);
 				LevelData.dataObjectsLayer [npcx, npcy]="0-0-0-1-0-0-0-0";
 			}

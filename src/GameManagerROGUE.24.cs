@@ -990,9 +990,9 @@ public partial class GameManagerROGUE : MonoBehaviour
 			ZoomIcon dropIcon = valx.AddComponent<ZoomIcon>();
 			valx.transform.position = new Vector3(valx.transform.position.x, valx.transform.position.y, -5);
 		
-			// The tile is cleared only when no reward was given, because TestReward may use this
-			// tile for the drop.
-			if (chk)
+			// The tile is cleared only when no reward object took the NPC's place, because TestReward
+			// may use this tile for the drop.
+			if (chk || objectsLayer[npcx, npcy] == valx)
 			{
 				world.MarkPosition(new Point3D(npcx, npcy, 0), false);
 				LevelData.dataObjectsLayer[npcx, npcy] = "0-0-0-1-0-0-0-0";
@@ -1107,7 +1107,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 			ZoomIcon dropIcon = valx.AddComponent<ZoomIcon>();
 			valx.transform.position = new Vector3(valx.transform.position.x, valx.transform.position.y, -5);
 		
-			if (chk)
+			if (chk || objectsLayer[npcx, npcy] == valx)
 			{
 				world.MarkPosition(new Point3D(npcx, npcy, 0), false);
 				LevelData.dataObjectsLayer[npcx, npcy] = "0-0-0-1-0-0-0-0";
