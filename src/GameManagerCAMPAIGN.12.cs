@@ -257,12 +257,14 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 			break;
 		case 5:
 			// Reach checks only PowerSpell, not the wall or ice flags.
-			if(!GlobalData.PowerSpell && !cantRun){
+			if(!GlobalData.PowerSpell && !cantRun && !GlobalData.POWER_Reach){
 				GlobalData.POWER_Reach = true;
 				AudioController.Play("CastSpell");
 				// The reach bonus is added to the class range table itself.
 				LevelData.playerRange[GlobalData.PLAYER_CLASSNUM]++;
 				powerActivated.SetActive(true);
+			} else if(GlobalData.POWER_Reach){
+				AudioController.Play("NotGood");
 			} else {
 				GlobalData.POWER_Reach = false;
 				RestoreDicePower();

@@ -72,7 +72,7 @@ private void LaunchSpell(){ //TIMER power
               break;
             }
             case 5:{ //Pique Longue or Reach
-              if(!GlobalData.PowerSpell && !cantRun){
+              if(!GlobalData.PowerSpell && !cantRun && !GlobalData.POWER_Reach){
                 GlobalData.POWER_Reach = true;
                 AudioController.Play("CastSpell");
                 // Reach adds one range step for the current class. The failure branch clears
@@ -80,6 +80,7 @@ private void LaunchSpell(){ //TIMER power
                 LevelData.playerRange[GlobalData.PLAYER_CLASSNUM]++;
                 powerActivated.SetActive(true);
               }
+              else if(GlobalData.POWER_Reach) AudioController.Play("NotGood");
               else { GlobalData.POWER_Reach = false; RestoreDicePower();} //only at rest
               break;
             }
