@@ -480,7 +480,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
                 } else if (powerNum == 2) {
                         LaunchAltAction (numPower [GlobalData.PLAYER_CLASSNUM, powerNum]);
                 }
-                } else if (!cantClick && !GlobalData.questionAsk && attackResolved && altActivated) {
+                } else if (!cantClick && !GlobalData.questionAsk && attackResolved && altActivated && GlobalData.activeAltPower == numPower [GlobalData.PLAYER_CLASSNUM, powerNum]) {
                         if (powerNum == 0) {
                                 LaunchAltUtil (numPower [GlobalData.PLAYER_CLASSNUM, powerNum]);
                         } else if (powerNum == 1) {

@@ -379,7 +379,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 				this.LaunchAltAction(this.numPower[GlobalData.PLAYER_CLASSNUM, powerNum]);
 			}
 		}
-		else if (!GameManagerROGUE.cantClick && !GlobalData.questionAsk && GameManagerROGUE.attackResolved && this.altActivated)
+		else if (!GameManagerROGUE.cantClick && !GlobalData.questionAsk && GameManagerROGUE.attackResolved && this.altActivated && GlobalData.activeAltPower == this.numPower[GlobalData.PLAYER_CLASSNUM, powerNum])
 		{
 			if (powerNum == 0)
 			{
