@@ -507,8 +507,8 @@ public partial class GameManager : MonoBehaviour {
                         GlobalData.PLAYER_ATTACK_TOTAL = GlobalData.PLAYER_ATTACK + plus;
                     }
                     plusB = 0;
-                    // Both bonuses add to plusB before it is added to life. With both active and a
-                    // maximum of 100, life gains 20 and then 40, capped at the maximum.
+                    // Each bonus adds 20% of the maximum to life and to plusB. With both active and a
+                    // maximum of 100, life gains 20 and then 20, capped at the maximum.
                     if (GlobalData.BonusRestoreLife) {
                         plusB += Mathf.RoundToInt(GlobalData.PLAYER_LIFEMAX * 20.0f / 100.0f);
                         GlobalData.PLAYER_LIFE += plusB;
@@ -517,8 +517,9 @@ public partial class GameManager : MonoBehaviour {
                         }
                     }
                     if (GlobalData.BonusLifeAfterFight) {
-                        plusB += Mathf.RoundToInt(GlobalData.PLAYER_LIFEMAX * 20.0f / 100.0f);
-                        GlobalData.PLAYER_LIFE += plusB;
+                        int bonusLife = Mathf.RoundToInt(GlobalData.PLAYER_LIFEMAX * 20.0f / 100.0f);
+                        plusB += bonusLife;
+                        GlobalData.PLAYER_LIFE += bonusLife;
                         if (GlobalData.PLAYER_LIFE > GlobalData.PLAYER_LIFEMAX) {
                             GlobalData.PLAYER_LIFE = GlobalData.PLAYER_LIFEMAX;
                         }

@@ -668,8 +668,6 @@ public partial class GameManagerRPG : MonoBehaviour
         if (GlobalData.BonusRestoreLife)
         {
             // Each active bonus adds 20% of max life, rounded, and life is capped at the maximum.
-            // plusB is cumulative, so with both bonuses the second step adds the running total
-            // again (20% and then 40%).
             plusB += Mathf.RoundToInt(GlobalData.PLAYER_LIFEMAX * 20f / 100);
             GlobalData.PLAYER_LIFE = (GlobalData.PLAYER_LIFE + plusB);
 
@@ -681,8 +679,9 @@ public partial class GameManagerRPG : MonoBehaviour
 
         if (GlobalData.BonusLifeAfterFight)
         {
-            plusB += Mathf.RoundToInt(GlobalData.PLAYER_LIFEMAX * 20f / 100);
-            GlobalData.PLAYER_LIFE = (GlobalData.PLAYER_LIFE + plusB);
+            int bonusLife = Mathf.RoundToInt(GlobalData.PLAYER_LIFEMAX * 20f / 100);
+            plusB += bonusLife;
+            GlobalData.PLAYER_LIFE = (GlobalData.PLAYER_LIFE + bonusLife);
 
             if (GlobalData.PLAYER_LIFE > GlobalData.PLAYER_LIFEMAX)
             {
