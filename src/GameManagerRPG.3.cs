@@ -244,10 +244,10 @@ public partial class GameManagerRPG : MonoBehaviour {
 	                MoveMonsters();
 				}
 				else{
-					// With IceSpell, the object cell at boardX/boardY is reset and its fire
+					// With IceSpell, the fire cell the key points at is reset and its fire
 					// stopped, and the player does not move.
-					LevelData.dataObjectsLayer[ GlobalData.boardX, GlobalData.boardY] = "0-0-0-1";
-		            stopFire(GlobalData.boardX, GlobalData.boardY);
+					LevelData.dataObjectsLayer[ GlobalData.PlayerPosX, GlobalData.PlayerPosY + 1] = "0-0-0-1";
+		            stopFire(GlobalData.PlayerPosX, GlobalData.PlayerPosY + 1);
 					MoveMonsters();
 				}
 			}	
@@ -323,8 +323,8 @@ public partial class GameManagerRPG : MonoBehaviour {
 	                MoveMonsters();
 				}
 				else{
-					LevelData.dataObjectsLayer[ GlobalData.boardX, GlobalData.boardY] = "0-0-0-1";
-		            stopFire(GlobalData.boardX, GlobalData.boardY);
+					LevelData.dataObjectsLayer[ GlobalData.PlayerPosX, GlobalData.PlayerPosY - 1] = "0-0-0-1";
+		            stopFire(GlobalData.PlayerPosX, GlobalData.PlayerPosY - 1);
 					MoveMonsters();
 				}
 			}			
@@ -400,8 +400,8 @@ public partial class GameManagerRPG : MonoBehaviour {
 	                MoveMonsters();
 				}
 				else{
-					LevelData.dataObjectsLayer[ GlobalData.boardX, GlobalData.boardY] = "0-0-0-1";
-		            stopFire(GlobalData.boardX, GlobalData.boardY);
+					LevelData.dataObjectsLayer[ GlobalData.PlayerPosX + 1, GlobalData.PlayerPosY] = "0-0-0-1";
+		            stopFire(GlobalData.PlayerPosX + 1, GlobalData.PlayerPosY);
 					MoveMonsters();
 				}
 			}			
@@ -477,8 +477,8 @@ public partial class GameManagerRPG : MonoBehaviour {
 	                MoveMonsters();
 				}
 				else{
-					LevelData.dataObjectsLayer[ GlobalData.boardX, GlobalData.boardY] = "0-0-0-1";
-		            stopFire(GlobalData.boardX, GlobalData.boardY);
+					LevelData.dataObjectsLayer[ GlobalData.PlayerPosX - 1, GlobalData.PlayerPosY] = "0-0-0-1";
+		            stopFire(GlobalData.PlayerPosX - 1, GlobalData.PlayerPosY);
 					MoveMonsters();
 				}
 			}
