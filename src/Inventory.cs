@@ -1031,8 +1031,9 @@ public class Inventory : MonoBehaviour {
 				poisonTXT.Commit();
 				UIManagerRPG.Instance.UpdatePlayerStats();
 			}else{
-				// This path does not set weaponEquiped or weaponPower; only the generic assignment
-				// at the top of the method does.
+				// This path does not set weaponEquiped; only the generic assignment at the top of
+				// the method does.
+				GlobalData.weaponPower=-1;
 				UIManagerRPG.Instance.ShowWeapon(numItem,tier);
 				GlobalData.PLAYER_ATTACK_BONUS_EQUIP+=(10*tier);
 				GlobalData.PLAYER_ATTACK_BONUS_POISON=(2*tier);

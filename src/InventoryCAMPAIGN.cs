@@ -361,9 +361,9 @@ public class InventoryCAMPAIGN : MonoBehaviour
 
 
         }
-        else if (itemOnTheMove == used)
+        else if (itemOnTheMove == used || itemOnTheMove == -1)
         {
-            ReplaceItem();
+            if (itemOnTheMove != -1) { ReplaceItem(); }
         }
         else if (used == -1)
         {
@@ -806,7 +806,7 @@ public class InventoryCAMPAIGN : MonoBehaviour
                     }
                 }
             }
-            GlobalData.accessoryEquiped = numItem;
+            if (posLibre == 43) { GlobalData.accessoryEquiped = numItem; }
 
             if (equip[numItem].rarity == "B")
             {
@@ -1961,13 +1961,18 @@ public class InventoryCAMPAIGN : MonoBehaviour
                     GlobalData.BonusMana = false;
                     // ManaBonus is a percentage shared with other sources. The product is divided
                     // as integers before CeilToInt, so it rounds down. For example, mana 55 with
-                    // ManaBonus 20 gives 1100 / 100 = 11.
+                    // ManaBonus 20 gives 1100 / 100 = 11. On removal both gains are worked back
+                    // from the current mana and subtracted before the bonus is lowered; a cursed
+                    // amulet put on leaves the bonus below 0, which takes its share off.
+                    GlobalData.PLAYER_MANAMAX -= Mathf.CeilToInt((GlobalData.PLAYER_MANA * GlobalData.ManaBonus) / 100);
+                    GlobalData.PLAYER_MANA -= Mathf.CeilToInt((GlobalData.PLAYER_MANA * GlobalData.ManaBonus) / (100 + GlobalData.ManaBonus));
                     GlobalData.ManaBonus -= 20;
-                    GlobalData.PLAYER_MANA += Mathf.CeilToInt((GlobalData.PLAYER_MANA * GlobalData.ManaBonus) / 100);
-                    // The maximum is computed from PLAYER_MANA after the line above has changed
-                    // it, not from the maximum. The reversing branch adds with the reduced
-                    // percentage rather than subtracting.
-                    GlobalData.PLAYER_MANAMAX += Mathf.CeilToInt((GlobalData.PLAYER_MANA * GlobalData.ManaBonus) / 100);
+                    if (GlobalData.ManaBonus < 0)
+                    {
+                        GlobalData.PLAYER_MANA += Mathf.CeilToInt((GlobalData.PLAYER_MANA * GlobalData.ManaBonus) / 100);
+                        GlobalData.PLAYER_MANAMAX += Mathf.CeilToInt((GlobalData.PLAYER_MANA * GlobalData.ManaBonus) / 100);
+                    }
+                    if (GlobalData.PLAYER_MANA < 0) { GlobalData.PLAYER_MANA = 0; }
                     UIManagerCAMPAIGN.Instance.UpdatePlayerStats();
                 }
                 else
@@ -2358,6 +2363,8 @@ public class InventoryCAMPAIGN : MonoBehaviour
         {
             AudioController.Play("Trash");
             EquipItem(equiped[itemOnTheMove].id, false, equiped[itemOnTheMove].tier);
+            EquipItem(equiped[itemOnTheMove].id, false, equiped[itemOnTheMove].tier);
+            EquipItem(equiped[itemOnTheMove].id, true, equiped[itemOnTheMove].tier);
             if (posiMove == 41) { Destroy(GameObject.Find("miniItemShop1")); GlobalData.weaponEquiped = -1; GlobalData.weaponPower = -1; }
             else if (posiMove == 42) { Destroy(GameObject.Find("miniItemShop2")); GlobalData.armorEquiped = -1; GlobalData.armorPower = -1; }
             else if (posiMove == 43) { Destroy(GameObject.Find("miniItemShop3")); GlobalData.accessoryEquiped = -1; GlobalData.accessoryPower = -1; }

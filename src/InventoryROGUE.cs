@@ -271,9 +271,9 @@ public class InventoryROGUE : MonoBehaviour
                 equiped[foundInventory].item.GetComponent<MoveToCursor>().enabled = true;
             }           
         }
-        else if (itemOnTheMove == foundInventory)
+        else if (itemOnTheMove == foundInventory || itemOnTheMove == -1)
         {
-            ReplaceItem();
+            if (itemOnTheMove != -1) { ReplaceItem(); }
         }
         else
         {
@@ -1124,7 +1124,7 @@ public class InventoryROGUE : MonoBehaviour
                 }
                 else
                 {
-                    
+                    GlobalData.weaponPower = -1;
                     UIManagerROGUE.Instance.ShowWeapon(numItem, tier);
                     GlobalData.PLAYER_ATTACK_BONUS_EQUIP += 10 * lootTier;
                     // The poison bonus is stored, so the cursed branch can later take back exactly
@@ -1638,8 +1638,8 @@ public class InventoryROGUE : MonoBehaviour
             case 44:
                 if (cursed)
                 {
-                    // Elemental resistance is set, not added, so it replaces any earlier value.
-                    GlobalData.vsELEMENTS = -6 * lootTier;
+                    // Removal subtracts 6 × tier from vsELEMENTS, so a clean amulet returns it to 0.
+                    GlobalData.vsELEMENTS -= 6 * lootTier;
                     UIManagerROGUE.Instance.UpdatePlayerStats();
                 }
                 else
@@ -2029,12 +2029,20 @@ public class InventoryROGUE : MonoBehaviour
                 if (cursed)
                 {
                     GlobalData.BonusMana = false;
-                    GlobalData.ManaBonus -= 20;
                     // The bonus is a percentage of current mana, rounded up. The maximum line
-                    // reads the mana value already raised here: with ManaBonus 20 and mana 50,
-                    // mana becomes 60 and the maximum rises by ceil(60*0.2) = 12.
-                    GlobalData.PLAYER_MANA += Mathf.CeilToInt(GlobalData.PLAYER_MANA * GlobalData.ManaBonus / 100f);
-                    GlobalData.PLAYER_MANAMAX += Mathf.CeilToInt(GlobalData.PLAYER_MANA * GlobalData.ManaBonus / 100f);
+                    // reads the mana value already raised: with ManaBonus 20 and mana 50, mana
+                    // became 60 and the maximum rose by ceil(60*0.2) = 12. Removal works both
+                    // gains back from the current mana before the bonus is lowered; a cursed
+                    // amulet put on leaves the bonus below 0, which takes its share off.
+                    GlobalData.PLAYER_MANAMAX -= Mathf.CeilToInt(GlobalData.PLAYER_MANA * GlobalData.ManaBonus / 100f);
+                    GlobalData.PLAYER_MANA -= Mathf.CeilToInt(GlobalData.PLAYER_MANA * GlobalData.ManaBonus / (100f + GlobalData.ManaBonus));
+                    GlobalData.ManaBonus -= 20;
+                    if (GlobalData.ManaBonus < 0)
+                    {
+                        GlobalData.PLAYER_MANA += Mathf.CeilToInt(GlobalData.PLAYER_MANA * GlobalData.ManaBonus / 100f);
+                        GlobalData.PLAYER_MANAMAX += Mathf.CeilToInt(GlobalData.PLAYER_MANA * GlobalData.ManaBonus / 100f);
+                    }
+                    if (GlobalData.PLAYER_MANA < 0) { GlobalData.PLAYER_MANA = 0; }
                     UIManagerROGUE.Instance.UpdatePlayerStats();
                 }
                 else
@@ -2239,7 +2247,7 @@ public class InventoryROGUE : MonoBehaviour
     private void BuyIdentify()
     {
         // Identifying costs 50 gold and works only on a held, unidentified item in the pocket.
-        if (itemOnTheMove != -1 & !equiped[itemOnTheMove].identified & GlobalData.PLAYER_GOLD >= 50 & posiMove < 41)
+        if (itemOnTheMove != -1 && !equiped[itemOnTheMove].identified & GlobalData.PLAYER_GOLD >= 50 & posiMove < 41)
         {
             AudioController.Play("Money");
             if (equiped[itemOnTheMove].cursed)
@@ -2271,7 +2279,7 @@ public class InventoryROGUE : MonoBehaviour
     private void BuyIdentifyShop()
     {
         // The shop version is the same but costs 30 gold.
-        if (itemOnTheMove != -1 & !equiped[itemOnTheMove].identified & GlobalData.PLAYER_GOLD >= 30 & posiMove < 41)
+        if (itemOnTheMove != -1 && !equiped[itemOnTheMove].identified & GlobalData.PLAYER_GOLD >= 30 & posiMove < 41)
         {
             AudioController.Play("Money");
             if (equiped[itemOnTheMove].cursed)
@@ -2302,7 +2310,7 @@ public class InventoryROGUE : MonoBehaviour
     private void GoUncurse()
     {
         // Uncursing costs 100 piety and applies only to equipment (types 0 to 2).
-        if (itemOnTheMove != -1 & equiped[itemOnTheMove].cursed & GlobalData.PLAYER_PIETY >= 100 & equiped[itemOnTheMove].type < 3)
+        if (itemOnTheMove != -1 && equiped[itemOnTheMove].cursed & GlobalData.PLAYER_PIETY >= 100 & equiped[itemOnTheMove].type < 3)
         {
             AudioController.Play("Temple");
             equiped[itemOnTheMove].item.GetComponent<tk2dSprite>().color = Color.white;
@@ -2400,10 +2408,17 @@ public class InventoryROGUE : MonoBehaviour
             UIManagerROGUE.Instance.UpdatePlayerStats();
 
         }
-        else if (itemOnTheMove != -1 & posiMove >= 41 & equiped[itemOnTheMove].cursed)
+        else if (itemOnTheMove != -1 && posiMove >= 41 & equiped[itemOnTheMove].cursed)
         {
             AudioController.Play("Trash");
             EquipItem(equiped[itemOnTheMove].id, false, equiped[itemOnTheMove].tier);
+            EquipItem(equiped[itemOnTheMove].id, false, equiped[itemOnTheMove].tier);
+            EquipItem(equiped[itemOnTheMove].id, true, equiped[itemOnTheMove].tier);
+            if (posiMove == 41) { Destroy(GameObject.Find("miniItemShop1")); GlobalData.weaponEquiped = -1; GlobalData.weaponPower = -1; }
+            else if (posiMove == 42) { Destroy(GameObject.Find("miniItemShop2")); GlobalData.armorEquiped = -1; GlobalData.armorPower = -1; }
+            else if (posiMove == 43) { Destroy(GameObject.Find("miniItemShop3")); GlobalData.accessoryEquiped = -1; GlobalData.accessoryPower = -1; }
+            miniPower[posiMove - 41].SetActive(false);
+            GameManagerROGUE.Instance.ShowUpgradePlayer();
             UIManagerROGUE.Instance.UpdatePlayerStats();
             Destroy(equiped[itemOnTheMove].item);
             equiped.RemoveAt(itemOnTheMove);
