@@ -672,6 +672,7 @@ public partial class GameManagerRPG : MonoBehaviour
 				{
 					if (GlobalData.IceSpell == false)
 					{
+						if (count < toMoveNumbers)
 						do
 						{
 							TestPoison(1);
