@@ -119,6 +119,9 @@ public partial class GameManager : MonoBehaviour {
         }
     }
 
+    // The first pass's wall damage, shown by the second pass: CheckHitPlayer resets toModifLife in between.
+    private int wallDamage;
+
     /// <summary>
     /// Runs in two passes without a spell. The first pass charges the damage and walks onto the
     /// wall; the second, with goDestroyWall set, clears the tile and plays the hurt feedback. With
@@ -166,6 +169,7 @@ public partial class GameManager : MonoBehaviour {
             // toModifLife carries the charged amount to the second pass, because damage is reset
             // to 0 on each call.
             toModifLife = damage;
+            wallDamage = damage;
             goDestroyWall = true;
         }
         else if (!GlobalData.WallSpell && goDestroyWall) {
@@ -188,7 +192,7 @@ public partial class GameManager : MonoBehaviour {
             // Hurt feedback only plays while the hero is still alive. Because damage is reset to 0
             // on this call, the value shown is that 0.
             if (GlobalData.PLAYER_LIFE > 0 && !GlobalData.WallSpell) {
-                UIManager.Instance.ShowPlayerDamages(damage);
+                UIManager.Instance.ShowPlayerDamages(wallDamage);
                 AudioObject r = AudioController.Play("Ouch" + GlobalData.PLAYER_GENDER);
                 AnimeHitPlayer = true;
                 AnimeHit(player);
