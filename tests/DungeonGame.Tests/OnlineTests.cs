@@ -104,6 +104,9 @@ public class OnlineTests : IDisposable
         string screen = LogIn("bob@mail.net", "other");
         Assert.Contains("gui Label \"Wrong password\"", screen);
         Assert.Contains("gui Area \"Log In\"", screen);
+
+        // A valid address with a hyphen is not taken for a malformed one.
+        Assert.Contains("AccountName: first-last", LogIn("first-last@mail.net", "pw3"));
     }
 
     [Fact]
@@ -163,6 +166,18 @@ public class OnlineTests : IDisposable
         Assert.Contains("MapNameTXT: First Map", screen);
         Assert.Contains("CreatorNameTXT: bob", screen);
         Assert.Contains("IDMapTXT: 1", screen);
+
+        // A name with a '+', which the editor allows, is found by name too.
+        game.Open("Intro");
+        game.Run("press INTROMANAGER GoEditor");
+        Publish("A+B", "With a plus");
+        game.Open("Intro");
+        Search("press INTROMANAGER ShowSearch");
+        Search("press SearchUI SearchType 5");
+        game.Run("gui type 1 A+B");
+        screen = Search("gui click OK");
+        Assert.DoesNotContain("Map2Holder", screen);
+        Assert.Contains("MapNameTXT: A+B", screen);
     }
 
     [Fact]
