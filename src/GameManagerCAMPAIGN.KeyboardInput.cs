@@ -21,7 +21,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 			movingMob = false;
 			TracePath();
 			if(aPathX.Count>2){moreThanOne=true;}else{moreThanOne=false;}
-			testValues((int)GlobalData.boardX, (int)GlobalData.boardY);
+			testValues(GlobalData.boardX, GlobalData.boardY);
 			originPointX = GlobalData.PlayerPosX;
 			originPointY = GlobalData.PlayerPosY;
 			GlobalData.PlayerToMove = toMoveNumbers;
@@ -117,7 +117,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 						putOnFirePlayer();
 						// The last move goes to boardX/boardY, the tapped fire tile, rather than
 						// to the next path cell.
-						movePosition((int)GlobalData.boardX,(int)GlobalData.boardY);
+						movePosition(GlobalData.boardX,GlobalData.boardY);
 						if(moreThanOne){
 							FinishMovePlayer(smoothMove);
 						}
@@ -154,11 +154,11 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 					// The wall flag is cleared and the cell is marked false in world before
 					// attacking, so this mob type can be reached and fought. The quad tiles are
 					// erased and redrawn so the change is visible.
-					LevelData.dataTilesLayer[(int)GlobalData.boardX,(int)GlobalData.boardY]=false;
+					LevelData.dataTilesLayer[GlobalData.boardX,GlobalData.boardY]=false;
 					world.MarkPosition(new Point3D(GlobalData.boardX,GlobalData.boardY,0),false);
-					EraseQuadTiles((int)GlobalData.boardX,(int)GlobalData.boardY);
-					DrawQuadTiles((int)GlobalData.boardX,(int)GlobalData.boardY);
-					StartAttack((int)GlobalData.boardX,(int)GlobalData.boardY);
+					EraseQuadTiles(GlobalData.boardX,GlobalData.boardY);
+					DrawQuadTiles(GlobalData.boardX,GlobalData.boardY);
+					StartAttack(GlobalData.boardX,GlobalData.boardY);
 
 				} else {
 					do{
@@ -179,11 +179,11 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 
 						attackClicked=true;
 						mobInWall=true;
-						LevelData.dataTilesLayer[(int)GlobalData.boardX,(int)GlobalData.boardY]=false;
+						LevelData.dataTilesLayer[GlobalData.boardX,GlobalData.boardY]=false;
 						world.MarkPosition(new Point3D(GlobalData.boardX,GlobalData.boardY,0),false);
-						EraseQuadTiles((int)GlobalData.boardX,(int)GlobalData.boardY);
-						DrawQuadTiles((int)GlobalData.boardX,(int)GlobalData.boardY);
-						StartAttack((int)GlobalData.boardX,(int)GlobalData.boardY);
+						EraseQuadTiles(GlobalData.boardX,GlobalData.boardY);
+						DrawQuadTiles(GlobalData.boardX,GlobalData.boardY);
+						StartAttack(GlobalData.boardX,GlobalData.boardY);
 						MoveMonsters();
 					}
 					TracePath();
@@ -196,7 +196,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 				// A non-adjacent mob with PowerSpell active gets GoActivePower instead of an
 				// attack, except for mob types 8 and 9, which fall through to the normal attack
 				// branch.
-				GoActivePower((int)GlobalData.boardX,(int)GlobalData.boardY);
+				GoActivePower(GlobalData.boardX,GlobalData.boardY);
 
 			}
 			//IF IS A MOB IS ATTACK	
@@ -290,17 +290,17 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 
 				//USE TRAP DESTROY SPELL
 				if(GlobalData.WallSpell & indexValues[1]=="8" & (GlobalData.PLAYER_CLASSNUM==2 || GlobalData.seeTRAPS)){
-					DestroyItem((int)GlobalData.boardX,(int)GlobalData.boardY);
+					DestroyItem(GlobalData.boardX,GlobalData.boardY);
 					StartCoroutine(WaitForButtonUp());
 					MoveMonsters();
 				}
 				else if(GlobalData.WallSpell & indexValues[1]=="10" & (GlobalData.PLAYER_CLASSNUM==1 || GlobalData.seeTRAPS)){
-					DestroyItem((int)GlobalData.boardX,(int)GlobalData.boardY);
+					DestroyItem(GlobalData.boardX,GlobalData.boardY);
 					StartCoroutine(WaitForButtonUp());
 					MoveMonsters();
 				}
 				else if(GlobalData.WallSpell & indexValues[1]=="9" & (GlobalData.PLAYER_CLASSNUM==3 || GlobalData.seeTRAPS)){
-					DestroyItem((int)GlobalData.boardX,(int)GlobalData.boardY);
+					DestroyItem(GlobalData.boardX,GlobalData.boardY);
 					StartCoroutine(WaitForButtonUp());
 					MoveMonsters();
 				}
@@ -309,8 +309,8 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 				//OK NORMAL TAPPED ON ITEM
 				else if(GlobalData.boardX==aPathX[1] && GlobalData.boardY==aPathY[1]){
 					TestPoison(1);
-					TestWater((int)GlobalData.boardX,(int)GlobalData.boardY,1);
-					takeItem((int)GlobalData.boardX,(int)GlobalData.boardY);
+					TestWater(GlobalData.boardX,GlobalData.boardY,1);
+					takeItem(GlobalData.boardX,GlobalData.boardY);
 					ShowDamages();
 				}
 				//OTHERWISE IF ITEM IS FARAWAY
@@ -330,7 +330,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 					if(!mobAttakeMe){
 						// takeItem uses boardX/boardY, the tapped cell, after the walk has stopped
 						// one cell short.
-						takeItem((int)GlobalData.boardX,(int)GlobalData.boardY);
+						takeItem(GlobalData.boardX,GlobalData.boardY);
 						ShowDamages();
 					}
 					TracePath();	
@@ -354,8 +354,8 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 				if(!GlobalData.WallSpell && GlobalData.boardX==aPathX[1] && GlobalData.boardY==aPathY[1])
 				{
 					TestPoison(1);
-					TestWater((int)GlobalData.boardX,(int)GlobalData.boardY,1);
-					destroyWall((int)GlobalData.boardX,(int)GlobalData.boardY);
+					TestWater(GlobalData.boardX,GlobalData.boardY,1);
+					destroyWall(GlobalData.boardX,GlobalData.boardY);
 					ShowDamages();
 				}
 				else if(!GlobalData.WallSpell){ 
@@ -376,15 +376,15 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 					{
 
 						TestPoison(1);
-						TestWater((int)GlobalData.boardX,(int)GlobalData.boardY,1);
-						destroyWall((int)GlobalData.boardX,(int)GlobalData.boardY);
+						TestWater(GlobalData.boardX,GlobalData.boardY,1);
+						destroyWall(GlobalData.boardX,GlobalData.boardY);
 						ShowDamages();
 						MoveMonsters();
 					}
 					TracePath();
 				}
 				else if(GlobalData.WallSpell){
-					destroyWall((int)GlobalData.boardX,(int)GlobalData.boardY); 
+					destroyWall(GlobalData.boardX,GlobalData.boardY); 
 					MoveMonsters();
 				}
 
@@ -538,7 +538,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 				GlobalData.MOB_LOCX = GlobalData.boardX;
 				GlobalData.MOB_LOCY = GlobalData.boardY;
 
-				GoActivePower((int)GlobalData.boardX,(int)GlobalData.boardY);
+				GoActivePower(GlobalData.boardX,GlobalData.boardY);
 			}
 			else if(indexValues[0]=="MOB" && indexValues[1]=="7"&&!finishingFight){
 				GlobalData.boardX = GlobalData.PlayerPosX;
@@ -646,7 +646,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 				GlobalData.boardY = GlobalData.PlayerPosY-1;
 				GlobalData.MOB_LOCX = GlobalData.boardX;
 				GlobalData.MOB_LOCY = GlobalData.boardY;
-				GoActivePower((int)GlobalData.boardX,(int)GlobalData.boardY);
+				GoActivePower(GlobalData.boardX,GlobalData.boardY);
 			}
 
 			else if(LevelData.dataTilesLayer[GlobalData.PlayerPosX,GlobalData.PlayerPosY-1] && GlobalData.PlayerPosY>1 && !cantRun)
@@ -728,14 +728,14 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 				GlobalData.boardY = GlobalData.PlayerPosY;
 				GlobalData.MOB_LOCX = GlobalData.boardX;
 				GlobalData.MOB_LOCY = GlobalData.boardY;
-				GoActivePower((int)GlobalData.boardX,(int)GlobalData.boardY);
+				GoActivePower(GlobalData.boardX,GlobalData.boardY);
 			}
 			else if(indexValues[0]=="MOB" && indexValues[1]=="7"&&!finishingFight){
 				GlobalData.boardX = GlobalData.PlayerPosX+1;
 				GlobalData.boardY = GlobalData.PlayerPosY;
 				GlobalData.MOB_LOCX = GlobalData.boardX;
 				GlobalData.MOB_LOCY = GlobalData.boardY;
-				LevelData.dataTilesLayer[(int)GlobalData.PlayerPosX+1,GlobalData.PlayerPosY]=false;
+				LevelData.dataTilesLayer[GlobalData.PlayerPosX+1,GlobalData.PlayerPosY]=false;
 				world.MarkPosition(new Point3D(GlobalData.PlayerPosX+1,GlobalData.PlayerPosY,0),false);
 				EraseQuadTiles(GlobalData.PlayerPosX+1,GlobalData.PlayerPosY);
 				DrawQuadTiles(GlobalData.PlayerPosX+1,GlobalData.PlayerPosY);
@@ -820,7 +820,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 				GlobalData.boardY = GlobalData.PlayerPosY;
 				GlobalData.MOB_LOCX = GlobalData.boardX;
 				GlobalData.MOB_LOCY = GlobalData.boardY;
-				GoActivePower((int)GlobalData.boardX,(int)GlobalData.boardY);
+				GoActivePower(GlobalData.boardX,GlobalData.boardY);
 			}
 
 			else if(indexValues[0]=="MOB" && indexValues[1]=="7"&&!finishingFight){
@@ -828,7 +828,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 				GlobalData.boardY = GlobalData.PlayerPosY;
 				GlobalData.MOB_LOCX = GlobalData.boardX;
 				GlobalData.MOB_LOCY = GlobalData.boardY;
-				LevelData.dataTilesLayer[(int)GlobalData.PlayerPosX-1,GlobalData.PlayerPosY]=false;
+				LevelData.dataTilesLayer[GlobalData.PlayerPosX-1,GlobalData.PlayerPosY]=false;
 				world.MarkPosition(new Point3D(GlobalData.PlayerPosX-1,GlobalData.PlayerPosY,0),false);
 				EraseQuadTiles(GlobalData.PlayerPosX-1,GlobalData.PlayerPosY);
 				DrawQuadTiles(GlobalData.PlayerPosX-1,GlobalData.PlayerPosY);
