@@ -266,15 +266,15 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 					// listHidden so it can be revealed later.
 					if (GlobalData.PLAYER_CLASSNUM != 4 && values[1] == 6) //UNCOMMON / CLOAKER
 					{
-						hiddenObjectsLayer[i, j] = Instantiate((GameObject)LevelData.itemsPrefabs[5], objectsLayer[i, j].transform.position, objectsLayer[i, j].transform.rotation) as GameObject;
-						((GameObject)objectsLayer[i, j]).SetActive(false);
+						hiddenObjectsLayer[i, j] = Instantiate(LevelData.itemsPrefabs[5], objectsLayer[i, j].transform.position, objectsLayer[i, j].transform.rotation) as GameObject;
+						objectsLayer[i, j].SetActive(false);
 						listHidden.Add(new Hidden(objectsLayer[i, j], i, j));
 					}
 					
 					// Type 7 mobs are hidden from every class except class 0, with no placeholder.
 					if (GlobalData.PLAYER_CLASSNUM != 0 && values[1] == 7) //RARE / MYSTERIOUS
 					{
-						((GameObject)objectsLayer[i, j]).SetActive(false);
+						objectsLayer[i, j].SetActive(false);
 						listHidden.Add(new Hidden(objectsLayer[i, j], i, j));
 					}
 					
@@ -396,38 +396,38 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
                     {
 					  // NPC tiles 28 to 33 map to itemsPrefabs entries 24 to 29, four slots below
 					  // their type id. All other item types use their id directly as the index.
-					  objectsLayer[i, j] = Instantiate((GameObject)LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
+					  objectsLayer[i, j] = Instantiate(LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i*64, j*64, GlobalData.calcZ(i,j) + 1);
 						
 					}
 					else if (values[1] == 29) //NPC TILE 2
                     {
-					  objectsLayer[i, j] = Instantiate((GameObject)LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
+					  objectsLayer[i, j] = Instantiate(LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i*64, j*64, GlobalData.calcZ(i,j) + 1);
 					}
 					else if (values[1] == 30) //NPC TILE 3
                     {
-					  objectsLayer[i, j] = Instantiate((GameObject)LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
+					  objectsLayer[i, j] = Instantiate(LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i*64, j*64, GlobalData.calcZ(i,j) + 1);
 					}
 					else if (values[1] == 31) //NPC TILE 4
                     {
-					  objectsLayer[i, j] = Instantiate((GameObject)LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
+					  objectsLayer[i, j] = Instantiate(LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i*64, j*64, GlobalData.calcZ(i,j) + 1);
 					}
 					else if (values[1] == 32) //NPC TILE 5
                     {
-					  objectsLayer[i, j] = Instantiate((GameObject)LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
+					  objectsLayer[i, j] = Instantiate(LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i*64, j*64, GlobalData.calcZ(i,j) + 1);
 					}
 					
 					else if (values[1] == 33)
                     {
-					  objectsLayer[i, j] = Instantiate((GameObject)LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
+					  objectsLayer[i, j] = Instantiate(LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i*64, j*64, GlobalData.calcZ(i,j) + 1);
 					}
 					else {
-					objectsLayer[i, j] = Instantiate((GameObject)LevelData.itemsPrefabs[values[1]], transform.position, transform.rotation) as GameObject;
+					objectsLayer[i, j] = Instantiate(LevelData.itemsPrefabs[values[1]], transform.position, transform.rotation) as GameObject;
 					objectsLayer[i,j].transform.position = new Vector3(i*64, j*64, GlobalData.calcZ(i,j) + 1);
 					}
 					
@@ -472,7 +472,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 						if (GlobalData.seeTRAPS || GlobalData.PLAYER_CLASSNUM == 2) { //AFFICHE
 						listItems.Add(new Item(objectsLayer[i, j], i, j));
 						} else { //INVISIBLE
-						((GameObject)objectsLayer[i, j]).SetActive(false);
+						objectsLayer[i, j].SetActive(false);
 						listHidden.Add(new Hidden(objectsLayer[i, j],i, j));
 						}
 						break;
@@ -480,7 +480,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 						if (GlobalData.seeTRAPS || GlobalData.PLAYER_CLASSNUM == 3) { //AFFICHE
 						listItems.Add(new Item(objectsLayer[i, j], i, j));
 						} else { //INVISIBLE
-						((GameObject)objectsLayer[i, j]).SetActive(false);
+						objectsLayer[i, j].SetActive(false);
 						listHidden.Add(new Hidden(objectsLayer[i,j],i, j));
 						}
 						break;
@@ -488,7 +488,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 						if (GlobalData.seeTRAPS || GlobalData.PLAYER_CLASSNUM == 1) { //AFFICHE
 						listItems.Add(new Item(objectsLayer[i, j], i, j));
 						} else { //INVISIBLE
-						((GameObject)objectsLayer[i, j]).SetActive(false);
+						objectsLayer[i, j].SetActive(false);
 						listHidden.Add(new Hidden(objectsLayer[i, j],i, j));
 						}
 						break;
@@ -605,7 +605,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 					    if (GlobalData.seeTRAPS) { //AFFICHE
 						listItems.Add(new Item(objectsLayer[i, j], i, j));
 						} else { //INVISIBLE
-						    ((GameObject)objectsLayer[i, j]).SetActive(false);
+						    objectsLayer[i, j].SetActive(false);
 						    listHidden.Add(new Hidden(objectsLayer[i,j],i, j));
 				        }
 				        break;
@@ -634,7 +634,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
                 {
 					mapplayeralive = true;
                     objectsLayer[i, j] = Instantiate(LevelData.playerPrefabs[(int) PLAYER.ENTITY], transform.position, transform.rotation) as GameObject;
-					((GameObject)objectsLayer[i, j]).name = "player";
+					objectsLayer[i, j].name = "player";
 					objectsLayer[i,j].transform.position = new Vector3(i*64, j*64, GlobalData.calcZ(i,j));
 					
 					
