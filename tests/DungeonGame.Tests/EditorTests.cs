@@ -65,6 +65,18 @@ public class EditorTests
             game.Run("cell 6 6");
             Assert.False(LevelData.dataTilesLayer[6, 6]);
             Assert.False(Shows(game.Run("screen tile_"), "tile_6_6"));
+
+            // The fourth tile is a special tile, drawn even under the hero; erased, the hero stays.
+            game.Run("press EDITORMANAGER SelectPencil");
+            game.Run("press EDITORMANAGER PencilSelected 1");
+            game.Run("press EDITORMANAGER DrawTile1 4");
+            game.Run("cell 2 2");
+            Assert.Equal(3, LevelData.dataSpecialTilesLayer[2, 2]);
+            game.Run("press EDITORMANAGER SelectEraser");
+            game.Run("press EDITORMANAGER EraserSelected 1");
+            game.Run("cell 2 2");
+            Assert.Equal(0, LevelData.dataSpecialTilesLayer[2, 2]);
+            Assert.Equal("PLAYER-0-1-0", LevelData.dataObjectsLayer[2, 2]);
             Assert.Empty(Engine.Errors);
         }
     }
@@ -107,6 +119,16 @@ public class EditorTests
             game.Run("press EDITORMANAGER Npc1Validate");
             Assert.Equal("Hello traveller#Yes#GOLD-10##EMPTY-0#NPC1", GlobalData.npc1Content[0]);
             Assert.False(GlobalData.questionAsk);
+
+            // The selection has moved on to the second NPC, one step more is the third; picked up
+            // and thrown away, it leaves its cell empty.
+            game.Run("press EDITORMANAGER testObjUp");
+            game.Run("cell 12 4");
+            Assert.StartsWith("ITEM-30-1-", LevelData.dataObjectsLayer[12, 4]);
+            game.Run("press EDITORMANAGER Npc3Validate");
+            game.Run("cell 12 4");
+            game.Run("press EDITORMANAGER DestroyItem2");
+            Assert.Equal("0-0-0-1", LevelData.dataObjectsLayer[12, 4]);
             Assert.Empty(Engine.Errors);
         }
     }
@@ -156,6 +178,8 @@ public class EditorTests
             game.Run("press EDITORMANAGER Randomize");
             int mobs = LevelData.dataObjectsLayer.Cast<string>().Count(c => c != null && c.StartsWith("MOB-"));
             Assert.True(mobs > 0);
+            // Size 1 lays out ten items: the counts of the first eight item types.
+            Assert.Equal(10, LevelData.dataObjectsLayer.Cast<string>().Count(c => c != null && c.StartsWith("ITEM-")));
             // Clearing asks first: No keeps the level, Yes opens the editor again empty.
             game.Run("press EDITORMANAGER TrashClick");
             game.Run("press EDITORMANAGER EraseNo");

@@ -106,6 +106,15 @@ public class IntroTests
             Assert.Contains("Damages 6 during 5 Rounds.", game.Run("screen mobAbility2"));
             game.Run("press Codex GoHome");
             Assert.True(Shows(game.Run("screen pageHome"), "pageHome"));
+
+            // Left of a type page's first mob, then home and zone 1: the zone page opens at its first mob.
+            game.Run("press Codex GoMobType 1");
+            game.Run("press Codex MobDetail 1");
+            game.Run("press Codex GoLeftMob");
+            game.Run("press Codex GoHome");
+            game.Run("press Codex GoMobZone1");
+            Assert.Empty(Engine.Errors);
+            Assert.Contains("mobName: ^cF30FZone 1 Basic Mob 1", game.Run("screen mobName"));
         }
     }
 
