@@ -85,9 +85,18 @@ public class CampaignTests
         using (var game = new GameHarness())
         {
             StartEpisode(game);
+            // With both life bonuses the kill heals 20% of the max for each, once: 200 + 200 on
+            // top of 100, the 12 that the two dark cells on the way give and the 2 that the
+            // mob's (seeded) blows take.
+            GlobalData.BonusRestoreLife = true;
+            GlobalData.BonusLifeAfterFight = true;
+            GlobalData.PLAYER_LIFEMAX = 1000;
+            GlobalData.PLAYER_LIFE = 100;
             FightNearestMob(game);
+            Assert.Equal(510, GlobalData.PLAYER_LIFE);
             Assert.True(GlobalData.PLAYER_GOLD > 0);
             // A hit taken on the way, which the next map must not heal.
+            GlobalData.PLAYER_LIFEMAX = 7;
             GlobalData.PLAYER_LIFE = 3;
             int gold = GlobalData.PLAYER_GOLD;
             int xp = (int)GlobalData.PLAYER_XP;
@@ -120,6 +129,11 @@ public class CampaignTests
         using (var game = new GameHarness())
         {
             StartEpisode(game);
+            // (3,2) then (2,3): a cell with the same column+row sum is a new aim, not a confirming tap.
+            game.Run("cell 3 2");
+            game.Run("cell 2 3");
+            game.Run("wait 1");
+            Assert.Equal(new[] { 2, 2 }, Hero());
             Tap(game, 2, 3);
             Tap(game, 2, 4);
             string map = game.Run("press GAMEMANAGER ToMap") + game.Run("screen Txt");
@@ -219,6 +233,16 @@ public class CampaignTests
             Assert.True(GameManagerCAMPAIGN.inventoryOn);
             Assert.Contains("ShowInv", game.Run("screen ShowInv"));
             game.Run("press GAMEMANAGER CallInv");
+            Assert.False(GameManagerCAMPAIGN.inventoryOn);
+
+            // With nothing held, the sell button and a click in the second after a drink do nothing.
+            game.Run("press GAMEMANAGER CallInv");
+            Assert.DoesNotContain("error:", game.Run("press InventoryObj GoSell"));
+            InventoryCAMPAIGN.Instance.AddItem(25, 2);
+            game.Run("press InventoryObj clickPos 1");
+            game.Run("press InventoryObj UseItem");
+            Assert.DoesNotContain("error:", game.Run("press InventoryObj clickPos 2"));
+            game.Run("wait 1.5");
             Assert.False(GameManagerCAMPAIGN.inventoryOn);
 
             GameManagerCAMPAIGN.Instance.inFight = true;
