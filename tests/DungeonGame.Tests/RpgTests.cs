@@ -117,6 +117,17 @@ public class RpgTests
             Assert.Equal("0", Get(game, "GlobalData.weaponEquiped"));
             Assert.Contains("miniItemShop1", game.Run("screen miniItemShop"));
             Assert.Contains("0|0|1|False|True|41|3@", Get(game, "GlobalData.lootsInInventoryTXT"));
+            // Saved standing on the shop, the layer has no hero cell: the board is rebuilt around him
+            // all the same and the keys move him.
+            Key(game, "Left");
+            game.Run("press GAMEMANAGER ToCancel");
+            Key(game, "SavePoint", 2);
+            game.Run("press GAMEMANAGER ToMap");
+            string resumed = game.Run("press GUIMANAGER ContinueLevel") + game.Run("wait 1");
+            Assert.Equal("2", Get(game, "GlobalData.PlayerPosX"));
+            resumed += Key(game, "Right");
+            Assert.DoesNotContain("error:", resumed);
+            Assert.Equal("3,4", GlobalData.PlayerPosX + "," + GlobalData.PlayerPosY);
         }
     }
 
@@ -126,6 +137,15 @@ public class RpgTests
         using (var game = new GameHarness())
         {
             Board(game);
+            // With the ice spell on, the key towards a fire cell puts out that fire; the last tapped
+            // cell, the monster's, is left as it is.
+            GlobalData.IceSpell = true;
+            LevelData.dataObjectsLayer[2, 3] = "WALL-2-0-0";
+            LevelData.dataSpecialTilesLayer[2, 3] = 2;
+            game.Run("cell 5 2");
+            Key(game, "Up");
+            Assert.Equal("0-0-0-1", LevelData.dataObjectsLayer[2, 3]);
+            Assert.Equal("MOB-0-1-0", LevelData.dataObjectsLayer[5, 2]);
             Key(game, "Right");
             Assert.Equal("3", Get(game, "GlobalData.PlayerPosX"));
             Assert.Contains("TxtGold: 80", game.Run("screen TxtGold"));
@@ -133,6 +153,13 @@ public class RpgTests
             Key(game, "Down");
             Key(game, "Down");
             Assert.Equal("1", Get(game, "GlobalData.PlayerPosY"));
+            // A wall inside the board is broken by walking into it. Its damage (the zone's 10) is
+            // shown by the wall's second pass, which runs when the next step lands.
+            LevelData.dataTilesLayer[4, 1] = true;
+            Key(game, "Right");
+            Assert.Equal("4", Get(game, "GlobalData.PlayerPosX"));
+            Key(game, "Left");
+            Assert.Contains("TextOverDam: 10", game.Run("screen TextOverDam"));
         }
     }
 
@@ -309,6 +336,14 @@ public class RpgTests
             Key(game, "DicePower");
             Key(game, "DicePower");
             Assert.Equal("True", Get(game, "GlobalData.PowerSpell"));
+            // Reach cast again while it is on does not stack its range.
+            int range = LevelData.playerRange[GlobalData.PLAYER_CLASSNUM];
+            game.Run("press GAMEMANAGER ShowPower 5");
+            Key(game, "DicePower");
+            Key(game, "DicePower");
+            Key(game, "DicePower");
+            Key(game, "DicePower");
+            Assert.Equal(range + 1, LevelData.playerRange[GlobalData.PLAYER_CLASSNUM]);
         }
     }
 
