@@ -166,8 +166,8 @@ public partial class GameManager : MonoBehaviour {
             if (moreThanOne) {
                 FinishMovePlayer(smoothMove);
             }
-            // toModifLife carries the charged amount to the second pass, because damage is reset
-            // to 0 on each call.
+            // damage is reset to 0 on each call, so wallDamage keeps the charged amount for the
+            // second pass; toModifLife is the red number CheckHitPlayer shows and clears.
             toModifLife = damage;
             wallDamage = damage;
             goDestroyWall = true;
@@ -189,8 +189,7 @@ public partial class GameManager : MonoBehaviour {
             MoveCam();
             UIManager.Instance.UpdateLife();
             UIManager.Instance.UpdateLifeBar();
-            // Hurt feedback only plays while the hero is still alive. Because damage is reset to 0
-            // on this call, the value shown is that 0.
+            // Hurt feedback only plays while the hero is still alive.
             if (GlobalData.PLAYER_LIFE > 0 && !GlobalData.WallSpell) {
                 UIManager.Instance.ShowPlayerDamages(wallDamage);
                 AudioObject r = AudioController.Play("Ouch" + GlobalData.PLAYER_GENDER);

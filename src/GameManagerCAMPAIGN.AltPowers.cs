@@ -69,9 +69,10 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
                 if (GlobalData.BonusLifeAfterFight) {
                         // This adds to whatever plusB already holds, so the popup shows the
                         // combined amount when both bonuses are active.
-                        plusB = plusB + Mathf.RoundToInt (GlobalData.PLAYER_LIFEMAX * 20f / 100f);
+                        int bonusLife = Mathf.RoundToInt (GlobalData.PLAYER_LIFEMAX * 20f / 100f);
+                        plusB = plusB + bonusLife;
 
-                        GlobalData.PLAYER_LIFE += Mathf.RoundToInt (GlobalData.PLAYER_LIFEMAX * 20f / 100f);
+                        GlobalData.PLAYER_LIFE += bonusLife;
 
                         if (GlobalData.PLAYER_LIFE > GlobalData.PLAYER_LIFEMAX) {
                                 GlobalData.PLAYER_LIFE = GlobalData.PLAYER_LIFEMAX;

@@ -412,7 +412,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
             {
                 FinishMovePlayer(smoothMove);
             }
-            // Kept in toModifLife because the local toHit is 0 again on the second call.
+            // Kept in wallDamage because the local toHit is 0 again on the second call.
             toModifLife = toHit;
             wallDamage = toHit;
             goDestroyWall = true;

@@ -398,7 +398,6 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 					  // their type id. All other item types use their id directly as the index.
 					  objectsLayer[i, j] = Instantiate(LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i*64, j*64, GlobalData.calcZ(i,j) + 1);
-						
 					}
 					else if (values[1] == 29) //NPC TILE 2
                     {

@@ -373,7 +373,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			if (moreThanOne) {
 				FinishMovePlayer(smoothMove);
 			}
-			// The damage is kept in toModifLife, because hitPlayer is local and resets to 0 on the
+			// The damage is kept in wallDamage, because hitPlayer is local and resets to 0 on the
 			// next call.
 			toModifLife = hitPlayer;
 			wallDamage = hitPlayer;
