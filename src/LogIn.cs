@@ -110,10 +110,13 @@ public class LogIn : MonoBehaviour {
     
     string hash = GlobalData.Md5Sum(email + password + secretKey);
     
-    string post_url = addUserURL + "email=" + WWW.EscapeURL(email) + "&password=" + WWW.EscapeURL(password) +"&hash="+hash;
+    WWWForm form = new WWWForm();
+    form.AddField("email", email);
+    form.AddField("password", password);
+    form.AddField("hash", hash);
     
-    // Post the URL to the site and create a download object to get the result.
-    WWW hs_post = new WWW(post_url);
+    // Post the fields to the site in the body, not the URL, and create a download object to get the result.
+    WWW hs_post = new WWW(addUserURL, form);
     
     style.normal.textColor = Color.green;
     toggle = "Connecting...";
