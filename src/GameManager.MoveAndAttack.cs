@@ -396,8 +396,8 @@ public partial class GameManager : MonoBehaviour {
                         playerdamages = GlobalData.MOB_ATTACK_TOTAL - Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE);
                     }
                     // Minimum damage is 10% of the attacker's attack, rounded up. With attack 25
-                    // that is 3. Mob attack is an int and uses integer division here.
-                    test = Mathf.CeilToInt((GlobalData.PLAYER_ATTACK_TOTAL) * 10 / 100);
+                    // that is 3.
+                    test = Mathf.CeilToInt((GlobalData.MOB_ATTACK_TOTAL) * 10f / 100f);
                     if (playerdamages < test) {
                         playerdamages = test;
                     }
@@ -463,10 +463,10 @@ public partial class GameManager : MonoBehaviour {
                         firstDamage = false;
                     }
                 }
-                // The hero's blow has a floor of 10% of the mob's attack, rounded up. Thief
+                // The hero's blow has a floor of 10% of the hero's attack, rounded up. Thief
                 // poison, for class 4, does not apply to mob types 4 and 5.
                 PcAtt = Mathf.RoundToInt(GlobalData.PLAYER_ATTACK_TOTAL) - GlobalData.MOB_DEFENSE_TOTAL;
-                test = Mathf.CeilToInt((GlobalData.MOB_ATTACK_TOTAL) * 10f / 100f);
+                test = Mathf.CeilToInt((GlobalData.PLAYER_ATTACK_TOTAL) * 10f / 100f);
                 if (PcAtt < test) {
                     PcAtt = test;
                 }

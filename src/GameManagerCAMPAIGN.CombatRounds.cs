@@ -797,7 +797,14 @@ void ResolveAttack(int movex, int movey) {
     int dmgplayer = Mathf.RoundToInt(GlobalData.PLAYER_ATTACK_TOTAL) - GlobalData.MOB_DEFENSE_TOTAL + bouncedamage;
     
     //PlayerDamageReceive
-    int dmgmob = GlobalData.MOB_ATTACK_TOTAL - Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + leechdamage;
+    int playerDefense = Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE_TOTAL);
+    if(GlobalData.ResistPoison && GlobalData.MOB_TYPE == GlobalData.MOB_PLANT) {
+        playerDefense += Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE_TOTAL * 20 / 100);
+    }
+    else if(GlobalData.MOB_TYPE == 3) {
+        playerDefense = Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE) + GlobalData.PLAYER_DEFENSE_BONUS_EQUIP;
+    }
+    int dmgmob = GlobalData.MOB_ATTACK_TOTAL - playerDefense + leechdamage;
     
     // Modifiers are percentages. Example: base 10 with modifplayer 25 gives 12.5, rounded to 12
     // (Mathf rounds to even on .5).
@@ -836,8 +843,9 @@ void ResolveAttack(int movex, int movey) {
     //CHECK FOR 10% MINIMUM DAMAGE
     int temppdamages = playerdamages;
     // Each side always takes at least 10% of the other's attack, rounded up. Example: attack 23
-    // gives 3. Negative damage counts as 0 for this check.
-    test = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL * 10 / 100);
+    // gives 3. Negative damage counts as 0 for this check. As in UpdateFightDetail, which
+    // applies the floor, an attack of 0 or less counts as 10.
+    test = Mathf.CeilToInt((GlobalData.MOB_ATTACK_TOTAL <= 0 ? 10f : GlobalData.MOB_ATTACK_TOTAL) * 10f / 100f);
     
     if(playerdamages < 0) {
         temppdamages = 0;
@@ -855,7 +863,7 @@ void ResolveAttack(int movex, int movey) {
     //CHECK FOR 10% MINIMUM DAMAGE PLAYER
 
     int tempdamages = mobdamages;
-    test = Mathf.CeilToInt(GlobalData.MOB_ATTACK_TOTAL * 10f / 100f);
+    test = Mathf.CeilToInt((GlobalData.PLAYER_ATTACK_TOTAL <= 0f ? 10f : GlobalData.PLAYER_ATTACK_TOTAL) * 10f / 100f);
     
     if(mobdamages < 0) {
         tempdamages = 0;

@@ -281,12 +281,16 @@ public partial class GameManagerROGUE : MonoBehaviour
 
         int preMobDamages = Mathf.RoundToInt(GlobalData.PLAYER_ATTACK_TOTAL) - (GlobalData.MOB_DEFENSE_TOTAL) + bouncedamage;
 
-        int prePlayerDamages = GlobalData.MOB_ATTACK_TOTAL - Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + leechdamage;
         int poisonResist = Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE_TOTAL);
         if ((GlobalData.ResistPoison) && (GlobalData.MOB_TYPE == 4))
         {
             poisonResist = Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE_TOTAL * 20 / 100);
         }
+        else if (GlobalData.MOB_TYPE == 3)
+        {
+            poisonResist = Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE) + GlobalData.PLAYER_DEFENSE_BONUS_EQUIP;
+        }
+        int prePlayerDamages = GlobalData.MOB_ATTACK_TOTAL - poisonResist + leechdamage;
 
         // The type modifiers are applied here as a percentage. Example: 10 damage with modifplayer
         // 20 gives 12.
@@ -321,8 +325,9 @@ public partial class GameManagerROGUE : MonoBehaviour
 
 
         // Minimum damage floor. A hit never does less than 10% of the attacker's attack, rounded
-        // up, and negative damage counts as 0. Example: attack 15 gives a floor of 2.
-        test = Mathf.CeilToInt((GlobalData.PLAYER_ATTACK_TOTAL * 10 / 100));
+        // up, and negative damage counts as 0. Example: attack 15 gives a floor of 2. As in
+        // UpdateFightDetail, which applies the floor, an attack of 0 or less counts as 10.
+        test = Mathf.CeilToInt(((GlobalData.MOB_ATTACK_TOTAL <= 0 ? 10f : GlobalData.MOB_ATTACK_TOTAL) * 10f / 100f));
         int test2 = playerdamages;
         if (playerdamages < 0)
         {
@@ -336,7 +341,7 @@ public partial class GameManagerROGUE : MonoBehaviour
             reUpMob = true;
         }
 
-        test = Mathf.CeilToInt((GlobalData.MOB_ATTACK_TOTAL * 10f / 100f));
+        test = Mathf.CeilToInt(((GlobalData.PLAYER_ATTACK_TOTAL <= 0f ? 10f : GlobalData.PLAYER_ATTACK_TOTAL) * 10f / 100f));
         int test3 = mobdamages;
         if (mobdamages < 0)
         {

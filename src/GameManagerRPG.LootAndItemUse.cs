@@ -9,7 +9,6 @@ public partial class GameManagerRPG : MonoBehaviour
         // Both raw hits are attack minus defence, before the percentage modifiers. bouncedamage
         // and leechdamage are flat additions shown in the formula as the "+N" part.
         int playerHit = Mathf.RoundToInt(GlobalData.PLAYER_ATTACK_TOTAL) - GlobalData.MOB_DEFENSE_TOTAL + bouncedamage;
-        int mobHit = GlobalData.MOB_ATTACK_TOTAL - Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + leechdamage;
         if (reUpPlayer)
         {
             reUpPlayerTxt.SetActive(true);
@@ -29,12 +28,17 @@ public partial class GameManagerRPG : MonoBehaviour
             bounceText = "^C15f2ddff+" + bouncedamage;
         }
         int playerDefense = Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE_TOTAL);
-        // The 20% poison-resist bonus goes into playerDefense, which is used only in the mob
-        // formula text. mobHit above is computed from PLAYER_DEFENSE_TOTAL as it stands.
+        // The 20% poison-resist bonus goes into playerDefense, which mobHit and the mob formula
+        // text use. Against MOB_TYPE 3 only base defense plus equipment counts.
         if (GlobalData.ResistPoison && GlobalData.MOB_TYPE == 4)
         {
             playerDefense = Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE_TOTAL * 20f / 100f);
         }
+        else if (GlobalData.MOB_TYPE == 3)
+        {
+            playerDefense = Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE) + GlobalData.PLAYER_DEFENSE_BONUS_EQUIP;
+        }
+        int mobHit = GlobalData.MOB_ATTACK_TOTAL - playerDefense + leechdamage;
         // This default formula text is replaced below when the elemental bonus applies.
         playerDetailStart.text = Mathf.RoundToInt(GlobalData.PLAYER_ATTACK_TOTAL) + "-" + GlobalData.MOB_DEFENSE_TOTAL + bounceText + "=";
         // vsELEMENTS counts only against MOB_TYPE 1. It is added to both the shown attack and
