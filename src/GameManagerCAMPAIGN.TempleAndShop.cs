@@ -174,6 +174,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
                 // Fire damage per unit comes from column 1 of the row for the current minizone.
                 // DUNGEON_MINIZONE is 1-based, so 0 would index row -1.
                 playerdamages += LevelData.DamageFire[GlobalData.DUNGEON_MINIZONE - 1, 1] * GlobalData.isOnFire;
+                force = GlobalData.isOnFire;
 
                 // In a fight against mob type 8, the accumulated playerdamages is halved and
                 // rounded up. For example, 7 becomes 4.
@@ -204,8 +205,8 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
                 }
             }
 
-            // Damage actually applied is computed separately as damage per unit times force,
-            // halved with fire resistance. For example, 6 × 2 = 12, or 6 with resistance. It
+            // Damage actually applied is computed separately as damage per unit times the turns
+            // burnt, halved with fire resistance. For example, 6 × 2 = 12, or 6 with resistance. It
             // ignores the adjustments made to playerdamages above.
             int finalDamages = LevelData.DamageFire[GlobalData.DUNGEON_MINIZONE - 1, 1] * force;
             if (GlobalData.FIRERESIST == true) { finalDamages /= 2; }

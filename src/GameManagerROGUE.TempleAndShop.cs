@@ -553,6 +553,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 				// The per-turn fire damage is read from column 1 of the current minizone row.
 				// DUNGEON_MINIZONE is 1-based.
 				this.playerdamages += LevelData.DamageFire[GlobalData.DUNGEON_MINIZONE - 1, 1] * GlobalData.isOnFire;
+				force = GlobalData.isOnFire;
 				if (this.inFight && GlobalData.MOB_TYPE == 8)
 				{
 					this.playerdamages = Mathf.CeilToInt((float)this.playerdamages / 2f);
@@ -577,7 +578,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 					this.playerdamages /= 2;
 				}
 			}
-			// The life change uses force turns whatever path was taken above. It is deferred into
+			// The life change uses the turns burnt, whichever path was taken above. It is deferred into
 			// toFireDamage outside a fight, where -1 means nothing is pending.
 			int fireDamage = LevelData.DamageFire[GlobalData.DUNGEON_MINIZONE - 1, 1] * force;
 			if (GlobalData.FIRERESIST)

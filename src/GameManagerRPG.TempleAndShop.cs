@@ -448,6 +448,7 @@ public partial class GameManagerRPG : MonoBehaviour
 			if (GlobalData.isOnFire <= force) {
 				// DamageFire is indexed by zone from 1, so DUNGEON_ZONE must be at least 1.
 				playerdamages += LevelData.DamageFire [GlobalData.DUNGEON_ZONE - 1, 1] * GlobalData.isOnFire;
+				force = GlobalData.isOnFire;
 				if (inFight && GlobalData.MOB_TYPE == 8) {
 					playerdamages = Mathf.CeilToInt (playerdamages / 2f);
 				}
@@ -467,8 +468,8 @@ public partial class GameManagerRPG : MonoBehaviour
 					playerdamages /= 2;
 				}
 			}
-			// Damage actually dealt is per turn times force, halved by fire resistance, whatever
-			// playerdamages became above. For example, 4 per turn with force 3 and resistance
+			// Damage actually dealt is per turn times the turns burnt, halved by fire resistance,
+			// whatever playerdamages became above. For example, 4 per turn with force 3 and resistance
 			// gives 6. Out of a fight it builds up in toFireDamage, where -1 means nothing is
 			// pending.
 			int num = LevelData.DamageFire [GlobalData.DUNGEON_ZONE - 1, 1] * force;
