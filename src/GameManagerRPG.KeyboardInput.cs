@@ -16,7 +16,7 @@ public partial class GameManagerRPG : MonoBehaviour {
 		}
 
         // Cancel is only read here while no question is open and no click or key lock is active;
-        // KeysTest reads Cancel again without the click and key locks.
+        // KeysTest reads Cancel again without the click lock.
         if(!GlobalData.questionAsk && !cantClick && !cantHitKey){
             if (Input.GetButton("Cancel")){
                 AudioController.Play("SubClick");
@@ -508,7 +508,7 @@ public partial class GameManagerRPG : MonoBehaviour {
 			DrinkHeal();
             StartCoroutine(WaitForKeyUp("InstaPotion"));
 		}
-		else if(Input.GetButton("Cancel")){
+		else if(Input.GetButton("Cancel") && !cantHitKey){
 			if (GlobalData.GameMode == "EDITOR"){
                 ChangeRatio(64);
 				GlobalData.ReloadTested = true;
