@@ -381,7 +381,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 
         if (level < GlobalData.BOSSLEVEL)
         {
-            if (type < 7)
+            if (type < 10)
             { 
                 // Prefab type numbers are one higher than type: zone 2, letter V, mob 4 loads
                 // Prefabs/CreaturesZone2/Zone2Type3Mob4.
@@ -394,7 +394,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
         }
         else
         {
-            if (type < 7)
+            if (type < 10)
             {
                 objectsLayer[npcx, npcy] = Instantiate(Resources.Load(configGO + "/Zone" + zo + "Type" + (type + 1) + "Mob" + num + "Boss" + append) as GameObject, this.transform.position, transform.rotation) as GameObject;
                 LevelData.dataObjectsLayer[npcx, npcy] = "MOB-" + type + "-" + level.ToString() + "-" + GlobalData.DUNGEON_MINIZONE.ToString() + "-" + zo + "-" + num + "-12" + "-1";

@@ -310,7 +310,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		}
 		
 		if (level < GlobalData.BOSSLEVEL) {
-			if (Spec < 7) {
+			if (Spec < 10) {
 				
 				objectsLayer[npcx,npcy] = Instantiate(Resources.Load(buffa + "/Zone" + MonstersType + "Type" + (Spec + 1) + "Mob" + Sizer + hold01) as GameObject,transform.position,transform.rotation) as GameObject;
 			}
@@ -319,7 +319,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			}
 		}
 		else {
-			if (Spec < 7) {
+			if (Spec < 10) {
 				objectsLayer[npcx,npcy] = Instantiate(Resources.Load(buffa + "/Zone" + MonstersType + "Type" + (Spec + 1) + "Mob" + Sizer + "Boss"+ hold01) as GameObject,transform.position,transform.rotation) as GameObject;
 				// Boss spawns rewrite the saved entry so its last field is 1 instead of 0.
 				LevelData.dataObjectsLayer[npcx,npcy] = "MOB-" + Spec +"-" + level2  + "-" + GlobalData.DUNGEON_MINIZONE + "-" + MonstersType + "-" + Sizer +"-12-1";
