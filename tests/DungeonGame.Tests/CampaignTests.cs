@@ -193,6 +193,46 @@ public class CampaignTests
     }
 
     [Fact]
+    public void ADemonRaisedByAnNpcStandsOnItsCell()
+    {
+        using (var game = new GameHarness())
+        {
+            StartEpisode(game);
+            Tap(game, 2, 3);
+            Tap(game, 2, 4);
+            Tap(game, 1, 5);
+            // The NPC's first answer raises a level 3 demon, as a fifth NPC's does.
+            GameManagerCAMPAIGN.Instance.npc5Name = "DEM1";
+            GameManagerCAMPAIGN.Instance.npc5Level1 = "3";
+            game.Run("press GAMEMANAGER RewardsNPC5 1");
+            game.Run("wait 2");
+            Assert.StartsWith("MOB-9-3", LevelData.dataObjectsLayer[1, 5]);
+            Assert.Contains("mob_1_5", game.Run("screen mob_1_5"));
+        }
+    }
+
+    [Fact]
+    public void AStrongHeroIsHitForTheMobsBlowNotCutToTheFloor()
+    {
+        using (var game = new GameHarness())
+        {
+            StartEpisode(game);
+            // The nearest mob (type 0, level 1) hits for 20 and falls to the hero's first blow. Its
+            // blow takes 15 (20 less 10 defence, with the round's modifiers), not the 2 of the
+            // 10% floor.
+            LevelData.mobATT[0, 0] = 20;
+            LevelData.mobDEF[0, 0] = 0;
+            LevelData.mobHP[0, 0] = 1;
+            GlobalData.PLAYER_ATTACK = 1000;
+            GlobalData.PLAYER_DEFENSE = 10;
+            GlobalData.PLAYER_LIFEMAX = 100;
+            GlobalData.PLAYER_LIFE = 100;
+            FightNearestMob(game);
+            Assert.Equal(85, GlobalData.PLAYER_LIFE);
+        }
+    }
+
+    [Fact]
     public void RestartGoesBackToTheSavePointNotToTheWayTheHeroWent()
     {
         using (var game = new GameHarness())
