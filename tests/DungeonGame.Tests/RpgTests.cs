@@ -160,6 +160,17 @@ public class RpgTests
             Assert.Equal("4", Get(game, "GlobalData.PlayerPosX"));
             Key(game, "Left");
             Assert.Contains("TextOverDam: 10", game.Run("screen TextOverDam"));
+
+            // Cancel opens the menu; closed while the key is still held, it stays closed.
+            game.Run("hold Cancel");
+            Assert.True(GlobalData.questionAsk);
+            game.Run("press GAMEMANAGER CancelMain");
+            game.Run("frames 3");
+            Assert.False(GlobalData.questionAsk);
+            game.Run("hold Cancel off");
+            game.Run("frames 2");
+            Key(game, "Cancel");
+            Assert.True(GlobalData.questionAsk);
         }
     }
 
