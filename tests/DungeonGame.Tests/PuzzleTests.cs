@@ -149,6 +149,23 @@ public class PuzzleTests
     }
 
     [Fact]
+    public void AStrongHeroTakesTheMonstersBlowNotAFloorOfHisOwnAttack()
+    {
+        using (var game = Board(2))
+        {
+            Tap(game, 3, 2);
+            GlobalData.PLAYER_ATTACK_TOTAL = 1000;
+            GlobalData.PLAYER_LIFEMAX = 100;
+            GlobalData.PLAYER_LIFE = 100;
+            Fight(game, 4, 2);
+            Assert.True(GlobalData.MOB_LIFE <= 0);
+            // The monster's blow takes 2, as from any hero; a floor of 10% of the hero's own
+            // attack would take 100.
+            Assert.Equal(98, GlobalData.PLAYER_LIFE);
+        }
+    }
+
+    [Fact]
     public void TheDoorOpensOnlyWithItsKey()
     {
         using (var game = Board(2))
