@@ -207,6 +207,30 @@ public class RpgTests
     }
 
     [Fact]
+    public void AStrongHeroTakesTheMobsBlowNotAFloorOfTenPercent()
+    {
+        using (var game = new GameHarness())
+        {
+            Board(game);
+            // The monster at (5,2) hits for 20 against 10 defence and outlives two rounds.
+            LevelData.mobATT[0, 0] = 20;
+            LevelData.mobDEF[0, 0] = 0;
+            LevelData.mobHP[0, 0] = 100000;
+            GlobalData.PLAYER_ATTACK = 1000;
+            GlobalData.PLAYER_DEFENSE = 10;
+            GlobalData.PLAYER_LIFEMAX = 100;
+            GlobalData.PLAYER_LIFE = 100;
+            Key(game, "Right");
+            Key(game, "Right");
+            Key(game, "Right", 3);
+            Key(game, "Right", 3);
+            // Two rounds (with their seeded dice) take 13, not the 4 that a floor of 10% of the
+            // mob's attack, applied for the hero's own attack, cut them to.
+            Assert.Equal(87, GlobalData.PLAYER_LIFE);
+        }
+    }
+
+    [Fact]
     public void LevelOneIsWonAndLevelTwoStaysOpenAfterANewStart()
     {
         string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dungeon-test-" + System.Guid.NewGuid().ToString("N"));
