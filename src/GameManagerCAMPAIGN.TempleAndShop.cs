@@ -206,8 +206,8 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
             }
 
             // Damage actually applied is computed separately as damage per unit times the turns
-            // burnt, halved with fire resistance. For example, 6 × 2 = 12, or 6 with resistance. It
-            // ignores the adjustments made to playerdamages above.
+            // burnt, halved with fire resistance. For example, 6 × 2 = 12, or 6 with resistance.
+            // It ignores the adjustments made to playerdamages above.
             int finalDamages = LevelData.DamageFire[GlobalData.DUNGEON_MINIZONE - 1, 1] * force;
             if (GlobalData.FIRERESIST == true) { finalDamages /= 2; }
 

@@ -578,8 +578,8 @@ public partial class GameManagerROGUE : MonoBehaviour
 					this.playerdamages /= 2;
 				}
 			}
-			// The life change uses the turns burnt, whichever path was taken above. It is deferred into
-			// toFireDamage outside a fight, where -1 means nothing is pending.
+			// The life change uses the turns burnt, whichever path was taken above. It is deferred
+			// into toFireDamage outside a fight, where -1 means nothing is pending.
 			int fireDamage = LevelData.DamageFire[GlobalData.DUNGEON_MINIZONE - 1, 1] * force;
 			if (GlobalData.FIRERESIST)
 			{

@@ -469,9 +469,9 @@ public partial class GameManagerRPG : MonoBehaviour
 				}
 			}
 			// Damage actually dealt is per turn times the turns burnt, halved by fire resistance,
-			// whatever playerdamages became above. For example, 4 per turn with force 3 and resistance
-			// gives 6. Out of a fight it builds up in toFireDamage, where -1 means nothing is
-			// pending.
+			// whatever playerdamages became above. For example, 4 per turn for 3 turns with
+			// resistance gives 6. Out of a fight it builds up in toFireDamage, where -1 means
+			// nothing is pending.
 			int num = LevelData.DamageFire [GlobalData.DUNGEON_ZONE - 1, 1] * force;
 			if (GlobalData.FIRERESIST) {
 				num /= 2;
